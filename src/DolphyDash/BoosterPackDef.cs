@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Zalvevex.DolphyDash
+{
+    public class BoosterPackDef : ScriptableObject
+    {
+        public Price Price;
+        public Booster[] Items;
+    }
+}

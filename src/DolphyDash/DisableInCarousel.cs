@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Zalvevex.DolphyDash
+{
+    public class DisableInCarousel : MonoBehaviour
+    {
+
+    }
+}

@@ -1,0 +1,105 @@
+using Opencoding.Console;
+using UnityEngine;
+using System.Collections.Generic;
+using Zalvevex.DolphyDash;
+using System;
+using System.Xml.Serialization;
+using Zalvevex.Common;
+
+namespace Zalvevex.DolphyDash {
+
+	[Serializable]
+	public class QuestDifferentSkins : QuestWithAwardImplementation
+	{
+		[SerializeField]
+		private int _skinsRequired;
+		[SerializeField]
+		private bool[] _skinsPlayed;
+		
+		public override void Init(QuestSpecification specification)
+		{
+            if (!_initialised && !string.IsNullOrEmpty(specification.param)) {
+                string[] split = specification.param.Split(',');
+                int tmpInt;
+                if (int.TryParse(split[0], out tmpInt)) {
+					if (tmpInt > 0) {
+						_skinsRequired = tmpInt;
+					}
+                }
+				float tmpFloat;
+				if (split.Length > 1 && float.TryParse(split[1],out tmpFloat)) {
+					if(tmpFloat > 0f) {
+						_skinsRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * tmpFloat);
+					}
+				}
+				_skinsPlayed = new bool[SkinManager.SkinsCount];
+				_initialised = true;
+            }
+			GameMaster.GameStarted.Add(GameStarted);
+			base.Init(specification);
+		}
+
+		public override bool IsPossible ()
+		{
+			return Manager<SkinManager>.Instance.SkinsBoughtCount >= _skinsRequired;
+		}
+
+		public override void RemoveHandlers()
+		{
+			GameMaster.GameStarted.Remove(GameStarted);
+			base.RemoveHandlers();
+		}
+
+		private void GameStarted()
+		{
+			if(!_skinsPlayed[(int)Manager<SkinManager>.Instance.CurrentlyEquippedSkin.Name])
+			{
+				_skinsPlayed[(int)Manager<SkinManager>.Instance.CurrentlyEquippedSkin.Name] = true;
+				int skinsPlayedCount = 0;
+				for(int i=0; i < SkinManager.SkinsCount; i++)
+				{
+					if(_skinsPlayed[i])
+					{
+						skinsPlayedCount++;
+					}
+				}
+				if(skinsPlayedCount >= _skinsRequired)
+				{
+					Completed();
+					NotificationLabel.Instance.ShowNotification(ToString(),LocalizationManager.GetLocalizedText("Completed"));
+				}
+				else
+				{
+					NotificationLabel.Instance.ShowNotification(ToString(),"{0}/{1}",skinsPlayedCount,_skinsRequired);
+				}
+			}
+		}
+
+		public override int GoalProgress
+		{
+			get
+			{
+				return _skinsRequired;
+			}
+		}
+		
+		public override int CurrentProgress
+		{
+			get
+			{
+				int progress = 0;
+				for(int i=0; i<SkinManager.SkinsCount; i++)
+				{
+					if(_skinsPlayed[i])
+						progress++;
+				}
+				return progress;
+			}
+		}
+
+		public override string ToString ()
+		{
+			return LocalizationManager.GetLocalizedText(Specification.descriptionCode);
+		}
+	}
+}

@@ -1,0 +1,133 @@
+using Opencoding.Console;
+using UnityEngine;
+using System.Collections.Generic;
+using Zalvevex.DolphyDash;
+using System;
+using System.Xml.Serialization;
+using Zalvevex.Common;
+
+namespace Zalvevex.DolphyDash {
+
+	[Serializable]
+	public class QuestJumpOver : QuestWithAwardImplementation
+	{
+		[SerializeField]
+		private int _jumpOverRequired;
+		[SerializeField]
+		private int _jumpOverMade;
+		[SerializeField]
+		private int _record;
+		[SerializeField]
+		private ObjectID _targetID;
+		[SerializeField]
+		private bool _isTargetArmored;
+		[SerializeField]
+		private bool _inOneRun;
+		
+		public override void Init(QuestSpecification specification)
+		{
+            if (!_initialised && !string.IsNullOrEmpty(specification.param)) {
+                string[] split = specification.param.Split(',');
+                int tmpInt;
+                if (int.TryParse(split[0], out tmpInt)) {
+					if (tmpInt > 0) {
+						_jumpOverRequired = tmpInt;
+					}
+                }
+				float tmpFloat;
+				if (split.Length > 1 && float.TryParse(split[1],out tmpFloat)) {
+					if(tmpFloat > 0f) {
+						_jumpOverRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * tmpFloat);
+					}
+				}
+				if(split.Length > 2) {
+					string targetIDAsString = split[2];
+					_isTargetArmored = false;
+					if(targetIDAsString.EndsWith("Armored")) {
+						_isTargetArmored = true;
+						targetIDAsString = targetIDAsString.Substring(0, targetIDAsString.Length - 7);
+					}
+					_targetID = (ObjectID)Enum.Parse(typeof(ObjectID), targetIDAsString);
+				}
+				_initialised = true;
+            }
+			_inOneRun = specification.inOneRun;
+			if(_inOneRun)
+			{
+				GameMaster.GameStarted.Add(GameStarted);
+				GameMaster.GameEnded.Add(GameEnded);
+			}
+			JumpOver.JumpedOver.Add(JumpedOver);
+			base.Init(specification);
+		}
+
+		
+		public override void RemoveHandlers()
+		{
+			if(_inOneRun)
+			{
+				GameMaster.GameStarted.Remove(GameStarted);
+				GameMaster.GameEnded.Remove(GameEnded);
+			}
+			JumpOver.JumpedOver.Remove(JumpedOver);
+			base.RemoveHandlers();
+		}
+
+		private void GameStarted()
+		{
+			_jumpOverMade = 0;
+		}
+		
+		private void GameEnded() {
+			_record = Mathf.Max(_jumpOverMade, _record); 
+		}
+
+		private void JumpedOver (SceneObject aObj)
+		{
+			if(aObj.objectID == _targetID)
+			{
+				if (!_isTargetArmored || aObj.isDashable != default(DashableType))
+				{
+					_jumpOverMade++;
+					if (_jumpOverMade >= _jumpOverRequired)
+					{
+						Completed();
+						NotificationLabel.Instance.ShowNotification(ToString(),LocalizationManager.GetLocalizedText("Completed"));
+					}
+					else
+					{
+						NotificationLabel.Instance.ShowNotification(ToString(),"{0}/{1}",_jumpOverMade,_jumpOverRequired);
+					}						
+				}
+			}
+		}
+		
+		public override int GoalProgress
+		{
+			get
+			{
+				return _jumpOverRequired;
+			}
+		}
+		
+		public override int CurrentProgress
+		{
+			get
+			{
+				return _inOneRun ? _record : _jumpOverMade;
+			}
+		}
+
+		public override string ToString ()
+		{
+			string objectName = LocalizationManager.GetLocalizedText(Specification.descriptionCode);
+			string targetIDAsString = _targetID.ToString();
+			string descriptionCode = LocalizationManager.GetLocalizedText(targetIDAsString);
+			string message = string.Format(objectName,descriptionCode);
+			if(_inOneRun) {
+				message = message + LocalizationManager.GetLocalizedText("inOneRun");
+			}
+			return message;
+		}
+	}
+}

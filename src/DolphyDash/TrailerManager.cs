@@ -1,0 +1,10 @@
+using UnityEngine;
+using Zalvevex;
+using Zalvevex.Common;
+
+namespace Zalvevex.DolphyDash
+{
+    public class TrailerManager : Manager<TrailerManager>
+    {
+    }
+}

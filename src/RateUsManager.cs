@@ -1,0 +1,9 @@
+using Zalvevex.Common;
+using UnityEngine;
+
+namespace Zalvevex
+{
+    public class RateUsManager : Manager<RateUsManager>
+    {
+    }
+}

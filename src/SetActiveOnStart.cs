@@ -1,0 +1,10 @@
+using UnityEngine;
+using Zalvevex.Common;
+
+public class SetActiveOnStart : BaseInitializable
+{
+    public override void Init()
+    {
+        this.gameObject.SetActive(true);
+    }
+}

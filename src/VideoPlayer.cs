@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.Video;
+using Zalvevex.Common;
+
+public class VideoPlayer : MonoBehaviour
+{
+}
