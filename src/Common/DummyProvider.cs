@@ -8,5 +8,15 @@ namespace Zalvevex.Common
 		{
 			return "Null current ad provider";
 		}
+
+		public override bool IsSupported(AdType type) { return false; }
+
+		public override void ProvideInterstitial(bool cacheNext = true) { }
+
+		public override void ProvideSkipable(bool cacheNext = true) { }
+
+		public override void ProvideNonSkipable(bool cacheNext = true) { }
+
+		public override bool IsReady(AdType type) { return false; }
 	}
 }

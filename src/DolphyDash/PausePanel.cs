@@ -28,7 +28,7 @@ namespace Zalvevex.DolphyDash {
         public static void InvokePause()
         {
             GamePaused.Invoke();
-            Manager<SoundManager>.Instance.PauseSFX();
+            Manager<SoundManager>.Instance.PauseSFX(true);
         }
 
         public static void InvokeResume()
@@ -41,7 +41,7 @@ namespace Zalvevex.DolphyDash {
         {
             base.OnOpen();
             GamePaused.Invoke();
-            Manager<SoundManager>.Instance.PauseSFX();
+            Manager<SoundManager>.Instance.PauseSFX(true);
             Manager<AnalyticsManager>.Instance.ScreenVisit("Pause");
         }
 

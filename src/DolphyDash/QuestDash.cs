@@ -85,7 +85,7 @@ namespace Zalvevex.DolphyDash {
 		{
 			if(aSceneObject.objectID == _targetID)
 			{
-				if (!_isTargetArmored || aSceneObject.isDashable != default(DashableType))
+				if (!_isTargetArmored || aSceneObject.isDashable != default(Dashable))
 				{
 					_dashesMade++;
 					if (_dashesMade >= _dashesRequired)

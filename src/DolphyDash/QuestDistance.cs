@@ -38,7 +38,7 @@ namespace Zalvevex.DolphyDash {
 						_distanceRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * tmpFloat);
 					}
 				}
-				_distanceRequired = _distanceRequired.Round(2);
+				_distanceRequired = Utility.Round(_distanceRequired, 2);
 				_initialised = true;
 			}
 			_steps = (int)Mathf.Max (2f, Mathf.Round (_distanceRequired / 100));

@@ -86,7 +86,7 @@ namespace Zalvevex.DolphyDash {
 		{
 			if(aObj.objectID == _targetID)
 			{
-				if (!_isTargetArmored || aObj.isDashable != default(DashableType))
+				if (!_isTargetArmored || aObj.isDashable != default(Dashable))
 				{
 					_jumpOverMade++;
 					if (_jumpOverMade >= _jumpOverRequired)

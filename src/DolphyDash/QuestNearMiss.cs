@@ -85,7 +85,7 @@ namespace Zalvevex.DolphyDash {
 		{
 			if(aObj.objectID == _targetID)
 			{
-				if (!_isTargetArmored || aObj.isDashable != default(DashableType))
+				if (!_isTargetArmored || aObj.isDashable != default(Dashable))
 				{
 					_nearMissesMade++;
 					if (_nearMissesMade >= _nearMissesRequired)

@@ -76,7 +76,7 @@ namespace Zalvevex.DolphyDash
                 seq.AppendCallback(() => {
 					DolphyDashQuestManager.Instance.AwardGiven(completedQuest);
 					if (_tweenSequence.timeScale == 1.0f)
-						CurrencyAnimation.Instance.CurrencyAdded((completedQuest as QuestWithAwardImplementation).GetAwardAmount(), script.transform.Find("OtherInfo").Find("RewardsPanel").transform.position);
+						CurrencyAnimation.Instance.CurrencyAdded((completedQuest as QuestWithAwardImplementation).GetAwardAmount(), script.transform.Find("OtherInfo").Find("RewardsPanel").transform.position, AnalyticsManager.CurrencyType.Soft);
 					});
                 seq.Append(_coinsLabel.DOPunchScale(new Vector3(0.1f, 0.1f, 0.1f), 1f, 5, 0.2f));
                 seq.Append(_levelPanel.AddStarTween(out levelChanged));

@@ -1,4 +1,3 @@
-using Consts;
 using Zalvevex.Common;
 using UnityEngine;
 using UnityEngine.UI;
@@ -48,7 +47,7 @@ namespace Zalvevex.DolphyDash
 			{
 				return;
 			}
-			float dist = (_localPosition.x - PlayerMovementComponent.Instance.positionCached.x - GameplayParameters.viewRange) / PlayerMovementComponent.Instance.currentAcceleration;
+			float dist = (_localPosition.x - PlayerMovementComponent.Instance.positionCached.x - Consts.GameplayParameters.viewRange) / PlayerMovementComponent.Instance.currentAcceleration;
 
 			if (dist < 3)
 			{

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using TMPro;
 using Zalvevex.Common;
 using Zalvevex.Common.GUI;
-using Zalvevex.Common.Timer;
+using static Zalvevex.Common.Timer;
 
 namespace Zalvevex.DolphyDash
 {

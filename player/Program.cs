@@ -1,0 +1,84 @@
+// The start: does what the Unity player does for the game. It loads the boot scene, runs frames
+// of game time and reads typed commands from standard input, one a line (see README).
+using System;
+using System.Globalization;
+using Opencoding.CommandHandlerSystem;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+    public static int Main()
+    {
+        Zalvevex.Scenes.SceneList.Register();
+        SceneManager.LoadScene(Zalvevex.Scenes.SceneList.Boot);
+
+        string line;
+        while ((line = Console.ReadLine()) != null && !Application.QuitRequested)
+        {
+            var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+                continue;
+            if (words[0] == "quit")
+                break;
+            try
+            {
+                Run(words, line.Trim());
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("Error: " + e);
+            }
+        }
+        Engine.Quit();
+        return 0;
+    }
+
+    static void Run(string[] words, string line)
+    {
+        switch (words[0])
+        {
+            case "wait":
+                Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+                break;
+            case "click":
+                Pointer(words[1], ExecuteEvents.pointerClickHandler, null);
+                break;
+            case "press":
+                var x = float.Parse(words[2], CultureInfo.InvariantCulture);
+                var position = new Vector3(x, Screen.height / 2f, 0f);
+                Input.SimulateMouse(0, true, position);
+                Pointer(words[1], ExecuteEvents.pointerDownHandler, position);
+                break;
+            case "release":
+                Input.SimulateMouse(0, false, Input.mousePosition);
+                Pointer(words[1], ExecuteEvents.pointerUpHandler, Input.mousePosition);
+                break;
+            case "key":
+                Input.SimulateKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                Engine.Step();
+                break;
+            case "screen":
+                Console.Write(ScreenPrinter.Print());
+                break;
+            default:
+                CommandHandlers.Execute(line);
+                break;
+        }
+    }
+
+    static void Pointer<T>(string name, ExecuteEvents.EventFunction<T> handler, Vector3? position) where T : IEventSystemHandler
+    {
+        var target = GameObject.Find(name);
+        if (target == null || target.GetComponent<T>() == null)
+        {
+            Console.WriteLine("Error: no active " + name + " to point at");
+            return;
+        }
+        var data = new PointerEventData(EventSystem.current);
+        if (position.HasValue)
+            data.position = data.pressPosition = position.Value;
+        ExecuteEvents.Execute(target, data, handler);
+    }
+}

@@ -1,0 +1,13 @@
+/*
+ * The cross-promotion part of the remote config: the address of the advert image that the
+ * cross-promo button shows. ConfigDownloaderBase fills it from the downloaded JSON.
+ */
+using UnityEngine;
+
+namespace Zalvevex.Common.HttpClient
+{
+	public class CrossPromoConfig : ScriptableObject
+	{
+		public string ImageUrl;
+	}
+}

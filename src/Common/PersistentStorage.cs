@@ -1,0 +1,67 @@
+/*
+ * Typed keys over PlayerPrefs: bools are kept as ints and longs as strings. Save writes the
+ * prefs to disk, and Load raises Loaded so that the managers re-read what they keep; Load(true)
+ * first replaces the prefs with the cloud copy (CloudSaveManager), when there is one.
+ */
+using UnityEngine;
+
+namespace Zalvevex.Common
+{
+	public static class PersistentStorage
+	{
+		public static BetterEvent Loaded = new BetterEvent();
+
+		public static bool HasKey(string key)
+		{
+			return PlayerPrefs.HasKey(key);
+		}
+
+		public static int GetInt(string key, int defaultValue = 0)
+		{
+			return PlayerPrefs.GetInt(key, defaultValue);
+		}
+
+		public static void SetInt(string key, int value)
+		{
+			PlayerPrefs.SetInt(key, value);
+		}
+
+		public static bool GetBool(string key, bool defaultValue = false)
+		{
+			return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) != 0;
+		}
+
+		public static void SetBool(string key, bool value)
+		{
+			PlayerPrefs.SetInt(key, value ? 1 : 0);
+		}
+
+		public static long GetLong(string key, long defaultValue = 0)
+		{
+			long value;
+			return long.TryParse(PlayerPrefs.GetString(key, null), out value) ? value : defaultValue;
+		}
+
+		public static string GetString(string key, string defaultValue = null)
+		{
+			return PlayerPrefs.GetString(key, defaultValue);
+		}
+
+		public static void SetString(string key, string value)
+		{
+			PlayerPrefs.SetString(key, value);
+		}
+
+		public static void Save()
+		{
+			PlayerPrefs.Save();
+		}
+
+		public static void Load(bool fromCloud)
+		{
+			if (fromCloud)
+				CloudSaveManager.ApplyCloudCopy();
+			Loaded.Invoke();
+		}
+	}
+}

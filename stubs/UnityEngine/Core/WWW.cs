@@ -1,0 +1,72 @@
+// Stand-in for UnityEngine.WWW: a real HTTP GET with HttpClient, run in the background; a coroutine waits on it
+// (CustomYieldInstruction) until isDone.
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        private static readonly HttpClient s_Client = new HttpClient();
+
+        private readonly Task m_Request;
+        private byte[] m_Bytes = new byte[0];
+        private string m_Error;
+        private Texture2D m_Texture;
+
+        public WWW(string url)
+        {
+            this.url = url;
+            m_Request = Task.Run(() => Fetch(url));
+        }
+
+        private async Task Fetch(string address)
+        {
+            try
+            {
+                using (HttpResponseMessage response = await s_Client.GetAsync(address))
+                {
+                    m_Bytes = await response.Content.ReadAsByteArrayAsync();
+                    if (!response.IsSuccessStatusCode)
+                        m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
+            }
+            catch (Exception e)
+            {
+                m_Error = e.Message;
+            }
+        }
+
+        public string url { get; private set; }
+
+        public bool isDone { get { return m_Request.IsCompleted; } }
+
+        public override bool keepWaiting { get { return !isDone; } }
+
+        public float progress { get { return isDone ? 1f : 0f; } }
+
+        public string error { get { return isDone ? m_Error : null; } }
+
+        public byte[] bytes { get { return isDone ? m_Bytes : new byte[0]; } }
+
+        public string text { get { return isDone ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
+
+        public Texture2D texture
+        {
+            get
+            {
+                if (m_Texture == null)
+                {
+                    m_Texture = new Texture2D(2, 2);
+                    if (isDone && m_Error == null)
+                        m_Texture.LoadImage(m_Bytes);
+                }
+                return m_Texture;
+            }
+        }
+
+        public void Dispose() { }
+    }
+}
