@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
 using Zalvevex.Common;
-using Zalvevex.Common.Extensions;
 using TMPro;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zalvevex.Common;
-using Zalvevex.Common.Extensions;
 using Zalvevex.Common.GUI;
 using Zalvevex.Common.Http;
 

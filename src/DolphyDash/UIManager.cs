@@ -1,7 +1,8 @@
 /*
  * The UI root. On its Start, when its scene is fully built and before the first frame's updates
- * use them, it calls Init once on every BaseInitializable of that scene, inactive ones included,
- * so that their static instances (notification label, currency animation) are ready.
+ * use them, it calls Init once on every BaseInitializable under its root object (the UI scene's
+ * tree), inactive ones included, so that their static instances (notification label, currency
+ * animation) are ready.
  * isTablet tells a tablet from a phone by the screen's shape.
  */
 using UnityEngine;
@@ -26,12 +27,9 @@ namespace Zalvevex.DolphyDash
 
 		private void Start()
 		{
-			foreach (var root in gameObject.scene.GetRootGameObjects())
+			foreach (var initializable in transform.root.GetComponentsInChildren<BaseInitializable>(true))
 			{
-				foreach (var initializable in root.GetComponentsInChildren<BaseInitializable>(true))
-				{
-					initializable.Init();
-				}
+				initializable.Init();
 			}
 		}
 	}

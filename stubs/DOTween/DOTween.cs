@@ -91,6 +91,7 @@ namespace DG.Tweening
     internal static class TweenManager
     {
         private static readonly List<Tween> Tweens = new List<Tween>();
+        private static int s_LastFrame;
 
         static TweenManager()
         {
@@ -99,6 +100,7 @@ namespace DG.Tweening
 
         internal static void Add(Tween t)
         {
+            DropAfterEngineReset();
             Tweens.Add(t);
         }
 
@@ -112,9 +114,25 @@ namespace DG.Tweening
             return Tweens.ToArray();
         }
 
+        // Engine.Reset (in-process tests) sets the frame count back to 0: the tweens of the old world go
+        // with its objects.
+        private static void DropAfterEngineReset()
+        {
+            int frame = Engine.FrameCount;
+            if (frame < s_LastFrame)
+            {
+                foreach (Tween t in Snapshot())
+                {
+                    t.Kill(false);
+                }
+            }
+            s_LastFrame = frame;
+        }
+
         // Tweens made during the tick start on the next one.
         private static void Tick()
         {
+            DropAfterEngineReset();
             foreach (Tween t in Snapshot())
             {
                 if (!t.active || t.sequenceParent != null)

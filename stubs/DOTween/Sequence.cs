@@ -16,9 +16,9 @@ namespace DG.Tweening
         private readonly List<Item> _items = new List<Item>();
         private float _lastPos = -1f;   // last rendered time in the current loop; -1: loop not begun
 
+        // The timeline itself runs linearly (the game sets no ease on a Sequence).
         internal Sequence()
         {
-            easeType = Ease.Linear;
             TweenManager.Add(this);
         }
 

@@ -35,7 +35,7 @@ namespace Game.Tests
             new GameObject("Timer").AddComponent<Timer>();
             int scaled = 0, unscaled = 0, aborted = 0;
             Time.timeScale = 0.5f;
-            Timer.InvokeDelayed(1f, () => scaled++);
+            var scaledTask = Timer.InvokeDelayed(1f, () => scaled++);
             Timer.InvokeDelayed(1f, () => unscaled++, true);
             var task = Timer.InvokeDelayed(0.5f, () => aborted++);
 
@@ -46,7 +46,7 @@ namespace Game.Tests
             Engine.Run(1f);
             Assert.Equal(1, scaled);
             Assert.Equal(0, aborted);
-            Assert.False(task.Abort());
+            Assert.False(scaledTask.Abort());
         }
 
         [Fact]

@@ -45,6 +45,15 @@ namespace UnityEngine
         public static bool isEditor { get { return false; } }
 
         public static void Quit() { QuitRequested = true; }
+
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork
     }
 
     public static class Debug

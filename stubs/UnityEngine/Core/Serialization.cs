@@ -226,6 +226,17 @@ namespace UnityEngine
                 CopyFields(value, copy, map, depth + 1);
                 return copy;
             }
+            // Other collections (a stand-in's dictionaries, sets) are copied shallowly, so clones do not share them.
+            if (value is IEnumerable)
+            {
+                foreach (ConstructorInfo ctor in type.GetConstructors())
+                {
+                    ParameterInfo[] parameters = ctor.GetParameters();
+                    if (parameters.Length == 1 && parameters[0].ParameterType.IsInterface
+                        && parameters[0].ParameterType.IsAssignableFrom(type))
+                        return ctor.Invoke(new[] { value });
+                }
+            }
             return value;
         }
     }

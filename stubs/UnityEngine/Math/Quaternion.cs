@@ -236,7 +236,7 @@ namespace UnityEngine
             degrees %= 360f;
             if (degrees < 0f)
                 degrees += 360f;
-            return degrees >= 359.9999f ? 0f : degrees;
+            return degrees >= 359.9999f ? 0f : degrees + 0f;
         }
     }
 }

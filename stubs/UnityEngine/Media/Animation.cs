@@ -1,10 +1,12 @@
 // Stand-in for UnityEngine's (legacy) Animation component: a plain state holder that remembers which
 // clip was last played; nothing is animated, so a played clip counts as playing until Stop.
+using System;
+
 namespace UnityEngine
 {
     public class Animation : Behaviour
     {
-        private string m_Playing;
+        [NonSerialized] private string m_Playing;
 
         public bool isPlaying { get { return m_Playing != null; } }
 

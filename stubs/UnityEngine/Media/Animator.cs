@@ -1,19 +1,20 @@
 // Stand-in for UnityEngine's Animator: a plain state holder (no animation is evaluated). It keeps the
 // parameters set by name hash, the state last played and the playback speed.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        private readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
-        private readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
-        private readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
-        private readonly HashSet<int> m_Triggers = new HashSet<int>();
+        [NonSerialized] private readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
+        [NonSerialized] private readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
+        [NonSerialized] private readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
+        [NonSerialized] private readonly HashSet<int> m_Triggers = new HashSet<int>();
 
         [SerializeField] private float m_Speed = 1f;
-        private int m_StateHash;
-        private float m_NormalizedTime;
+        [NonSerialized] private int m_StateHash;
+        [NonSerialized] private float m_NormalizedTime;
 
         public float speed
         {

@@ -2,6 +2,8 @@
 // position on the audio clock (AudioSettings.dspTime, which runs with the unscaled game clock like real
 // audio): isPlaying is true from Play until Stop or, for a clip that does not loop, until the clip's
 // length (at the current pitch) has passed; one-shots count too.
+using System;
+
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
@@ -15,11 +17,11 @@ namespace UnityEngine
         [SerializeField] private bool m_Mute;
         [SerializeField] private bool m_PlayOnAwake = true;
 
-        private State m_State;
-        private double m_StartClock;   // audio clock time at which the position was m_StartPos
-        private float m_StartPos;
-        private float m_PausedPos;
-        private double m_OneShotEnd;
+        [NonSerialized] private State m_State;
+        [NonSerialized] private double m_StartClock;   // audio clock time at which the position was m_StartPos
+        [NonSerialized] private float m_StartPos;
+        [NonSerialized] private float m_PausedPos;
+        [NonSerialized] private double m_OneShotEnd;
 
         public AudioClip clip
         {

@@ -15,10 +15,6 @@ namespace UnityEngine
         private Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
         private Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
 
-        private Material()
-        {
-        }
-
         public Material(Shader shader)
         {
             m_Shader = shader;

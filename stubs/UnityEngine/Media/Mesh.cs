@@ -1,5 +1,7 @@
 // Stand-ins for UnityEngine's Mesh (geometry reduced to its local bounds) and MeshFilter (mesh hands out a
 // per-filter copy of the shared mesh, or a new empty mesh, as in Unity).
+using System;
+
 namespace UnityEngine
 {
     public sealed class Mesh : Object
@@ -20,7 +22,7 @@ namespace UnityEngine
     public sealed class MeshFilter : Component
     {
         [SerializeField] private Mesh m_Mesh;
-        private bool m_Owned;
+        [NonSerialized] private bool m_Owned;
 
         public Mesh sharedMesh
         {

@@ -35,9 +35,9 @@ namespace UnityEngine
         [SerializeField] private ParticleSystemShapeType m_ShapeType = ParticleSystemShapeType.Cone;
         [SerializeField] private SkinnedMeshRenderer m_ShapeSkinnedMeshRenderer;
 
-        private bool m_Playing;
-        private bool m_Paused;
-        private float m_Time;
+        [NonSerialized] private bool m_Playing;
+        [NonSerialized] private bool m_Paused;
+        [NonSerialized] private float m_Time;
 
         public bool isPlaying { get { return m_Playing; } }
         public bool isPaused { get { return m_Paused; } }

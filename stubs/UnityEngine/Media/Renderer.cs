@@ -1,13 +1,15 @@
 // Stand-ins for UnityEngine's Renderer, MeshRenderer and SkinnedMeshRenderer: nothing is drawn. A renderer
 // holds its enabled flag and materials (material hands out a per-renderer copy, as in Unity); bounds is the
 // world box of the mesh it shows.
+using System;
+
 namespace UnityEngine
 {
     public class Renderer : Component
     {
         [SerializeField] private bool m_Enabled = true;
         [SerializeField] private Material[] m_Materials = new Material[0];
-        private bool m_MaterialsOwned;
+        [NonSerialized] private bool m_MaterialsOwned;
 
         public bool enabled
         {

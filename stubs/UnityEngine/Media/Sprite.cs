@@ -8,12 +8,6 @@ namespace UnityEngine
         private Vector2 m_Pivot;
         private float m_PixelsPerUnit = 100f;
 
-        // A blank placeholder: the whole of a 1x1 texture.
-        private Sprite()
-            : this(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f), 100f)
-        {
-        }
-
         private Sprite(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
             m_Texture = texture;

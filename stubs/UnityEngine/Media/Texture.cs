@@ -51,12 +51,6 @@ namespace UnityEngine
     {
         private byte[] m_Encoded;
 
-        // A blank 1x1 placeholder.
-        private Texture2D()
-            : this(1, 1)
-        {
-        }
-
         public Texture2D(int width, int height)
         {
             base.width = width;

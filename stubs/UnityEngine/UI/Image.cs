@@ -1,8 +1,13 @@
-// Stand-in for UnityEngine.UI's Image and RawImage: the sprite or texture shown and the fill amount.
+// Stand-in for UnityEngine.UI's Image and RawImage: the sprite or texture shown, the image type and the
+// fill amount.
 namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic
     {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+
+        [SerializeField]
+        private Type m_Type;
         [SerializeField]
         private Sprite m_Sprite;
         [SerializeField]
@@ -16,6 +21,12 @@ namespace UnityEngine.UI
         {
             get { return m_Sprite; }
             set { m_Sprite = value; }
+        }
+
+        public Type type
+        {
+            get { return m_Type; }
+            set { m_Type = value; }
         }
 
         public float fillAmount
