@@ -49,12 +49,19 @@ namespace Zalvevex.DolphyDash
 		{
 			base.Initialize();
 			GameMaster.GameStarted.Add(GameStarted);
+			GameMaster.GameEnded.Add(GameEnded);
 		}
 
 		private void GameStarted()
 		{
 			ContinueAdWatched = false;
 			_continueUsed = false;
+		}
+
+		private void GameEnded()
+		{
+			// The game can also be quit from the pause screen during the countdown.
+			_isCountingDown = false;
 		}
 
 		/// <summary>

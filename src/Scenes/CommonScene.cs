@@ -2,6 +2,7 @@
  * The common scene: the services that the other scenes use, on one object that outlives scene
  * changes.
  */
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Zalvevex.Common;
@@ -20,6 +21,12 @@ namespace Zalvevex.Scenes
 			root.AddComponent<TimeManager>();
 			root.AddComponent<ObjectPoolManager>();
 			root.AddComponent<FirstRunManager>();
+			root.AddComponent<QualityManager>().androidLevels = new List<QualityManager.Entry>
+			{
+				new QualityManager.Entry { cpuCount = 1, cpuFrequency = 0f, level = QualityManager.QualityLevel.LOW },
+				new QualityManager.Entry { cpuCount = 4, cpuFrequency = 1500f, level = QualityManager.QualityLevel.MED },
+				new QualityManager.Entry { cpuCount = 8, cpuFrequency = 2000f, level = QualityManager.QualityLevel.HIGH },
+			};
 			SceneBuilder.Child(root, "Analytics").AddComponent<AnalyticsManager>();
 
 			SceneBuilder.Activate(root);

@@ -16,8 +16,9 @@ namespace Zalvevex.Scenes
 		{
 			SceneManager.Register(Boot, BootScene.Build);
 			SceneManager.Register(Common, CommonScene.Build);
-			foreach (var name in SubScenes)
-				SceneManager.Register(name, () => { });
+			SceneManager.Register(SubScenes[0], WorldScene.Build);
+			SceneManager.Register(SubScenes[1], GameplayScene.Build);
+			SceneManager.Register(SubScenes[2], UIScene.Build);
 		}
 	}
 }

@@ -1,0 +1,15 @@
+/*
+ * OnlineScreens: to be filled.
+ */
+using Zalvevex.Common.GUI;
+using UnityEngine;
+
+namespace Zalvevex.Scenes
+{
+	public static class OnlineScreens
+	{
+		public static void Build(GameObject root, PanelManager panels)
+		{
+		}
+	}
+}

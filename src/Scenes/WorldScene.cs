@@ -1,0 +1,12 @@
+/*
+ * WorldScene: to be filled.
+ */
+namespace Zalvevex.Scenes
+{
+	public static class WorldScene
+	{
+		public static void Build()
+		{
+		}
+	}
+}
