@@ -1,5 +1,6 @@
-// The start: does what the Unity player does for the game. It loads the boot scene, runs frames
-// of game time and reads typed commands from standard input, one a line (see README).
+// The start: does what the Unity player does for the game. It starts the stand-in game server,
+// loads the boot scene, runs frames of game time and reads typed commands from standard input,
+// one a line (see README).
 using System;
 using System.Globalization;
 using Opencoding.CommandHandlerSystem;
@@ -11,6 +12,9 @@ public static class Program
 {
     public static int Main()
     {
+        // The game's endpoints data points at this port; GAME_SERVER moves both to another address.
+        var address = new Uri(Environment.GetEnvironmentVariable("GAME_SERVER") ?? "http://127.0.0.1:47321/");
+        var server = GameServer.Server.Start(address.Port);
         Zalvevex.Scenes.SceneList.Register();
         SceneManager.LoadScene(Zalvevex.Scenes.SceneList.Boot);
 
@@ -32,6 +36,7 @@ public static class Program
             }
         }
         Engine.Quit();
+        server.Stop();
         return 0;
     }
 
