@@ -15,6 +15,9 @@ public static class Program
         // The game's endpoints data points at this port; GAME_SERVER moves both to another address.
         var address = new Uri(Environment.GetEnvironmentVariable("GAME_SERVER") ?? "http://127.0.0.1:47321/");
         var server = GameServer.Server.Start(address.Port);
+        // The outside services that the game names as constants (geolocation) are answered by the same server.
+        if (Environment.GetEnvironmentVariable("GAME_HTTP_HOSTS") == null)
+            Environment.SetEnvironmentVariable("GAME_HTTP_HOSTS", "www.geoplugin.net=" + address.GetLeftPart(UriPartial.Authority));
         Zalvevex.Scenes.SceneList.Register();
         SceneManager.LoadScene(Zalvevex.Scenes.SceneList.Boot);
 
@@ -48,7 +51,7 @@ public static class Program
                 Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
                 break;
             case "click":
-                Pointer(words[1], ExecuteEvents.pointerClickHandler, null);
+                Pointer(line.Substring(words[0].Length).Trim(), ExecuteEvents.pointerClickHandler, null);
                 break;
             case "press":
                 var x = float.Parse(words[2], CultureInfo.InvariantCulture);
@@ -63,6 +66,13 @@ public static class Program
             case "key":
                 Input.SimulateKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
                 Engine.Step();
+                break;
+            case "type":
+                var field = GameObject.Find(words[1]);
+                if (field == null || field.GetComponent<TMPro.TMP_InputField>() == null)
+                    Console.WriteLine("Error: no active input field " + words[1]);
+                else
+                    field.GetComponent<TMPro.TMP_InputField>().text = words.Length > 2 ? line.Substring(line.IndexOf(words[1]) + words[1].Length).Trim() : "";
                 break;
             case "screen":
                 Console.Write(ScreenPrinter.Print());

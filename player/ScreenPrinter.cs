@@ -36,6 +36,9 @@ public static class ScreenPrinter
         var toggle = node.GetComponent<Toggle>();
         if (toggle != null)
             parts.Append(toggle.isOn ? " [on]" : " [off]");
+        var input = node.GetComponent<TMP_InputField>();
+        if (input != null)
+            parts.Append(" [input \"" + input.text + "\"]");
         var slider = node.GetComponent<Slider>();
         if (slider != null)
             parts.Append(" [slider " + slider.value.ToString("0.##") + "]");

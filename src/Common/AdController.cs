@@ -196,8 +196,10 @@ namespace Zalvevex.Common
 		{
 			foreach (AdProvider provider in Instance.Providers.Values)
 			{
-				provider.GetParameters(AdProvider.AdType.Interstitial);
-				provider.GetParameters(AdProvider.AdType.VideoNonSkipable);
+				AdProviderParameters interstitial = provider.GetParameters(AdProvider.AdType.Interstitial);
+				AdProviderParameters rewarded = provider.GetParameters(AdProvider.AdType.VideoNonSkipable);
+				Debug.Log(string.Format("Provider: {0} interstitial enabled {1} bucket {2}, rewarded enabled {3} bucket {4}", provider.providerId,
+					interstitial.enabled, interstitial.bucket, rewarded.enabled, rewarded.bucket));
 			}
 		}
 
@@ -220,12 +222,14 @@ namespace Zalvevex.Common
 				{
 				}
 			}
+			Debug.Log(sb.ToString().TrimEnd());
 		}
 
 		[CommandHandler]
 		public static void AdGetActivePlacements()
 		{
 			List<string> activePlacements = Instance._activePlacements;
+			Debug.Log("Active placements: " + (activePlacements == null ? "all (no configuration loaded)" : string.Join(", ", activePlacements)));
 		}
 
 		#endregion
@@ -297,36 +301,83 @@ namespace Zalvevex.Common
 			}
 		}
 
+		/// <summary>
+		/// The callback runs once, from NotifyRewardedVideoDone: false at once when no video can be
+		/// shown, else with the provider's answer, or false when the timeout runs out first.
+		/// </summary>
 		public void ShowVideo(AdProvider.AdType type, RewardedVideoCallback callback = null, bool timeout = true, string placement = null, bool force = false)
 		{
+			_rewardedVideoCallback = callback;
+
+			// The countdown starts before the request, as a provider may report the end at once.
+			if (timeout)
+			{
+				AbortTimeoutCoroutine();
+				_rewardedVideoTimeoutCoroutine = StartCoroutine(RewardedVideoTimeoutCountdown(_appodealProvider.providerId));
+			}
+
+			if (!IsPlacementEnabled(placement) || Show(type, placement, force) == null)
+			{
+				NotifyRewardedVideoDone(_appodealProvider, false);
+			}
 		}
 
 		public void AbortTimeoutCoroutine()
 		{
+			if (_rewardedVideoTimeoutCoroutine != null)
+			{
+				StopCoroutine(_rewardedVideoTimeoutCoroutine);
+				_rewardedVideoTimeoutCoroutine = null;
+			}
 		}
 
 		public void CacheInterstitial()
 		{
+			_appodealProvider.CacheAds(AdProvider.AdType.Interstitial);
 		}
 
 		#endregion
 
 		private void DisappearAdvertisement()
 		{
+			AdvertisementDisappeared.Invoke();
 		}
 
 		private IEnumerator RewardedVideoTimeoutCountdown(string providerId)
 		{
-			yield break;
+			// Real time, so a pause during the video does not stretch the timeout.
+			yield return new WaitForSecondsRealtime(rewardedVideoTimeout);
+
+			_rewardedVideoTimeoutCoroutine = null;
+			Manager<AnalyticsManager>.Instance.LogEvent(CommonEvents.REWARDED_VIDEOS_TIMEOUT, "provider", providerId);
+			NotifyRewardedVideoDone(Providers.ContainsKey(providerId) ? Providers[providerId] : _appodealProvider, false);
 		}
 
+		/// <summary>
+		/// Ends the video shown by ShowVideo: the timeout stops and the callback gets the result,
+		/// once; a second notice for the same video finds no callback.
+		/// </summary>
 		public void NotifyRewardedVideoDone(AdProvider provider, bool succeded = true)
 		{
+			AbortTimeoutCoroutine();
+
+			if (succeded)
+			{
+				Manager<AnalyticsManager>.Instance.LogEvent(CommonEvents.REWARDED_VIDEOS_COMPLETED, "provider", provider.ToString());
+			}
+
+			RewardedVideoCallback callback = _rewardedVideoCallback;
+			_rewardedVideoCallback = null;
+
+			if (callback != null)
+			{
+				callback(succeded);
+			}
 		}
 
 		public bool IsAdReady(AdProvider.AdType type, string placement)
 		{
-			return true;
+			return IsAdEnabled && IsPlacementEnabled(placement) && _appodealProvider.IsReady(type);
 		}
 	}
 }

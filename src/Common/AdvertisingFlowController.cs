@@ -20,38 +20,119 @@ namespace Zalvevex.Common
 		private int _gamesSinceLastNonIncentivizedAd;
 		private bool _isNonIncentivizedAdReady;
 
+		/// <summary>
+		/// On the first run the non-incentivized ads wait FirstRunBlockTimeSec; on later runs the
+		/// first one may come at the first game over that counts.
+		/// </summary>
 		protected override void Initialize()
 		{
+			base.Initialize();
+			_adController = Manager<AdController>.Instance;
+			_timer = new IncentivizedAdTimer(IncentivizedAdTimerCallback);
+			AdvertisingParametersDownloader.Updated.Add(ConfigUpdated);
+
+			if (ConfigParams == null)
+				ConfigParams = GetComponent<AdvertisingParameters>();
+
+			if (Manager<FirstRunManager>.Instance.IsFirstRun)
+				BlockAdsFor(ConfigParams.FirstRunBlockTimeSec);
+			else
+				_isNonIncentivizedAdReady = true;
 		}
 
 		private void ConfigUpdated()
 		{
+			Debug.Log(string.Format("[Ads] pacing: first run block {0}s, min game progress {1}, every {2} games or {3}s",
+				ConfigParams.FirstRunBlockTimeSec, ConfigParams.MinGameProgress,
+				ConfigParams.NonIncentivizedAdIntervalGames, ConfigParams.NonIncentivizedAdIntervalSec));
 		}
 
+		/// <summary>
+		/// A rewarded video; a watched one also counts as the player's ad, so the interstitials
+		/// wait a full interval after it.
+		/// </summary>
 		public void ShowIncentivizedAd(AdController.RewardedVideoCallback callback = null)
 		{
+			_adController.ShowVideo(AdProvider.AdType.VideoNonSkipable, delegate(bool success)
+			{
+				if (success)
+				{
+					ResetGamesCounter();
+					BlockAdsFor(ConfigParams.NonIncentivizedAdIntervalSec);
+				}
+
+				if (callback != null)
+					callback(success);
+			}, true, AdPlacements.RewardedAward.ToString());
 		}
 
 		public bool ShowNonIncentivizedAd(AdController.RewardedVideoCallback callback = null)
 		{
-			return true;
+			string network = _adController.CurrentProvider.ToString();
+			Manager<AnalyticsManager>.Instance.AdOffer(false, network);
+
+			bool shown = _adController.ShowInterstitial();
+
+			if (shown)
+			{
+				_nonIncentivizedAdsShown++;
+				ResetGamesCounter();
+				RunIntervalTimer();
+			}
+			else
+			{
+				Manager<AnalyticsManager>.Instance.AdFailed(false, network);
+			}
+
+			if (callback != null)
+				callback(shown);
+
+			return shown;
 		}
 
 		public void CacheInterstitial()
 		{
+			_adController.CacheInterstitial();
 		}
 
+		/// <summary>
+		/// The interval has passed in time, or, once an ad has been shown, in games.
+		/// </summary>
 		private bool ShouldDisplayNonIncentivized()
 		{
-			return true;
+			if (!_adController.IsAdEnabled || !ShouldDisplayNonSkipable())
+				return false;
+
+			return _isNonIncentivizedAdReady
+				|| (_nonIncentivizedAdsShown > 0 && _gamesSinceLastNonIncentivizedAd >= ConfigParams.NonIncentivizedAdIntervalGames);
 		}
 
+		/// <summary>
+		/// Only games that reach MinGameProgress count. A continue paid with an ad counts as the
+		/// ad of that game.
+		/// </summary>
 		public void RecordGameOver(int gameProgress, bool continueAdSeen)
 		{
+			if (continueAdSeen)
+			{
+				ResetGamesCounter();
+				RunIntervalTimer();
+				return;
+			}
+
+			if (gameProgress < ConfigParams.MinGameProgress)
+				return;
+
+			GamesSinceLastAdIncrement();
+
+			if (ShouldDisplayNonIncentivized())
+				ShowNonIncentivizedAd();
 		}
 
 		public void BlockAdsFor(float sec)
 		{
+			_isNonIncentivizedAdReady = false;
+			_timer.RunTimer(sec);
 		}
 
 		/// <summary>
@@ -64,18 +145,22 @@ namespace Zalvevex.Common
 
 		private void ResetGamesCounter()
 		{
+			_gamesSinceLastNonIncentivizedAd = 0;
 		}
 
 		private void GamesSinceLastAdIncrement()
 		{
+			_gamesSinceLastNonIncentivizedAd++;
 		}
 
 		private void IncentivizedAdTimerCallback()
 		{
+			_isNonIncentivizedAdReady = true;
 		}
 
 		private void RunIntervalTimer()
 		{
+			BlockAdsFor(ConfigParams.NonIncentivizedAdIntervalSec);
 		}
 	}
 }

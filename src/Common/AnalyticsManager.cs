@@ -255,6 +255,8 @@ namespace Zalvevex.Common
                 m_EventData.Add("placement_id", placementId);
 
             AddCustomEventData(eventData);
+
+            LogEvent("ad_complete", m_EventData);
         }
 
         /// <summary>
@@ -802,6 +804,16 @@ namespace Zalvevex.Common
         /// <param name="eventData">The event data.</param>
         public void ScreenVisit(string screenName, IDictionary<string, object> eventData = null)
         {
+            m_EventData.Clear();
+
+            // Same required-name rule as LevelComplete: no screen name, no screen_visit.
+            if (string.IsNullOrEmpty(screenName))
+                return;
+
+            m_EventData.Add("screen_name", screenName);
+            AddCustomEventData(eventData);
+
+            LogEvent("screen_visit", m_EventData);
         }
 
         // Engagement and Monetization Events
@@ -1079,6 +1091,8 @@ namespace Zalvevex.Common
         /// </summary>
         public void GameLoaded()
         {
+            // Carries no parameters, like FirstBoot; BootStrapper calls it once the boot is done.
+            LogEvent(CommonEvents.BOOT_DONE);
         }
 
         /// <summary>
@@ -1136,6 +1150,8 @@ namespace Zalvevex.Common
         /// <param name="evt">The evt.</param>
         public void LogEvent(string evt)
         {
+            foreach (var analyticsProvider in analyticProviders)
+                analyticsProvider.LogEvent(evt);
         }
 
         /// <summary>
@@ -1146,6 +1162,8 @@ namespace Zalvevex.Common
         /// <param name="paramValue">The param value.</param>
         public void LogEvent(string evt, string paramKey, string paramValue)
         {
+            foreach (var analyticsProvider in analyticProviders)
+                analyticsProvider.LogEvent(evt, paramKey, paramValue);
         }
 
         /// <summary>
@@ -1156,6 +1174,8 @@ namespace Zalvevex.Common
         /// <param name="paramValue">The param value.</param>
         public void LogEvent(string evt, string paramKey, object paramValue)
         {
+            foreach (var analyticsProvider in analyticProviders)
+                analyticsProvider.LogEvent(evt, paramKey, paramValue);
         }
 
         /// <summary>
@@ -1165,6 +1185,10 @@ namespace Zalvevex.Common
         /// <param name="parameters">The parameters.</param>
         public void LogEvent(string evt, Dictionary<string, object> parameters)
         {
+            // The providers get the shared dictionary itself, so they must use it before the next
+            // event call clears it.
+            foreach (var analyticsProvider in analyticProviders)
+                analyticsProvider.LogEvent(evt, parameters);
         }
 
         /// <summary>
@@ -1179,6 +1203,8 @@ namespace Zalvevex.Common
         /// <param name="signature">The signature.</param>
         public void LogInAppPurchase(string evt, string transId, string productId, double price, string currancyCode, string receipt = null, string signature = null)
         {
+            foreach (var analyticsProvider in analyticProviders)
+                analyticsProvider.LogInAppPurchase(evt, transId, productId, price, currancyCode, receipt, signature);
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 /*
  * The Appodeal ad network as an AdProvider. No ad network is reachable here: the provider
- * supports every ad type but never has an ad ready, and a request logs one line, shows nothing
- * and tells the listeners there are no more ads.
+ * supports every ad type and always has one ready; a request logs one line and shows nothing,
+ * and a video counts as watched at once (the network's completion callback to AdController).
  */
 using UnityEngine;
 
@@ -16,28 +16,29 @@ namespace Zalvevex.Common
 
 		public override bool IsReady(AdType type)
 		{
-			return false;
+			return true;
 		}
 
 		public override void ProvideInterstitial(bool cacheNext = true)
 		{
-			NoAd(AdType.Interstitial);
+			Shown(AdType.Interstitial);
 		}
 
 		public override void ProvideSkipable(bool cacheNext = true)
 		{
-			NoAd(AdType.VideoSkipable);
+			Shown(AdType.VideoSkipable);
+			Manager<AdController>.Instance.NotifyRewardedVideoDone(this, true);
 		}
 
 		public override void ProvideNonSkipable(bool cacheNext = true)
 		{
-			NoAd(AdType.VideoNonSkipable);
+			Shown(AdType.VideoNonSkipable);
+			Manager<AdController>.Instance.NotifyRewardedVideoDone(this, true);
 		}
 
-		private void NoAd(AdType type)
+		private void Shown(AdType type)
 		{
-			Debug.Log("[Appodeal] no " + type + " ad to show");
-			CallNoMoreAds(type);
+			Debug.Log("[Appodeal] " + type + " ad shown (nothing to see here)");
 		}
 	}
 }

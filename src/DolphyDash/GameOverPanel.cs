@@ -397,6 +397,7 @@ namespace Zalvevex.DolphyDash
 
         void ShowDoubleButton()
         {
+            _doublePointsButtonContainer.SetActive(true);
             DoublePointsAppendCallback();
         }
 

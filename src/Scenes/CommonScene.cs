@@ -27,7 +27,11 @@ namespace Zalvevex.Scenes
 				new QualityManager.Entry { cpuCount = 4, cpuFrequency = 1500f, level = QualityManager.QualityLevel.MED },
 				new QualityManager.Entry { cpuCount = 8, cpuFrequency = 2000f, level = QualityManager.QualityLevel.HIGH },
 			};
-			SceneBuilder.Child(root, "Analytics").AddComponent<AnalyticsManager>();
+			var analytics = SceneBuilder.Child(root, "Analytics");
+			analytics.AddComponent<AnalyticsManager>();
+			SceneBuilder.Child(analytics, "UnityAnalytics").AddComponent<UnityAnalyticsProvider>();
+			OnlineServices.Build(root);
+			SceneBuilder.Child(root, "InAppManager").AddComponent<InAppManager>();
 
 			SceneBuilder.Activate(root);
 		}

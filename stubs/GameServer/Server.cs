@@ -7,6 +7,11 @@
 //   score?device=D&score=S        -> {"OperationResult": true}   (the best score is kept)
 //   leaderboard?device=D&count=C  -> {"TopPlayers": [{"Name", "Highscore", "PlaceNo"}...], "PlayerPosition": p,
 //                                     "PlayersCount": c}  (best score first, then the earlier user)
+// env GAME_SERVER_USERS="Name:score,Name2:score2" registers those players (on devices of their own) at the start.
+// It also answers the outside services that the game reaches through WWW (the player points their hosts here):
+//   json.gp                       -> {"geoplugin_countryCode": env GAME_COUNTRY, default "US"}  (geolocation)
+//   config                        -> {"ImageUrl": "<this server>/crosspromo.jpg"}  (the remote config)
+//   crosspromo.jpg                -> a small JPEG image (the cross-promotion advert)
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,6 +42,14 @@ namespace GameServer
         public static Server Start(int port)
         {
             var server = new Server();
+            string users = Environment.GetEnvironmentVariable("GAME_SERVER_USERS");
+            foreach (string entry in (users ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] pair = entry.Split(':');
+                UserEntry user = server.GetOrRegister("seeded-" + server._users.Count);
+                user.Name = pair[0];
+                user.Highscore = pair.Length > 1 ? int.Parse(pair[1]) : 0;
+            }
             server._listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             server._listener.Start();
             server._thread = new Thread(server.Serve) { IsBackground = true, Name = "GameServer" };
@@ -71,11 +84,21 @@ namespace GameServer
         {
             string path = context.Request.Url.AbsolutePath.Trim('/');
             var query = context.Request.QueryString;
+            if (path == "crosspromo.jpg")
+            {
+                Send(context, 200, "image/jpeg", CrossPromoImage);
+                return;
+            }
+
             object reply;
             lock (_lock)
             {
                 UserEntry user = query["device"] != null ? GetOrRegister(query["device"]) : null;
-                if (user == null)
+                if (path == "json.gp")
+                    reply = new Dictionary<string, string> { { "geoplugin_countryCode", Environment.GetEnvironmentVariable("GAME_COUNTRY") ?? "US" } };
+                else if (path == "config")
+                    reply = new { ImageUrl = context.Request.Url.GetLeftPart(UriPartial.Authority) + "/crosspromo.jpg" };
+                else if (user == null)
                     reply = null;
                 else if (path == "login")
                     reply = new { user.Name, user.Highscore, PlaceNo = PlaceOf(user) };
@@ -90,8 +113,20 @@ namespace GameServer
             }
 
             byte[] body = Encoding.UTF8.GetBytes(reply != null ? JsonConvert.SerializeObject(reply) : "not found");
-            context.Response.StatusCode = reply != null ? 200 : 404;
-            context.Response.ContentType = reply != null ? "application/json" : "text/plain";
+            Send(context, reply != null ? 200 : 404, reply != null ? "application/json" : "text/plain", body);
+        }
+
+        // A JPEG header of a 64x32 image: start, baseline frame (8-bit, height, width, 3 components), end.
+        private static readonly byte[] CrossPromoImage =
+        {
+            0xFF, 0xD8, 0xFF, 0xC0, 0x00, 0x11, 0x08, 0x00, 0x20, 0x00, 0x40,
+            0x03, 0x01, 0x22, 0x00, 0x02, 0x11, 0x01, 0x03, 0x11, 0x01, 0xFF, 0xD9
+        };
+
+        private static void Send(HttpListenerContext context, int status, string type, byte[] body)
+        {
+            context.Response.StatusCode = status;
+            context.Response.ContentType = type;
             context.Response.ContentLength64 = body.Length;
             context.Response.OutputStream.Write(body, 0, body.Length);
             context.Response.Close();

@@ -46,7 +46,11 @@ namespace UnityEngine
 
         public static void Quit() { QuitRequested = true; }
 
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+        // env GAME_OFFLINE=1: no network (WWW requests fail too).
+        public static NetworkReachability internetReachability
+        {
+            get { return Environment.GetEnvironmentVariable("GAME_OFFLINE") == "1" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; }
+        }
     }
 
     public enum NetworkReachability

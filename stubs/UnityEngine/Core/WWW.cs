@@ -1,5 +1,8 @@
 // Stand-in for UnityEngine.WWW: a real HTTP GET with HttpClient, run in the background; a coroutine waits on it
 // (CustomYieldInstruction) until isDone.
+// Settings: GAME_HTTP_HOSTS="host=http://base/,host2=..." sends a request for an outside host to that local base
+// address instead (path and query kept), so a stand-in server can answer the services the game names as
+// constants; GAME_OFFLINE=1 makes every request fail at once, as without a network (see Application).
 using System;
 using System.Net.Http;
 using System.Text;
@@ -19,7 +22,29 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
-            m_Request = Task.Run(() => Fetch(url));
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                m_Error = "Cannot resolve destination host";
+                m_Request = Task.CompletedTask;
+                return;
+            }
+            string address = Redirect(url);
+            m_Request = Task.Run(() => Fetch(address));
+        }
+
+        private static string Redirect(string url)
+        {
+            string hosts = Environment.GetEnvironmentVariable("GAME_HTTP_HOSTS");
+            Uri uri;
+            if (string.IsNullOrEmpty(hosts) || !Uri.TryCreate(url, UriKind.Absolute, out uri))
+                return url;
+            foreach (string entry in hosts.Split(','))
+            {
+                string[] pair = entry.Split(new[] { '=' }, 2);
+                if (pair.Length == 2 && string.Equals(pair[0].Trim(), uri.Host, StringComparison.OrdinalIgnoreCase))
+                    return pair[1].Trim().TrimEnd('/') + uri.PathAndQuery;
+            }
+            return url;
         }
 
         private async Task Fetch(string address)

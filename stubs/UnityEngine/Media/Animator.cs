@@ -1,5 +1,8 @@
 // Stand-in for UnityEngine's Animator: a plain state holder (no animation is evaluated). It keeps the
 // parameters set by name hash, the state last played and the playback speed.
+// Non-Unity hook: the clips (and their animation events) are art and absent, so the static StatePlayed is called
+// with the animator and the hash whenever the code plays a state: Play, SetTrigger, or SetBool turning a bool on.
+// The scene code keeps the table of which events a state raises.
 using System;
 using System.Collections.Generic;
 
@@ -11,6 +14,8 @@ namespace UnityEngine
         [NonSerialized] private readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
         [NonSerialized] private readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
         [NonSerialized] private readonly HashSet<int> m_Triggers = new HashSet<int>();
+
+        public static Action<Animator, int> StatePlayed;
 
         [SerializeField] private float m_Speed = 1f;
         [NonSerialized] private int m_StateHash;
@@ -44,15 +49,22 @@ namespace UnityEngine
         {
             m_StateHash = stateNameHash;
             m_NormalizedTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
+            StatePlayed?.Invoke(this, stateNameHash);
         }
 
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
-        public void SetTrigger(int id) { m_Triggers.Add(id); }
+        public void SetTrigger(int id) { m_Triggers.Add(id); StatePlayed?.Invoke(this, id); }
         public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
         public void ResetTrigger(int id) { m_Triggers.Remove(id); }
 
         public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
-        public void SetBool(int id, bool value) { m_Bools[id] = value; }
+        public void SetBool(int id, bool value)
+        {
+            bool was = GetBool(id);
+            m_Bools[id] = value;
+            if (value && !was)
+                StatePlayed?.Invoke(this, id);
+        }
         public bool GetBool(string name) { return GetBool(StringToHash(name)); }
         public bool GetBool(int id) { return m_Triggers.Contains(id) || (m_Bools.TryGetValue(id, out bool v) && v); }
 

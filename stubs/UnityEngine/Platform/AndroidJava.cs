@@ -1,7 +1,8 @@
 // Stand-ins for UnityEngine's AndroidJavaObject and AndroidJavaClass. There is no Java side: calls are
 // logged, except the game's helper class "edu.Ka": "toast" logs the text, and
 // showKds("video", n, "Object,Method,adId") shows no ad and, as the Java side would after a watched video,
-// calls Method(adId) on the GameObject named Object through SendMessage.
+// calls Method(adId) on the GameObject named Object through SendMessage. Setting: GAME_AD_FAIL=1 makes every
+// video fail to load, as the Java side reports it: Method("adfail") instead.
 using System;
 using System.Globalization;
 
@@ -45,7 +46,8 @@ namespace UnityEngine
                 Debug.Log("edu.Ka.showKds: no GameObject named " + parts[0]);
                 return;
             }
-            receiver.SendMessage(parts[1], parts.Length > 2 ? parts[2] : "");
+            string adId = Environment.GetEnvironmentVariable("GAME_AD_FAIL") == "1" ? "adfail" : (parts.Length > 2 ? parts[2] : "");
+            receiver.SendMessage(parts[1], adId);
         }
 
         private static string Join(object[] args)

@@ -1,0 +1,153 @@
+// The menus and the run's screens through the player: boot into the main menu (J1), the back
+// button (J59), the settings kept across a restart (J54, J55, J56), tips and info (J58), a run
+// started through the booster screen (J5), pause (J19), continue (J18), the game-over screen
+// (J21, J22) and the game-end bookkeeping (J24). A run without input ends on the obstacles.
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MenuJobTests
+    {
+        /// <summary>
+        /// What the last `screen` command printed.
+        /// </summary>
+        static string LastScreen(string output)
+        {
+            int start = output.LastIndexOf("UI\n  Panels");
+            return start < 0 ? "" : output.Substring(start);
+        }
+
+        static bool IsOn(string prefs, string key, int value)
+        {
+            return Regex.IsMatch(prefs, "\"" + key + "\": \\{\\s*\"t\": \"int\",\\s*\"v\": " + value);
+        }
+
+        static readonly string[] StartRun = { "wait 4", "click PlayButton", "wait 0.5", "click StartRunButton" };
+
+        /// <summary>
+        /// The run's commands, then `click button` once a second until the run has long ended.
+        /// </summary>
+        static string[] RunAndKeepClicking(string button, params string[] after)
+        {
+            var clicks = Enumerable.Repeat(new[] { "wait 1", "click " + button }, 150).SelectMany(step => step);
+            return StartRun.Concat(clicks).Concat(after).Append("quit").ToArray();
+        }
+
+        static int Count(string text, string part)
+        {
+            return (text.Length - text.Replace(part, "").Length) / part.Length;
+        }
+
+        [Fact]
+        public void BootOpensTheMainMenuAlone()
+        {
+            var output = new PlayerProcess().Run("wait 4", "screen", "quit");
+
+            var screen = LastScreen(output);
+            Assert.Contains("    MainMenu\n      PlayButton [button]\n        Label \"PLAY\"", screen);
+            Assert.DoesNotContain("BoosterScreen", screen);
+            Assert.DoesNotContain("GameOver", screen);
+        }
+
+        [Fact]
+        public void BackButtonClosesTheSettingsAndDoesNothingOnTheMainMenu()
+        {
+            var output = new PlayerProcess().Run("wait 4", "click SettingsButton", "wait 0.2", "key Escape", "wait 0.2",
+                "key Escape", "wait 0.2", "screen", "quit");
+
+            var screen = LastScreen(output);
+            Assert.Contains("MainMenu", screen);
+            Assert.DoesNotContain("Settings\n", screen);
+        }
+
+        [Fact]
+        public void SettingsAreKeptAcrossARestart()
+        {
+            var player = new PlayerProcess();
+            player.Run("wait 4", "click SettingsButton", "wait 0.2",
+                "click SfxToggle", "click MusicToggle", "click MusicToggle", "click LowPowerToggle",
+                "click PolishButton", "click PolishButton", "wait 1.5", "quit");
+
+            Assert.True(IsOn(player.Prefs, "tbs.sfx.enabled", 0));
+            Assert.True(IsOn(player.Prefs, "tbs.music.enabled", 1));
+            Assert.True(IsOn(player.Prefs, "tbs.dolphydash.lowquality", 1));
+            Assert.Contains("\"Polish\"", player.Prefs);
+
+            var screen = LastScreen(player.Run("wait 4", "click SettingsButton", "wait 0.2", "screen", "quit"));
+            Assert.Contains("SfxToggle [on]", screen);
+            Assert.Contains("MusicToggle [off]", screen);
+            Assert.Contains("LowPowerToggle [on]", screen);
+            Assert.Contains("PolishButton [button]\n        Label \"Polish\"\n        Selected", screen);
+            Assert.Contains("Label \"GRAJ\"", screen);
+        }
+
+        [Fact]
+        public void TipsCycleAndClose()
+        {
+            var output = new PlayerProcess().Run("wait 4", "click TipButton", "screen", "click TipButton", "screen",
+                "click CloseTipButton", "screen", "quit");
+
+            Assert.Contains("TipText \"Tap the left half of the screen to swim up and jump.\"", output);
+            Assert.Contains("TipText \"Tap the right half", output);
+            Assert.DoesNotContain("TipPanel", LastScreen(output));
+        }
+    
+        [Fact]
+        public void RunStartsThroughTheBoosterScreen()
+        {
+            var output = new PlayerProcess().Run(StartRun.Concat(new[] { "wait 1", "screen", "quit" }).ToArray());
+
+            Assert.Contains("[Run] started at 0 m", output);
+            var screen = LastScreen(output);
+            Assert.Contains("    Ingame\n", screen);
+            Assert.Contains("      Lifes\n        LifeIcon(Clone)\n        LifeIcon(Clone)\n        LifeIcon(Clone)\n", screen);
+            Assert.DoesNotContain("BoosterScreen", screen);
+        }
+
+        [Fact]
+        public void PauseStopsTheRunQuitEndsItAndTheTallyCanBeSkipped()
+        {
+            var output = new PlayerProcess().Run(StartRun.Concat(new[] { "wait 3", "click PauseButton", "wait 200", "screen",
+                "key Escape", "wait 2", "click PauseButton", "wait 1", "click QuitButton", "wait 0.1", "click SkipButton",
+                "screen", "click PlayAgainButton", "wait 0.5", "screen", "quit" }).ToArray());
+
+            Assert.Matches(@"time stopped at (\d+) m\n(.|\n)*    Pause\n(.|\n)*normal time at \1 m\n(.|\n)*time stopped", output);
+            Assert.DoesNotContain("[Run] died", output);
+            var distance = Regex.Match(output, @"ended at (\d+) m").Groups[1].Value;
+            Assert.Matches("    GameOver\n(.|\n)*Total \"" + distance + "\"\n(.|\n)*PlayAgainButton", output);
+            Assert.Contains("    BoosterScreen\n", LastScreen(output));
+        }
+
+        [Fact]
+        public void WatchingTheVideoContinuesTheRunOnce()
+        {
+            var output = new PlayerProcess().Run(RunAndKeepClicking("WatchVideoButton", "screen"));
+
+            Assert.Equal(149, Count(output, "no active WatchVideoButton"));
+            Assert.Contains("edu.Ka.showKds(video, 5, ContinueManager,VideoCallBack,adID)", output);
+            var deaths = Regex.Matches(output, @"died at (\d+) m").Select(m => int.Parse(m.Groups[1].Value)).ToList();
+            Assert.Equal(2, deaths.Count);
+            Assert.True(deaths[1] > deaths[0]);
+            Assert.Contains("    GameOver\n", LastScreen(output));
+        }
+
+        [Fact]
+        public void RefusingTheContinueEndsTheRunWithTheTally()
+        {
+            var player = new PlayerProcess();
+            var output = player.Run(RunAndKeepClicking("NoThanksButton", "screen"));
+
+            Assert.Equal(149, Count(output, "no active NoThanksButton"));
+            Assert.Equal(1, Count(output, "[Run] died"));
+            var distance = Regex.Match(output, @"ended at (\d+) m").Groups[1].Value;
+            var screen = LastScreen(output);
+            Assert.Contains("Distance \"" + distance + "m\"", screen);
+            Assert.Contains("Total \"" + distance + "\"", screen);
+            Assert.Contains("PlayAgainButton [button]", screen);
+            Assert.DoesNotContain("SkipButton", screen);
+            Assert.Contains("\"total_distance\": {\n    \"t\": \"int\",\n    \"v\": " + distance, player.Prefs);
+        }
+    }
+}
