@@ -15,9 +15,12 @@ public static class Program
         // The game's endpoints data points at this port; GAME_SERVER moves both to another address.
         var address = new Uri(Environment.GetEnvironmentVariable("GAME_SERVER") ?? "http://127.0.0.1:47321/");
         var server = GameServer.Server.Start(address.Port);
-        // The outside services that the game names as constants (geolocation) are answered by the same server.
+        // The outside services that the game names (geolocation, the remote config) are answered by the same server.
         if (Environment.GetEnvironmentVariable("GAME_HTTP_HOSTS") == null)
-            Environment.SetEnvironmentVariable("GAME_HTTP_HOSTS", "www.geoplugin.net=" + address.GetLeftPart(UriPartial.Authority));
+        {
+            var local = address.GetLeftPart(UriPartial.Authority);
+            Environment.SetEnvironmentVariable("GAME_HTTP_HOSTS", "www.geoplugin.net=" + local + ",abconfig.example=" + local);
+        }
         Zalvevex.Scenes.SceneList.Register();
         SceneManager.LoadScene(Zalvevex.Scenes.SceneList.Boot);
 

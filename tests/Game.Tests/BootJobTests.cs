@@ -17,9 +17,11 @@ namespace Game.Tests
             Assert.Contains("LoadingProgressBar [fill 1]", output);
             Assert.Matches(@"BlackScreen \[alpha 0\.\d+\]", output);
             Assert.Contains("tbs.firstrun.bootdone", player.Prefs);
+            Assert.Contains("Analytics: CustomEvent first_boot", output);
 
             var second = player.Run("wait 4", "screen", "quit");
             Assert.DoesNotContain("BootStrapper", second);
+            Assert.DoesNotContain("first_boot", second);
             Assert.DoesNotContain("Error", second);
         }
     }

@@ -1,7 +1,8 @@
 // The menus and the run's screens through the player: boot into the main menu (J1), the back
 // button (J59), the settings kept across a restart (J54, J55, J56), tips and info (J58), a run
 // started through the booster screen (J5), pause (J19), continue (J18), the game-over screen
-// (J21, J22) and the game-end bookkeeping (J24). A run without input ends on the obstacles.
+// (J21, J22: the rule that few coins cannot be doubled) and the game-end bookkeeping (J24). A run
+// without input ends on the obstacles.
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -147,6 +148,9 @@ namespace Game.Tests
             Assert.Contains("Total \"" + distance + "\"", screen);
             Assert.Contains("PlayAgainButton [button]", screen);
             Assert.DoesNotContain("SkipButton", screen);
+            // A few coins only: the double-by-video button stays hidden.
+            Assert.DoesNotContain("DoubleCoinsButton", screen);
+            Assert.Contains("\"tbs.user.highscore\": {\n    \"t\": \"int\",\n    \"v\": " + distance, player.Prefs);
             Assert.Contains("\"total_distance\": {\n    \"t\": \"int\",\n    \"v\": " + distance, player.Prefs);
         }
     }

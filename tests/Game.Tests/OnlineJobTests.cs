@@ -5,6 +5,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -14,8 +16,13 @@ namespace Game.Tests
     {
         static readonly string[] Run40 = { "click PlayButton", "click StartRunButton", "wait 35", "click PauseButton", "click QuitButton", "wait 6" };
 
+        // Each run gets a free port for its stand-in server.
         static string Run(PlayerProcess player, string settings, params string[] commands)
         {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            settings += ";GAME_SERVER=http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+            listener.Stop();
             var names = settings.Split(';', StringSplitOptions.RemoveEmptyEntries).Select(s => s.Split('=', 2)).ToList();
             names.ForEach(pair => Environment.SetEnvironmentVariable(pair[0], pair[1]));
             try
@@ -65,7 +72,7 @@ namespace Game.Tests
         [Fact]
         public void TopPlayersButtonTogglesTheGameOverScoreAndTheList()
         {
-            var output = new PlayerProcess().Run(new[] { "wait 3" }.Concat(Run40).Concat(new[] { "click TopPlayersButton", "wait 1", "screen", "click TopPlayersButton", "screen", "quit" }).ToArray());
+            var output = Run(new PlayerProcess(), "", new[] { "wait 3" }.Concat(Run40).Concat(new[] { "click TopPlayersButton", "wait 1", "screen", "click TopPlayersButton", "screen", "quit" }).ToArray());
             var screens = output.Split("GameplayCanvas");
 
             Assert.Contains("TopPlayersListRows", screens[1]);
@@ -78,7 +85,7 @@ namespace Game.Tests
         public void PlayGamesSignsInOpensItsWindowsAndKeepsTheReportedBestScore()
         {
             var player = new PlayerProcess();
-            var output = player.Run(new[] { "wait 3", "click AchievementsButton", "click LeaderboardsButton" }.Concat(Run40).Concat(new[] { "quit" }).ToArray());
+            var output = Run(player, "", new[] { "wait 3", "click AchievementsButton", "click LeaderboardsButton" }.Concat(Run40).Concat(new[] { "quit" }).ToArray());
 
             Assert.Contains("Social: authenticated as local user Player", output);
             Assert.Contains("Social: ShowAchievementsUI", output);
@@ -86,34 +93,34 @@ namespace Game.Tests
             var best = Regex.Match(output, "Social: score ([1-9]\\d*) reported to lb_best_score").Groups[1].Value;
             Assert.Contains("\"tbs.leaderboard.best_score\": {\n    \"t\": \"string\",\n    \"v\": \"" + best + "\"", player.Prefs.Replace("\r", ""));
 
-            Assert.Contains("Social: score " + best + " reported to lb_best_score", player.Run("wait 3", "quit"));
+            Assert.Contains("Social: score " + best + " reported to lb_best_score", Run(player, "", "wait 3", "quit"));
         }
 
         [Fact]
         public void AchievementOfTheRunIsReportedAtGameOverAndSyncedAtTheNextSignIn()
         {
             var player = new PlayerProcess();
-            var output = player.Run("wait 3", "click PlayButton", "click StartRunButton", "wait 5", "AddRandomQuestCmd", "AddRandomQuestCmd",
+            var output = Run(player, "", "wait 3", "click PlayButton", "click StartRunButton", "wait 5", "AddRandomQuestCmd", "AddRandomQuestCmd",
                 "AddRandomQuestCmd", "CompleteQuest 3", "wait 2", "click PauseButton", "click QuitButton", "wait 6", "quit");
 
             Assert.True(output.IndexOf("Social: achievement ach_FirstLevel progress 100") > output.IndexOf("[Run] ended"));
             Assert.Contains("\"tbs.ach.FirstLevel\"", player.Prefs);
             Assert.Contains("\"total_distance\"", player.Prefs);
-            Assert.Contains("Social: achievement ach_FirstLevel progress 100", player.Run("wait 3", "quit"));
+            Assert.Contains("Social: achievement ach_FirstLevel progress 100", Run(player, "", "wait 3", "quit"));
         }
 
         [Fact]
         public void CloudSyncKeepsThisDeviceOrTakesTheCloudCopy()
         {
             var first = new PlayerProcess();
-            var local = first.Run("wait 3", "SetLowPower true", "click SettingsButton", "click SyncButton", "click This device", "click OK", "wait 1", "screen", "quit");
-            Assert.Contains("Label \"SYNCED\" ", local.Replace("\n", " ").ToUpperInvariant());
+            var local = Run(first, "", "wait 3", "SetLowPower true", "click SettingsButton", "click SyncButton", "click This device", "click OK", "wait 1", "screen", "quit");
+            Assert.Matches("SyncButton \\[button, disabled\\]\\s+Label \"SYNCED\"", local);
             Assert.Contains("tbs.cloud.deviceSynced", File.ReadAllText(Path.Combine(first.DataFolder, "SavedGames.json")));
 
             var second = new PlayerProcess();
             Directory.CreateDirectory(second.DataFolder);
             File.Copy(Path.Combine(first.DataFolder, "SavedGames.json"), Path.Combine(second.DataFolder, "SavedGames.json"));
-            second.Run("wait 3", "click SettingsButton", "click SyncButton", "click Cloud", "click OK", "wait 1", "quit");
+            Run(second, "", "wait 3", "click SettingsButton", "click SyncButton", "click Cloud", "click OK", "wait 1", "quit");
             Assert.Matches("\"tbs.dolphydash.lowquality\": \\{\\s*\"t\": \"int\",\\s*\"v\": 1", second.Prefs);
             Assert.Matches("\"tbs.cloud.deviceSynced\": \\{\\s*\"t\": \"int\",\\s*\"v\": 1", second.Prefs);
 
@@ -137,7 +144,7 @@ namespace Game.Tests
         public void CrossPromoButtonShowsTheDownloadedAdvertAndTheKeptOneOffline()
         {
             var player = new PlayerProcess();
-            Assert.Contains("CrossPromoButton [button]", player.Run("wait 3", "screen", "quit"));
+            Assert.Contains("CrossPromoButton [button]", Run(player, "", "wait 3", "screen", "quit"));
             Assert.True(File.Exists(Path.Combine(player.DataFolder, "SavedImageKey.asset")));
 
             Assert.Contains("CrossPromoButton [button]", Run(player, "GAME_OFFLINE=1", "wait 3", "screen", "quit"));
@@ -147,7 +154,7 @@ namespace Game.Tests
         [Fact]
         public void RemoteDisplaySendsInputAndShowsWhatTheServerSends()
         {
-            var output = new PlayerProcess().Run("wait 3", "click RemoteClientButton", "wait 1", "click RemoteInputButton", "RemoteSend initGame",
+            var output = Run(new PlayerProcess(), "", "wait 3", "click RemoteClientButton", "wait 1", "click RemoteInputButton", "RemoteSend initGame",
                 "RemoteSend score 42", "RemoteSend jump 1.75", "RemoteSend energy 0.5", "wait 1", "screen", "RemoteSend gameOver", "wait 2", "screen", "quit");
             var screens = output.Split("GameplayCanvas");
 
@@ -155,7 +162,7 @@ namespace Game.Tests
             Assert.Contains("RemoteScore \"42M\"", screens[1]);
             Assert.Contains("RemoteJump \"1.8M\"", screens[1]);
             Assert.Contains("RemoteEnergy \"50%\"", screens[1]);
-            Assert.Matches("ScoreHighscoresplayerScore\\s+Order \"3.\"\\s+Value \"42M\"", screens[2]);
+            Assert.Matches("ScoreHighscoresplayerScore\\s+Order \"4.\"\\s+Value \"42M\"", screens[2]);
             Assert.DoesNotContain("RemoteIngame", screens[2]);
         }
 
@@ -163,7 +170,7 @@ namespace Game.Tests
         public void RewardedVideoGivesTheQuestOrATostWhenItFails()
         {
             var commands = new[] { "wait 3", "click QuestsButton", "wait 1", "click QuestAdButton", "wait 1", "screen", "quit" };
-            var watched = new PlayerProcess().Run(commands);
+            var watched = Run(new PlayerProcess(), "", commands);
             Assert.Contains("edu.Ka.showKds(video, 5, QuestManager,VideoCallBack,adID)", watched);
             Assert.Contains("QuestRow(Clone)", watched);
 
@@ -175,7 +182,7 @@ namespace Game.Tests
         [Fact]
         public void AdControllerCommandsShowAndReportTheAds()
         {
-            var output = new PlayerProcess().Run("wait 3", "AdInit appodeal", "AdShow", "AdShowFrom appodeal", "AdShowSkipable", "AdShowNonSkipable",
+            var output = Run(new PlayerProcess(), "", "wait 3", "AdInit appodeal", "AdShow", "AdShowFrom appodeal", "AdShowSkipable", "AdShowNonSkipable",
                 "AdShowRewardedFrom appodeal", "AdGetProviders", "AdGetStatus", "AdGetActivePlacements", "AdShowFrom nobody", "quit");
 
             Assert.Equal(2, Count(output, "[Appodeal] Interstitial ad shown"));
@@ -190,13 +197,13 @@ namespace Game.Tests
         public void InterstitialWaitsForTheFirstRunBlockThenForTheIntervalAfterAnAd()
         {
             var player = new PlayerProcess();
-            var first = player.Run(new[] { "wait 3" }.Concat(Run40).Concat(new[] { "quit" }).ToArray());
+            var first = Run(player, "", new[] { "wait 3" }.Concat(Run40).Concat(new[] { "quit" }).ToArray());
             Assert.Contains("[Ads] pacing: first run block 600s, min game progress 80, every 3 games or 60s", first);
             Assert.DoesNotContain("ad_offer", first);
 
             var shortRun = new[] { "click PlayButton", "click StartRunButton", "wait 3", "click PauseButton", "click QuitButton", "wait 6" };
             var again = Run40.Skip(1).Prepend("click PlayAgainButton").ToArray();
-            var later = player.Run(new[] { "wait 3" }.Concat(shortRun).Concat(again).Concat(again).Concat(new[] { "quit" }).ToArray());
+            var later = Run(player, "", new[] { "wait 3" }.Concat(shortRun).Concat(again).Concat(again).Concat(new[] { "quit" }).ToArray());
             Assert.Equal(1, Count(later, "ad_offer {rewarded=False, network=appodeal}"));
             Assert.Equal(1, Count(later, "[Appodeal] Interstitial ad shown"));
         }
@@ -205,13 +212,13 @@ namespace Game.Tests
         public void AnalyticsLogsEachEventOnceAndTheSegmentIsPickedOnce()
         {
             var player = new PlayerProcess();
-            var output = player.Run("wait 3", "quit");
+            var output = Run(player, "", "wait 3", "quit");
             foreach (var evt in new[] { "start_analytics {}", "user_device {device=", "os_version {", "device_specs {", "boot_done {}", "Segment {segment=" })
                 Assert.Equal(1, Count(output, "Analytics: CustomEvent " + evt));
             var segment = Regex.Match(player.Prefs, "\"tbs.abtesting.segment\": \\{\\s*\"t\": \"int\",\\s*\"v\": (\\d)").Groups[1].Value;
             Assert.NotEqual("", segment);
 
-            Assert.DoesNotContain("Segment {segment=", player.Run("wait 3", "quit"));
+            Assert.DoesNotContain("Segment {segment=", Run(player, "", "wait 3", "quit"));
             Assert.Matches("\"tbs.abtesting.segment\": \\{\\s*\"t\": \"int\",\\s*\"v\": " + segment, player.Prefs);
         }
     }

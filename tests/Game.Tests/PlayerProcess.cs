@@ -1,5 +1,6 @@
 // Runs the game's start (player.dll) as a child process with its own data folder and seed,
-// types commands into it and keeps what it prints and the PlayerPrefs it saved.
+// and its own game-server port, types commands into it and keeps what it prints and the
+// PlayerPrefs it saved.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -25,6 +26,11 @@ namespace Game.Tests
             };
             start.Environment["GAME_DATA"] = DataFolder;
             start.Environment["GAME_SEED"] = "1";
+            // A free port for the player's stand-in game server, so that runs never share one.
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            start.Environment["GAME_SERVER"] = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
             using (var process = Process.Start(start))
             {
                 var errors = process.StandardError.ReadToEndAsync();

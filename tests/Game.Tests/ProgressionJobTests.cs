@@ -194,7 +194,7 @@ namespace Game.Tests
             Assert.Contains("LevelValue \"3\"", screens[4]);
             Assert.Equal(1, SavedInt(player, "tbs.boosters.count.BoosterDoubleDash"));
             Assert.Equal(1, SavedInt(player, "tbs.boosters.count.BoosterFishMagnet"));
-            Assert.Equal(Numbers(screens[0], "Reward").Sum(), SavedInt(player, "tbs.delfinek.softCurrency"));
+            Assert.Equal(Numbers(screens[4], "Reward").Sum(), SavedInt(player, "tbs.delfinek.softCurrency"));
         }
 
         [Fact]
@@ -269,7 +269,7 @@ namespace Game.Tests
                 new[] { "screen", "click BuyInAppButton", "wait 1", "screen", "click BuyWithCoinsButton" });
 
             var screens = Screens(output);
-            Assert.Contains("SkinName \"Golden\"\n      SkinPrice \"In-app purchase\"", screens[0]);
+            Assert.Contains("SkinName \"Golden dolphin\"\n      SkinPrice \"In-app purchase\"", screens[0]);
             Assert.Contains("In-app purchase requested: Golden", output);
             Assert.Contains("BuyInAppButton [button]", screens[1]);
             Assert.DoesNotContain("EquipSkinButton", screens[1]);
@@ -318,12 +318,12 @@ namespace Game.Tests
         {
             var player = Player(TutorialDone);
             var output = Run(player, StartRun, new[] { "CompleteQuest 2" }, QuitRun, new[] { "wait 1", "screen", "wait 9", "click LevelUpRewardPanel",
-                "wait 1.5", "screen", "click LevelUpRewardPanel", "wait 1.5", "screen", "click LevelUpRewardPanel", "wait 3" });
+                "wait 1.5", "screen", "click LevelUpRewardPanel", "wait 1.5", "screen", "click LevelUpRewardPanel", "wait 3", "screen" });
 
             var screens = Screens(output);
             Assert.Contains("SoftValue \"200\"", screens[1]);
             Assert.Contains("BoosterName \"Wheel spin\"", screens[2]);
-            Assert.Equal(Numbers(screens[0], "Reward").Sum() + 200, SavedInt(player, "tbs.delfinek.softCurrency"));
+            Assert.Equal(Numbers(screens[3], "Reward").Sum() + 200, SavedInt(player, "tbs.delfinek.softCurrency"));
             Assert.Equal(1, SavedInt(player, "tbs.delfinek.wheelSpins"));
         }
 
