@@ -1,6 +1,7 @@
 /*
  * The game's in-app products (Resources/Config/InAppProducts): GetByProductId gives the product
  * with that store id, whose name is the item it buys; an unknown id gives a product with no name.
+ * GetByName gives the product that buys an item, for the shop's purchase requests.
  */
 using System.Collections.Generic;
 using Stores;
@@ -35,6 +36,11 @@ namespace Zalvevex.DolphyDash
 					return product;
 			}
 			return new StoreProduct { productId = productId, name = "" };
+		}
+
+		public StoreProduct GetByName(string name)
+		{
+			return _products.products.Find(product => product.name == name);
 		}
 	}
 }

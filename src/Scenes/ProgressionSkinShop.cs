@@ -6,6 +6,7 @@
  */
 using System;
 using TMPro;
+using Stores;
 using UnityEngine;
 using UnityEngine.UI;
 using Zalvevex.Common;
@@ -76,7 +77,7 @@ namespace Zalvevex.Scenes
 		private void BuyInApp()
 		{
 			// The purchase is granted only when the store reports it paid (InAppManager.OnPurchase).
-			Debug.Log("In-app purchase requested: " + _selected.Name);
+			Store.Purchase(Manager<DolphyInAppHandler>.Instance.GetByName(_selected.Name.ToString()).productId);
 			Refresh();
 		}
 

@@ -1,6 +1,6 @@
 // Stand-in for the app store's billing: it would report each paid purchase by its product id
-// through PurchaseCompleted. No payment can be made here, so every purchase stays unpaid and the
-// event is never raised.
+// through PurchaseCompleted. No payment can be made here: Purchase answers every request unpaid,
+// so the event is never raised.
 using System;
 
 namespace Stores
@@ -8,5 +8,10 @@ namespace Stores
     public static class Store
     {
         public static event Action<string> PurchaseCompleted = delegate { };
+
+        public static void Purchase(string productId)
+        {
+            UnityEngine.Debug.Log("Store: purchase of " + productId + " not paid");
+        }
     }
 }

@@ -205,7 +205,7 @@ namespace Game.Tests
 
             var screens = Screens(output);
             Assert.Contains("CurrentLevel \"1\"", screens[0]);
-            Assert.Equal(new[] { 2, 3, 4, 5, 6, 8, 10 }, Numbers(screens[0], " Level"));
+            Assert.Equal(new[] { 2, 3, 4, 5, 6, 7, 8, 9, 10 }, Numbers(screens[0], " Level"));
             Assert.Matches("Level \"2\"\n\\s+Rewards\n\\s+RewardIcon\\(Clone\\)\n\\s+Amount \"200\"", screens[0]);
             Assert.Matches("Level \"5\"\n(.*\n){5}\\s+SkinIcons\n\\s+SkinIcon\\(Clone\\)", screens[0]);
             Assert.Contains("CurrentLevel \"5\"", screens[1]);
@@ -270,7 +270,7 @@ namespace Game.Tests
 
             var screens = Screens(output);
             Assert.Contains("SkinName \"Golden dolphin\"\n      SkinPrice \"In-app purchase\"", screens[0]);
-            Assert.Contains("In-app purchase requested: Golden", output);
+            Assert.Contains("Store: purchase of skin_golden not paid", output);
             Assert.Contains("BuyInAppButton [button]", screens[1]);
             Assert.DoesNotContain("EquipSkinButton", screens[1]);
             Assert.Contains("Error: no active BuyWithCoinsButton", output);
