@@ -21,6 +21,7 @@ public static class Program
             var local = address.GetLeftPart(UriPartial.Authority);
             Environment.SetEnvironmentVariable("GAME_HTTP_HOSTS", "www.geoplugin.net=" + local + ",abconfig.example=" + local);
         }
+        UnityEngine.Object.DontDestroyOnLoad(new GameObject("RunPrinter").AddComponent<RunPrinter>().gameObject);
         Zalvevex.Scenes.SceneList.Register();
         SceneManager.LoadScene(Zalvevex.Scenes.SceneList.Boot);
 

@@ -57,7 +57,6 @@ namespace Zalvevex.Scenes
 			BuildCamera(root);
 			BuildTerrain(root);
 			BuildCanvas(root);
-			root.AddComponent<RunLog>();
 			var currencyAnimation = BuildCurrencyAnimation(root);
 
 			SceneBuilder.Activate(root);
@@ -251,57 +250,6 @@ namespace Zalvevex.Scenes
 			prefab.AddComponent<Image>();
 			prefab.AddComponent<CurrencyAnimationParticle>()._currencyType = type;
 			return prefab;
-		}
-
-		/// <summary>
-		/// Prints the run's moments as they happen, one line each, as a developer build's console
-		/// would: what the player sees in the world and cannot read off the canvas.
-		/// </summary>
-		private class RunLog : MonoBehaviour
-		{
-			private static readonly string[] TimeNames = { "time stopped", "slow motion", "normal time" };
-			private int _time = 2;
-
-			private void Awake()
-			{
-				GameMaster.GameStarted.Add(() => Log("started"));
-				GameMaster.GameEnded.Add(() => Log("ended"));
-				ObjectManager.ObjectsRemoved.Add(() => Log("world cleared"));
-				ObjectManager.ObstacleSpawned.Add(o => Log("obstacle " + o.GetComponent<SceneObject>().objectID + " ahead"));
-				PlayerMovementComponent.JumpStarted.Add(() => Log("jump"));
-				PlayerMovementComponent.JumpPeak.Add(height => Log("jump peak " + height));
-				PlayerMovementComponent.JumpEnded.Add(() => Log("landed"));
-				DashManager.DashStarted.Add(() => Log("dash"));
-				DashManager.HeadStartUsed.Add(() => Log("head start"));
-				DashManager.HeadStartEnded.Add(() => Log("head start over"));
-				PlayerCollisionComponent.ObjectDashed.Add(o => Log("dashed " + o.objectID));
-				PlayerHealthComponent.LifeLost.Add(() => Log("life lost, lives " + Manager<PlayerHealthComponent>.Instance.LifesCount));
-				PlayerHealthComponent.Died.Add(() => Log("died"));
-				PlayerScoreComponent.FishTakenChanged.Add(fish => { if (fish > 0) Log("fish " + fish); });
-				CoinSet.Collected.Add(() => Log("coin set"));
-				GoldRushManager.ShardCollected.Add(p => Log("shard " + Manager<GoldRushManager>.Instance.CurrentShard));
-				GoldRushManager.GoldRushStarted.Add(() => Log("gold rush"));
-				GoldRushManager.GoldRushEnded.Add(() => Log("gold rush over"));
-				ObjectManager.SharkAttackStarted.Add(() => Log("shark attack"));
-				ObjectManager.SharkAttackEnded.Add(() => Log("shark attack survived"));
-				NearMiss.NearMissed.Add(o => Log("near miss " + o.objectID));
-				JumpOver.JumpedOver.Add(o => Log("jumped over " + o.objectID));
-				DolphinAnimationEvents.SomersaultDone.Add(() => Log("somersault"));
-				TutorialManager.TutorialEvent.Add(e => Log("tutorial " + e));
-				TutorialManager.SequenceFinished.Add(e => Log("tutorial done " + e));
-			}
-
-			private void Update()
-			{
-				int time = Time.timeScale <= 0f ? 0 : Time.timeScale < 0.5f ? 1 : Time.timeScale >= 1f ? 2 : _time;
-				if (time != _time)
-					Log(TimeNames[_time = time]);
-			}
-
-			private static void Log(string moment)
-			{
-				Debug.Log("[Run] " + moment + " at " + Manager<PlayerScoreComponent>.Instance.Distance + " m");
-			}
 		}
 	}
 }
