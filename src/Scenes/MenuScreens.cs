@@ -1,7 +1,8 @@
 /*
  * The menus and the run's screens of the UI canvas: the main menu (the start panel) with its tips,
- * the settings, the booster screen, the in-run panel with the pause screen, the continue offer and
- * the game-over screen, and the ContinueManager that links the death flow to them. Screens without
+ * the settings, the booster screen (its back button returns to the main menu), the in-run panel
+ * with the pause screen, the continue offer and the game-over screen, the ContinueManager that
+ * links the death flow to them, and the modal window's prefab. Screens without
  * a class of their own are plain Panels whose buttons call the existing Open/Push/Pop and
  * GameMaster steps; back buttons carry a HardwareButton, so Escape presses them.
  */
@@ -47,6 +48,7 @@ namespace Zalvevex.Scenes
 				ingame.Open();
 			});
 			BuildBoosterInfo(boosterScreen.gameObject);
+			SceneBuilder.Button(boosterScreen.gameObject, "BoosterBackButton", "Back", mainMenu.Open).gameObject.AddComponent<HardwareButton>();
 
 			BuildIngame(ingame, pause);
 			BuildPause(pause, gameOver);

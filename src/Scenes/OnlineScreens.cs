@@ -3,9 +3,9 @@
  * the player's place), the set-username panel, the main menu's online buttons (highscores, Play
  * Games achievements and leaderboards, cross-promotion, the remote display), the settings' online
  * buttons (username, cloud sync, Play Games), the achievements tracker, the remote config, and the
- * remote input and display client over NetworkLink. The button bars sit on the canvas root and
- * show while the menus' panel they belong to is open ("MainMenu", "Settings"); the game-over
- * screen's own "TopPlayersButton" is shown whenever "GameOver" opens.
+ * remote input and display client over NetworkLink. The online buttons sit in the main menu and
+ * in the settings; the game-over screen's own "TopPlayersButton" is shown whenever "GameOver"
+ * opens.
  */
 using TMPro;
 using UnityEngine;
@@ -45,28 +45,28 @@ namespace Zalvevex.Scenes
 
 			var setUsername = SetUsernamePanel(panels.gameObject, mainMenu, settings);
 
-			var menuBar = Bar(root, "OnlineMenu", mainMenu);
-			var openHighscores = SceneBuilder.Button(menuBar, "HighscoresButton", "Highscores").gameObject.AddComponent<OpenHighscoresButton>();
+			var menuView = mainMenu.gameObject;
+			var openHighscores = SceneBuilder.Button(menuView, "HighscoresButton", "Highscores").gameObject.AddComponent<OpenHighscoresButton>();
 			SceneBuilder.Set(openHighscores, "shopPanel", highscores);
-			GameCenterButtons(menuBar, "");
+			GameCenterButtons(menuView, "");
 			var promo = online.AddComponent<CrossPromoConfigManager>();
-			SceneBuilder.Set(promo, "CrossPromoButton", SceneBuilder.Button(menuBar, "CrossPromoButton", "More games").gameObject);
+			SceneBuilder.Set(promo, "CrossPromoButton", SceneBuilder.Button(menuView, "CrossPromoButton", "More games").gameObject);
 			SceneBuilder.Set(promo, "CrossPromoConfig", promoConfig);
 			var remote = RemoteClient(root);
-			SceneBuilder.Button(menuBar, "RemoteClientButton", "Remote display", () => remote.SetActive(true));
+			SceneBuilder.Button(menuView, "RemoteClientButton", "Remote display", () => remote.SetActive(true));
 
-			var settingsBar = Bar(root, "OnlineSettings", settings);
-			SceneBuilder.Button(settingsBar, "SetUsernameButton", "Username", () =>
+			var settingsView = settings.gameObject;
+			SceneBuilder.Button(settingsView, "SetUsernameButton", "Username", () =>
 			{
 				setUsername.OpenedFromSettings = true;
 				setUsername.Push();
 			});
-			var sync = SceneBuilder.Button(settingsBar, "SyncButton");
+			var sync = SceneBuilder.Button(settingsView, "SyncButton");
 			sync.gameObject.AddComponent<LongPressHandler>();
 			var syncLabel = SceneBuilder.Text(sync.gameObject, "Label", "SyncDevice").gameObject.AddComponent<LocalizeLabel>();
 			syncLabel.textMeshPro = true;
 			SceneBuilder.Set(sync.gameObject.AddComponent<SyncDeviceButton>(), "_label", syncLabel);
-			GameCenterButtons(settingsBar, "Settings");
+			GameCenterButtons(settingsView, "Settings");
 
 			var topPlayersButton = gameOver.transform.Find("TopPlayersButton").gameObject;
 			gameOver.Opened += () => topPlayersButton.SetActive(true);
@@ -75,18 +75,6 @@ namespace Zalvevex.Scenes
 		private static Panel Find(PanelManager panels, string name)
 		{
 			return panels.transform.Find(name).GetComponent<Panel>();
-		}
-
-		/// <summary>
-		/// A row of buttons on the canvas root, shown while the given panel is open.
-		/// </summary>
-		private static GameObject Bar(GameObject root, string name, Panel panel)
-		{
-			var bar = SceneBuilder.UI(root, name);
-			bar.SetActive(false);
-			panel.Opened += () => bar.SetActive(true);
-			panel.Closed += () => bar.SetActive(false);
-			return bar;
 		}
 
 		private static void GameCenterButtons(GameObject parent, string prefix)

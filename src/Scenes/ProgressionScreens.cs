@@ -1,9 +1,9 @@
 /*
- * The progression screens of the UI canvas: a bar with the wallet labels and the buttons that push
- * the quests, wheel of fortune, skin shop, boosters and level-rewards screens over the current one;
- * the level-up rewards screen and the quests summary that the game-over screen opens; the menu's
- * dolphin preview; and the progression services (quests, wheel, rewards, booster store,
- * notifications).
+ * The progression screens of the UI canvas: in the main menu the wallet labels and the buttons that
+ * push the quests, wheel of fortune, skin shop and level-rewards screens over it; the booster
+ * screen's equip choices; the level-up rewards screen; in the game-over screen the wallet labels
+ * that the coins fly to and the quests summary it opens; the menu's dolphin preview; and the
+ * progression services (quests, wheel, rewards, booster store, notifications).
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -19,29 +19,24 @@ namespace Zalvevex.Scenes
 		{
 			BuildManagers();
 			var parent = panels.gameObject;
-			var bar = SceneBuilder.UI(root, "ProgressionBar");
-			var soft = Wallet(bar, "SoftCurrency", AnalyticsManager.CurrencyType.Soft);
-			Wallet(bar, "HardCurrency", AnalyticsManager.CurrencyType.Premium);
+			var menu = parent.transform.Find("MainMenu").GetComponent<Panel>();
+			var menuView = menu.gameObject;
+			Wallet(menuView);
 
 			var quests = BuildQuests(parent);
-			SceneBuilder.Button(bar, "QuestsButton", "Quests", () => PushOnce(quests));
+			SceneBuilder.Button(menuView, "QuestsButton", "Quests", () => PushOnce(quests));
 			var wheel = BuildWheel(parent);
-			BuildWheelButton(bar, wheel);
+			BuildWheelButton(menuView, wheel);
 			var shop = BuildShop(parent);
-			SceneBuilder.Button(bar, "ShopButton", "Skins", () => PushOnce(shop));
-			var boosters = BuildBoosters(parent);
-			SceneBuilder.Button(bar, "BoostersButton", "Boosters", () => PushOnce(boosters));
+			SceneBuilder.Button(menuView, "ShopButton", "Skins", () => PushOnce(shop));
 			var levelRewards = BuildLevelRewards(parent);
-			SceneBuilder.Button(bar, "LevelRewardsButton", "Levels", () => PushOnce(levelRewards));
+			SceneBuilder.Button(menuView, "LevelRewardsButton", "Levels", () => PushOnce(levelRewards));
+			BuildBoosterChoices(parent.transform.Find("BoosterScreen").gameObject);
 
-			var summary = BuildSummary(root, BuildLevelUpRewards(parent), soft);
 			var gameOver = parent.GetComponentInChildren<GameOverPanel>(true);
-			if (gameOver != null)
-				SceneBuilder.Set(gameOver, "_questsPanel", summary);
-
-			var menu = parent.transform.Find("MainMenu");
-			if (menu != null)
-				BuildDolphinPreview(root, menu.GetComponent<Panel>());
+			var summary = BuildSummary(gameOver.gameObject, BuildLevelUpRewards(parent), Wallet(gameOver.gameObject));
+			SceneBuilder.Set(gameOver, "_questsPanel", summary);
+			BuildDolphinPreview(root, menu);
 		}
 
 		// The progression services, each on its own object; they read the config, skins and tutorial
@@ -69,7 +64,17 @@ namespace Zalvevex.Scenes
 			SceneBuilder.Button(panel.gameObject, name, "Close", panel.Pop);
 		}
 
-		private static Transform Wallet(GameObject parent, string name, AnalyticsManager.CurrencyType type)
+		/// <summary>
+		/// The coins and gems the player owns; returns the coins label, where the coins fly to.
+		/// </summary>
+		private static Transform Wallet(GameObject parent)
+		{
+			var soft = WalletLabel(parent, "SoftCurrency", AnalyticsManager.CurrencyType.Soft);
+			WalletLabel(parent, "HardCurrency", AnalyticsManager.CurrencyType.Premium);
+			return soft;
+		}
+
+		private static Transform WalletLabel(GameObject parent, string name, AnalyticsManager.CurrencyType type)
 		{
 			var view = SceneBuilder.UI(parent, name);
 			SceneBuilder.Image(view, "Image");
@@ -143,9 +148,9 @@ namespace Zalvevex.Scenes
 		}
 
 		// The summary of the quests completed in a run, which the game-over screen opens.
-		private static QuestsSummaryPanel BuildSummary(GameObject root, LevelUpRewardPanel levelUp, Transform coinsLabel)
+		private static QuestsSummaryPanel BuildSummary(GameObject gameOver, LevelUpRewardPanel levelUp, Transform coinsLabel)
 		{
-			var view = SceneBuilder.UI(root, "QuestsSummary");
+			var view = SceneBuilder.UI(gameOver, "QuestsSummary");
 			view.SetActive(false);
 			var summary = view.AddComponent<QuestsSummaryPanel>();
 			SceneBuilder.Set(summary, "_questsContainer", SceneBuilder.UI(view, "CompletedQuests").transform);
@@ -305,9 +310,9 @@ namespace Zalvevex.Scenes
 			return prefab;
 		}
 
-		private static void BuildWheelButton(GameObject bar, Panel wheel)
+		private static void BuildWheelButton(GameObject menu, Panel wheel)
 		{
-			var view = SceneBuilder.Button(bar, "WheelButton", null, () => PushOnce(wheel)).gameObject;
+			var view = SceneBuilder.Button(menu, "WheelButton", null, () => PushOnce(wheel)).gameObject;
 			var icon = SceneBuilder.UI(view, "WheelIcon").AddComponent<WheelOfFortuneAnimatedButton>();
 			SceneBuilder.Set(icon, "_wheel", SceneBuilder.UI(icon.gameObject, "WheelIconDisc").transform);
 			SceneBuilder.Set(icon, "_pointer", SceneBuilder.UI(icon.gameObject, "WheelIconPointer").transform);
@@ -347,20 +352,17 @@ namespace Zalvevex.Scenes
 		}
 
 		// The booster choices: for each booster the count owned and the toggle that equips it.
-		private static Panel BuildBoosters(GameObject parent)
+		private static void BuildBoosterChoices(GameObject boosterScreen)
 		{
-			var panel = SceneBuilder.Panel<Panel>(parent, "BoostersPanel");
 			foreach (var type in new[] { BoosterType.BoosterDoubleDash, BoosterType.BoosterFishMagnet, BoosterType.BoosterHeadStart })
 			{
 				string name = type.ToString().Substring("Booster".Length);
-				var row = SceneBuilder.UI(panel.gameObject, name);
+				var row = SceneBuilder.UI(boosterScreen, name);
 				var choice = row.AddComponent<ProgressionBoosterChoice>();
 				SceneBuilder.Set(choice, "_type", type);
 				SceneBuilder.Set(choice, "_count", SceneBuilder.Text(row, name + "Count"));
 				SceneBuilder.Set(choice, "_equip", SceneBuilder.Toggle(row, name + "Toggle"));
 			}
-			CloseButton(panel, "BoostersCloseButton");
-			return panel;
 		}
 
 		private static void BuildDolphinPreview(GameObject root, Panel menu)

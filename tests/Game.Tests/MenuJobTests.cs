@@ -1,8 +1,11 @@
 // The menus and the run's screens through the player: boot into the main menu (J1), the back
 // button (J59), the settings kept across a restart (J54, J55, J56), tips and info (J58), a run
 // started through the booster screen (J5), pause (J19), continue (J18), the game-over screen
-// (J21, J22: the rule that few coins cannot be doubled) and the game-end bookkeeping (J24). A run
+// (J21, J22: the run's coins doubled by a video, a failed video, and the rule that few coins cannot
+// be doubled), the game-end bookkeeping (J24) and the overlays (J60: spinner, modal window). A run
 // without input ends on the obstacles.
+using System;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -34,6 +37,23 @@ namespace Game.Tests
         {
             var clicks = Enumerable.Repeat(new[] { "wait 1", "click " + button }, 150).SelectMany(step => step);
             return StartRun.Concat(clicks).Concat(after).Append("quit").ToArray();
+        }
+
+        static string[] Screens(string output)
+        {
+            return output.Split("UI\n  Panels").Skip(1).ToArray();
+        }
+
+        /// <summary>
+        /// A returning player who owns and wears the Orca, whose perk drops a coin every 10 m.
+        /// </summary>
+        static PlayerProcess OrcaPlayer()
+        {
+            var player = new PlayerProcess();
+            Directory.CreateDirectory(player.DataFolder);
+            File.WriteAllText(Path.Combine(player.DataFolder, "PlayerPrefs.json"), "{\"tbs.delfinek.skinPossesedOrca\": {\"t\": \"int\", \"v\": 1}, " +
+                "\"tbs.delfinek.skinEquiped\": {\"t\": \"string\", \"v\": \"Orca\"}}");
+            return player;
         }
 
         static int Count(string text, string part)
@@ -105,6 +125,7 @@ namespace Game.Tests
             Assert.Contains("    Ingame\n", screen);
             Assert.Contains("      Lifes\n        LifeIcon(Clone)\n        LifeIcon(Clone)\n        LifeIcon(Clone)\n", screen);
             Assert.DoesNotContain("BoosterScreen", screen);
+            Assert.DoesNotContain("HighscoresButton", screen);
         }
 
         [Fact]
@@ -152,6 +173,60 @@ namespace Game.Tests
             Assert.DoesNotContain("DoubleCoinsButton", screen);
             Assert.Contains("\"tbs.user.highscore\": {\n    \"t\": \"int\",\n    \"v\": " + distance, player.Prefs);
             Assert.Contains("\"total_distance\": {\n    \"t\": \"int\",\n    \"v\": " + distance, player.Prefs);
+        }
+
+        [Fact]
+        public void J22_AVideoDoublesTheRunsCoinsOnceAndAFailedOneGivesAToast()
+        {
+            // The Orca's coins bring the run's own coins over the minimum of 50 (a run in the
+            // default skin stays under it: see RefusingTheContinueEndsTheRunWithTheTally).
+            var player = OrcaPlayer();
+            var output = player.Run(RunAndKeepClicking("NoThanksButton", "wait 5", "screen", "click DoubleCoinsButton", "wait 1", "screen",
+                "click DoubleCoinsButton"));
+
+            var screens = Screens(output);
+            int coins = int.Parse(Regex.Match(screens[0], "Coins \"(\\d+)\"").Groups[1].Value);
+            Assert.InRange(coins, 51, 500);
+            Assert.Contains("DoubleCoinsButton [button]", screens[0]);
+            Assert.Matches("SoftCurrency\n\\s+Image\n\\s+Value \"" + coins + "\"", screens[0]);
+            Assert.Contains("Coins \"" + 2 * coins + "\"", screens[1]);
+            Assert.Contains("DoubleCoinsButton [button, disabled]", screens[1]);
+            Assert.Matches("SoftCurrency\n\\s+Image\n\\s+Value \"" + 2 * coins + "\"", screens[1]);
+            Assert.Equal(1, Count(output, "GameOverPanel.DoublePoints"));
+            Assert.True(IsOn(player.Prefs, "tbs.delfinek.softCurrency", 2 * coins));
+
+            player = OrcaPlayer();
+            Environment.SetEnvironmentVariable("GAME_AD_FAIL", "1");
+            try
+            {
+                output = player.Run(RunAndKeepClicking("NoThanksButton", "wait 5", "click DoubleCoinsButton", "wait 1", "screen"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_AD_FAIL", null);
+            }
+            Assert.Contains("Toast: ", output);
+            Assert.Contains("Coins \"" + coins + "\"", LastScreen(output));
+            Assert.Contains("DoubleCoinsButton [button]", LastScreen(output));
+            Assert.True(IsOn(player.Prefs, "tbs.delfinek.softCurrency", coins));
+        }
+
+        [Fact]
+        public void J60_ASpinnerShowsWhileTheListLoadsAndAConfirmationOpensOverTheSettings()
+        {
+            var output = new PlayerProcess().Run("wait 3", "click HighscoresButton", "screen", "wait 1", "screen", "click HighscoresBackButton",
+                "click SettingsButton", "click SyncButton", "screen", "click This device", "screen", "click Cancel", "wait 0.2", "screen", "quit");
+
+            var screens = Screens(output);
+            Assert.Contains("HighscoresList\n        HighscoresLoading\n", screens[0]);
+            Assert.DoesNotContain("HighscoresLoading", screens[1]);
+            Assert.Contains("HighscoresRow(Clone)", screens[1]);
+            Assert.Matches("    Settings\n(.*\n)+    ModalWindow\\(Clone\\)\n      ModalFrame\n        ModalHeader \"Cloud save\"\n(.*\n)+" +
+                "        This device \\[button\\]\n(.*\n)+        Cloud \\[button\\]", screens[2]);
+            Assert.Contains("ModalHeader \"Are you sure?\"", screens[3]);
+            Assert.Equal(1, Count(screens[3], "ModalWindow(Clone)"));
+            Assert.DoesNotContain("ModalWindow", screens[4]);
+            Assert.Contains("SyncButton [button]", screens[4]);
         }
     }
 }

@@ -99,13 +99,16 @@ namespace Game.Tests
                 """{"questCode":"distance","state":"{\"_distanceRequired\":5000,\"_initialised\":true}"}]}""";
             var player = Player(TutorialDone, Saved("tbs.delfinek.questsActive", active),
                 Saved("tbs.delfinek.questsLastRandomTime", System.DateTime.Now.Ticks.ToString()));
-            var output = Run(player, StartRun, new[] { "wait 15", "click QuestsButton", "wait 0.5", "screen" }, QuitRun, new[] { "wait 1", "screen" });
+            var output = Run(player, StartRun, new[] { "wait 15", "screen" }, QuitRun, new[] { "wait 1", "screen", "wait 8", "click QuestsNextButton",
+                "click PlayAgainButton", "wait 0.5", "click BoosterBackButton", "wait 0.5", "click QuestsButton", "wait 0.5", "screen" });
 
             var screens = Screens(output);
-            Assert.Matches("Description \"Collect 2 fish\"\n\\s+Progress \"2/2\"\n\\s+ProgressBar \\[fill 1\\]", screens[0]);
-            Assert.Matches("Description \"Swim 5000 m\"\n\\s+Progress \"[1-9]\\d*/5000\"", screens[0]);
+            Assert.Contains("NotificationText \"Collect 2 fish\"\n          NotificationValue \"Completed\"", screens[0]);
+            Assert.DoesNotContain("QuestsButton", screens[0]);
             Assert.Equal(1, Count(screens[1], "CompletedQuest(Clone)"));
             Assert.Contains("Description \"Collect 2 fish\"", screens[1]);
+            Assert.Matches("Description \"Swim 5000 m\"\n\\s+Progress \"[1-9]\\d*/5000\"", screens[2]);
+            Assert.DoesNotContain("Collect 2 fish", screens[2]);
         }
 
         [Fact]
@@ -282,8 +285,8 @@ namespace Game.Tests
         public void J37_OwnedBoostersAreEquippedAndSpentAtTheRunsStart()
         {
             var player = Player(Saved("tbs.boosters.count.BoosterHeadStart", 1));
-            var output = Run(player, new[] { "wait 2", "click BoostersButton", "wait 0.5", "click DoubleDashToggle", "click HeadStartToggle", "wait 0.5", "screen" },
-                StartRun, new[] { "click BoostersButton", "wait 0.5", "screen" });
+            var output = Run(player, new[] { "wait 2", "click PlayButton", "wait 0.5", "click DoubleDashToggle", "click HeadStartToggle", "wait 0.5", "screen",
+                "click StartRunButton", "wait 2" }, QuitRun, new[] { "wait 1", "click SkipButton", "click PlayAgainButton", "wait 0.5", "screen" });
 
             var screens = Screens(output);
             Assert.Contains("DoubleDashCount \"0\"\n        DoubleDashToggle [off]", screens[0]);
