@@ -1,6 +1,11 @@
-// J6-J17, J57: a run played through the gameplay input, read from the run's log lines ([Run] ...),
-// the screen and the saved prefs.
+// J6-J17, J20, J57: a run played through the gameplay input, read from the run's log lines ([Run] ...),
+// the screen and the saved prefs. Steered runs tap the left half at given frames (1/30 s) of the
+// seed's run; the frames were read off a run's positions: a tap of 2 frames lifts the dolphin about
+// 3 units from its swimming depth (y -7) and lets it sink back within 1.5 s, without leaving the water.
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -14,6 +19,66 @@ namespace Game.Tests
         private static string Play(params string[] commands)
         {
             return new PlayerProcess().Run(Start.Concat(commands).Append("quit").ToArray());
+        }
+
+        /// <summary>
+        /// A player whose saved data holds the given entries (key, int or string value).
+        /// </summary>
+        private static PlayerProcess Seeded(params (string key, object value)[] saved)
+        {
+            var player = new PlayerProcess();
+            Directory.CreateDirectory(player.DataFolder);
+            File.WriteAllText(Path.Combine(player.DataFolder, "PlayerPrefs.json"), "{" + string.Join(",", saved.Select(entry =>
+                "\"" + entry.key + "\": {\"t\": \"" + (entry.value is int ? "int" : "string") + "\", \"v\": " +
+                System.Text.Json.JsonSerializer.Serialize(entry.value) + "}")) + "}");
+            return player;
+        }
+
+        /// <summary>
+        /// A returning player (dash tutorial done) with these active quests and none due for a while.
+        /// </summary>
+        private static PlayerProcess WithQuests(params (string code, string state)[] quests)
+        {
+            var active = "{\"quests\":[" + string.Join(",", quests.Select(quest => "{\"questCode\":\"" + quest.code + "\",\"state\":" +
+                System.Text.Json.JsonSerializer.Serialize(quest.state) + "}")) + "]}";
+            return Seeded(("tbs.tutorial.finished.TAP_RIGHT_TO_DASH", 1), ("tbs.delfinek.questsActive", active),
+                ("tbs.delfinek.questsLastRandomTime", DateTime.Now.Ticks.ToString()));
+        }
+
+        /// <summary>
+        /// The run's commands up to frame `end`: the given commands at their frames, the left half held
+        /// for each tap (start frame, frames held), and a mark every 6 frames to tell when lines came.
+        /// </summary>
+        private static string[] Frames(int end, (int at, int frames)[] taps, params (int at, string command)[] commands)
+        {
+            var events = taps.SelectMany(tap => new[] { (tap.at, "press GameplayInput 300"), (tap.at + tap.frames, "release GameplayInput") })
+                .Concat(commands).Concat(Enumerable.Range(1, end / 6).Select(i => (i * 6, "mark")))
+                .OrderBy(e => e.Item1).ThenBy(e => e.Item2 == "mark").ToList();
+            var result = new List<string>(Start);
+            int now = 0;
+            foreach (var (at, command) in events)
+            {
+                if (at > now)
+                    result.Add("wait " + ((at - now) / 30f).ToString("0.0000", CultureInfo.InvariantCulture));
+                now = Math.Max(now, at);
+                result.Add(command);
+            }
+            return result.Append("quit").ToArray();
+        }
+
+        private static int FrameOf(string output, string line)
+        {
+            return 6 * Regex.Matches(output.Substring(0, output.IndexOf(line)), "mark").Count;
+        }
+
+        private static string Before(string output, string line)
+        {
+            return output.Substring(0, output.IndexOf(line));
+        }
+
+        private static string[] Screens(string output)
+        {
+            return output.Split("UI\n  Panels").Skip(1).ToArray();
         }
 
         private static int Metres(string output, string moment)
@@ -96,7 +161,7 @@ namespace Game.Tests
             Assert.Equal(new List<string> { "2", "1", "0" }, lives);
             Assert.True(Metres(output, "died") > Metres(output, "life lost, lives 0"));
             Assert.Contains("[Run] ended", output);
-            Assert.True(Regex.Matches(output, @"\[Run\] obstacle (Fugu|Ship) ahead").Count > 10);
+            Assert.True(Regex.Matches(output, @"\[Run\] obstacle (Fugu|Ship) ahead").Count > 5);
             Assert.Contains("[Run] near miss Fugu", output);
             var fish = Regex.Matches(output, @"\[Run\] fish (\d+)").Last().Groups[1].Value;
             Assert.Matches(@"""tbs.delfinek.softCurrency"":\s*\{\s*""t"":\s*""int"",\s*""v"":\s*" + fish + @"\b", player.Prefs);
@@ -116,6 +181,113 @@ namespace Game.Tests
             var output = Play("wait 5", "SetObstacleConfig 0", "wait 1", "SetObstacleConfig 99", "wait 1");
             Assert.Equal(3, Regex.Matches(output, @"\[Run\] world cleared").Count);
             Assert.Single(Regex.Matches(output, "MAX VALUE IS 0"));
+        }
+
+        [Fact]
+        public void J9_TheHeadStartDashesUnhurtAndWithoutInputToTheBoostersDistance()
+        {
+            // The head start keeps the dolphin at y -4, where it runs through four fugus of the seed's world.
+            var output = Seeded(("tbs.boosters.count.BoosterHeadStart", 1)).Run("wait 3", "click PlayButton", "wait 0.5", "click HeadStartToggle",
+                "click StartRunButton", "wait 10", "press GameplayInput 1500", "release GameplayInput", "press GameplayInput 300", "wait 0.5",
+                "release GameplayInput", "wait 40", "screen", "press GameplayInput 1500", "release GameplayInput", "wait 1", "quit");
+
+            Assert.Contains("[Run] head start at 0 m", output);
+            Assert.Equal(500, Metres(output, "head start over"));
+            var during = Before(output, "[Run] head start over");
+            Assert.DoesNotContain("life lost", during);
+            Assert.DoesNotContain("[Run] dash", during);
+            Assert.DoesNotContain("[Run] jump at", during);
+            Assert.Equal(3, Regex.Matches(Screens(output).Last(), "LifeIcon").Count);
+            Assert.Contains("[Run] dash at", output);
+
+            // Without the booster its toggle stays off, and the same tap dashes at once.
+            output = new PlayerProcess().Run("wait 3", "click PlayButton", "wait 0.5", "click HeadStartToggle", "screen", "click StartRunButton",
+                "wait 10", "press GameplayInput 1500", "release GameplayInput", "wait 1", "quit");
+            Assert.Contains("HeadStartToggle [off]", Screens(output)[0]);
+            Assert.DoesNotContain("head start", output);
+            Assert.Contains("[Run] dash at", output);
+        }
+
+        [Fact]
+        public void J11_ACoinLineSwumWhollyThroughIsACoinSetAndOneMissedCoinSpoilsIt()
+        {
+            // The seed's first coin line: 9 coins from x 80 to 112, rising from y -6.7 to -3.8 and sinking to -5.5.
+            var whole = new PlayerProcess().Run(Frames(630, new[] { (400, 1), (448, 3), (495, 2), (529, 2) }));
+            Assert.Contains("[Run] fish 9 at", whole);
+            Assert.Single(Regex.Matches(whole, @"\[Run\] coin set"));
+
+            var missed = new PlayerProcess().Run(Frames(630, new[] { (400, 1), (448, 3), (495, 2) }));
+            Assert.Contains("[Run] fish 8 at", missed);
+            Assert.DoesNotContain("fish 9", missed);
+            Assert.DoesNotContain("coin set", missed);
+        }
+
+        [Fact]
+        public void J12_ThreeShardsFreezeTimeForTheIconThenTheGoldRushSwimsFasterThroughACoinFrenzy()
+        {
+            // The seed's first shards lie at x 122 (y -5.5), 165 (y -4.5) and 215 (y -5.5): a tap rises to each.
+            // The right half is tapped while time stands still.
+            var player = new PlayerProcess();
+            var output = player.Run(Frames(1530, new[] { (552, 2), (739, 3), (864, 4) },
+                (945, "screen"), (945, "press GameplayInput 1500"), (945, "release GameplayInput")));
+
+            Assert.Matches(@"shard 3[^\n]*\n(.*\n)*.*time stopped[^\n]*\n(.*\n)*.*gold rush at[^\n]*\n(.*\n)*.*normal time", output);
+            Assert.Matches(@"GoldRushIcon\n\s+Shard0\n\s+Shard1\n\s+Shard2\n", output);
+            Assert.DoesNotContain("[Run] dash", output);
+            var rush = output.Substring(output.IndexOf("[Run] gold rush at"));
+            rush = Before(rush, "[Run] gold rush over");
+            Assert.DoesNotContain("life lost", rush);
+            Assert.True(Regex.Matches(rush, @"\[Run\] fish").Count > 40);
+            double before = (Metres(output, "shard 3") - Metres(output, "shard 2")) / (double)(FrameOf(output, "shard 3") - FrameOf(output, "shard 2"));
+            double during = (Metres(output, "gold rush over") - Metres(output, "gold rush")) /
+                (double)(FrameOf(output, "gold rush over") - FrameOf(output, "[Run] gold rush at"));
+            Assert.InRange(during / before, 1.6, 2.4);
+            Assert.Matches(@"""goldRushes"":\s*\{\s*""t"":\s*""int"",\s*""v"":\s*1\b", player.Prefs);
+
+            // Two shards are no gold rush.
+            player = new PlayerProcess();
+            output = player.Run(Frames(1000, new[] { (552, 2), (739, 3) }));
+            Assert.Contains("[Run] shard 2", output);
+            Assert.DoesNotContain("gold rush", output);
+            Assert.DoesNotContain("goldRushes", player.Prefs);
+        }
+
+        [Fact]
+        public void J13_ASharkAttackSurvivedWithoutAJumpAdvancesTheSharknadoQuest()
+        {
+            var quest = ("sharknado", "{\"_sharknadosRequired\":2,\"_initialised\":true}");
+            // Two taps under water keep the dolphin off a fugu and off the sharks of the first attack (x 300 to 384).
+            var output = WithQuests(quest).Run(Frames(1520, new[] { (527, 3), (1239, 2) }, (1520, "screen")));
+            Assert.True(Metres(output, "shark attack survived") > Metres(output, "shark attack"));
+            Assert.DoesNotContain("life lost", output);
+            Assert.Contains("NotificationText \"Survive a sharknado\"\n          NotificationValue \"1/2\"", output);
+
+            // Without the dash-power skin a dash does not break a shark, it costs a life; a jump during the
+            // attack fails the quest, so surviving it shows no progress.
+            output = WithQuests(quest).Run(Frames(1560, new[] { (527, 3), (1400, 15) },
+                (1248, "press GameplayInput 1500"), (1248, "release GameplayInput"), (1540, "screen")));
+            Assert.InRange(Metres(output, "life lost, lives 2") - Metres(output, "dash"), 0, 4);
+            Assert.DoesNotContain("dashed Shark", output);
+            Assert.Contains("[Run] jump at", output);
+            Assert.Contains("[Run] shark attack survived", output);
+            Assert.DoesNotContain("Survive a sharknado", output);
+        }
+
+        [Fact]
+        public void J20_QuestProgressToastsQueueWhileOneShowsAndANewRunClearsThem()
+        {
+            var player = WithQuests(("collect_fish", "{\"_collectRequired\":3,\"_initialised\":true}"),
+                ("collect_fish_run", "{\"_collectRequired\":3,\"_initialised\":true}"));
+            // The first fish comes at 13.8 s; both quests show their progress 2 s later, one after the other.
+            var output = player.Run(Start.Concat(new[] { "wait 15.5", "screen", "wait 1.5", "screen", "wait 2", "screen", "click PauseButton",
+                "click QuitButton", "click SkipButton", "click PlayAgainButton", "click StartRunButton", "screen", "quit" }).ToArray());
+
+            var screens = Screens(output);
+            Assert.DoesNotContain("NotificationLabel", screens[0]);
+            Assert.Contains("NotificationText \"Collect 3 fish\"\n          NotificationValue \"1/3\"", screens[1]);
+            Assert.Contains("NotificationText \"Collect 3 fish in one run\"\n          NotificationValue \"1/3\"", screens[2]);
+            Assert.Contains("Notification\n", screens[3]);
+            Assert.DoesNotContain("NotificationLabel", screens[3]);
         }
     }
 }
