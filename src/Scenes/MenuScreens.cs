@@ -137,10 +137,6 @@ namespace Zalvevex.Scenes
 		private static void BuildIngame(Panel ingame, PausePanel pause)
 		{
 			var view = ingame.gameObject;
-			var texts = view.AddComponent<PanelIngame>();
-			SceneBuilder.Set(texts, "_scoreValue", SceneBuilder.Text(view, "Score", "0M"));
-			SceneBuilder.Set(texts, "_jumpValue", SceneBuilder.Text(view, "HighJump", "0.0M"));
-			SceneBuilder.Set(texts, "_energyValue", SceneBuilder.Text(view, "Energy", "0%"));
 
 			var lifeIcon = PrefabAsset.Create("LifeIcon");
 			lifeIcon.AddComponent<RectTransform>();
