@@ -2,7 +2,8 @@
  * The player's wallet, kept in persistent storage: soft currency (fish coins) and hard currency
  * (gems). Adding raises the matching Changed event with the new value. A purchase is refused when
  * the wallet holds less than the price; otherwise it pays, raises the Changed event and
- * PurchaseMade. Gains and spending are logged through AnalyticsHelper.
+ * PurchaseMade. Gains and spending are logged through AnalyticsHelper. When the storage is loaded
+ * again, both Changed events are raised with the loaded values.
  */
 using Zalvevex.Common;
 
@@ -20,6 +21,19 @@ namespace Zalvevex.DolphyDash
 		public int SoftCurrencyValue { get { return PersistentStorage.GetInt(SOFT_CURRENCY_STORAGE_KEY); } }
 
 		public int HardCurrencyValue { get { return PersistentStorage.GetInt(HARD_CURRENCY_STORAGE_KEY); } }
+
+		protected override void Initialize()
+		{
+			base.Initialize();
+			PersistentStorage.Loaded.Add(Reload);
+		}
+
+		// The wallet reloaded from storage (e.g. a cloud copy) is shown again.
+		private void Reload()
+		{
+			SoftCurrencyChanged.Invoke(SoftCurrencyValue);
+			HardCurrencyChanged.Invoke(HardCurrencyValue);
+		}
 
 		/// <summary>
 		/// Adds fish coins (soft currency) to the wallet.

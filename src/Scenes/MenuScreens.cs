@@ -40,7 +40,7 @@ namespace Zalvevex.Scenes
 			Label(SceneBuilder.Button(mainMenu.gameObject, "PlayButton", "play", openBoosterScreen));
 			SceneBuilder.Button(mainMenu.gameObject, "SettingsButton", "Settings", settings.Push);
 			BuildTips(mainMenu.gameObject);
-			BuildSettings(settings);
+			BuildSettings(settings, mainMenu);
 
 			SceneBuilder.Button(boosterScreen.gameObject, "StartRunButton", "Play", () =>
 			{
@@ -101,7 +101,8 @@ namespace Zalvevex.Scenes
 			SceneBuilder.Button(mainMenu, "TipButton", "?", info.ShowTip);
 		}
 
-		private static void BuildSettings(Panel settings)
+		// Back leads to the main menu, also after the set-username panel has reopened the settings alone.
+		private static void BuildSettings(Panel settings, Panel mainMenu)
 		{
 			var view = settings.gameObject;
 			SceneBuilder.Toggle(view, "SfxToggle").gameObject.AddComponent<SfxToggle>();
@@ -109,7 +110,7 @@ namespace Zalvevex.Scenes
 			SceneBuilder.Toggle(view, "LowPowerToggle").gameObject.AddComponent<LowPowerToggle>();
 			LanguageButton(view, "EnglishButton", LocalizationManager.Language.English);
 			LanguageButton(view, "PolishButton", LocalizationManager.Language.Polish);
-			SceneBuilder.Button(view, "SettingsBackButton", "Back", settings.Pop).gameObject.AddComponent<HardwareButton>();
+			SceneBuilder.Button(view, "SettingsBackButton", "Back", mainMenu.Open).gameObject.AddComponent<HardwareButton>();
 		}
 
 		private static void LanguageButton(GameObject parent, string name, LocalizationManager.Language language)

@@ -41,7 +41,7 @@ namespace Zalvevex.Scenes
 
 			var highscores = SceneBuilder.Panel<HighscoresPanel>(panels.gameObject, "Highscores");
 			SceneBuilder.Set(highscores, "_list", HighscoreList(highscores.gameObject));
-			SceneBuilder.Button(highscores.gameObject, "HighscoresBackButton", "Back", mainMenu.Open);
+			SceneBuilder.Button(highscores.gameObject, "HighscoresBackButton", "Back", mainMenu.Open).gameObject.AddComponent<HardwareButton>();
 
 			var setUsername = SetUsernamePanel(panels.gameObject, mainMenu, settings);
 
@@ -133,7 +133,9 @@ namespace Zalvevex.Scenes
 			SceneBuilder.Set(panel, "_inputField", input);
 			SceneBuilder.Set(panel, "_errorsLabel", SceneBuilder.Text(view, "UsernameTooShort", "At least 3 letters").gameObject);
 			SceneBuilder.Set(panel, "_acceptButton", SceneBuilder.Button(view, "AcceptUsernameButton", "OK"));
-			SceneBuilder.Set(panel, "_backButton", SceneBuilder.Button(view, "UsernameBackButton", "Back", panel.Pop));
+			var back = SceneBuilder.Button(view, "UsernameBackButton", "Back", panel.Pop);
+			back.gameObject.AddComponent<HardwareButton>();
+			SceneBuilder.Set(panel, "_backButton", back);
 			var loading = SceneBuilder.Image(view, "UsernameLoading").gameObject;
 			loading.SetActive(false);
 			SceneBuilder.Set(panel, "_loadingIndicator", loading.AddComponent<LoadingIndicator>());

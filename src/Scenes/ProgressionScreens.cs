@@ -61,7 +61,7 @@ namespace Zalvevex.Scenes
 
 		private static void CloseButton(Panel panel, string name)
 		{
-			SceneBuilder.Button(panel.gameObject, name, "Close", panel.Pop);
+			SceneBuilder.Button(panel.gameObject, name, "Close", panel.Pop).gameObject.AddComponent<HardwareButton>();
 		}
 
 		/// <summary>

@@ -34,6 +34,7 @@ namespace DG.Tweening
         internal float elapsedDelay;
         internal int completedLoops;
         internal float position;          // time inside the current loop
+        internal int rewindCount;
         internal Sequence sequenceParent;
 
         internal float FullDuration
@@ -130,7 +131,13 @@ namespace DG.Tweening
                 OnLoopStart();
             }
             position = pos;
+            int rewinds = rewindCount;
             Render(completedLoops, pos, callbacks);
+            if (rewinds != rewindCount)
+            {
+                // Restarted by one of its own callbacks: it plays again from the start.
+                return;
+            }
             if (completed)
             {
                 completedLoops = loops;
@@ -200,6 +207,7 @@ namespace DG.Tweening
             {
                 Startup();
             }
+            rewindCount++;
             completedLoops = 0;
             position = 0f;
             isComplete = false;

@@ -73,7 +73,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BackButtonClosesTheSettingsAndDoesNothingOnTheMainMenu()
+        public void BackButtonClosesEachScreenAndDoesNothingOnTheMainMenu()
         {
             var output = new PlayerProcess().Run("wait 4", "click SettingsButton", "wait 0.2", "key Escape", "wait 0.2",
                 "key Escape", "wait 0.2", "screen", "quit");
@@ -81,6 +81,16 @@ namespace Game.Tests
             var screen = LastScreen(output);
             Assert.Contains("MainMenu", screen);
             Assert.DoesNotContain("Settings\n", screen);
+
+            // The highscores ask a new player for a name first.
+            var commands = new[] { "QuestsButton", "ShopButton", "LevelRewardsButton", "WheelButton", "HighscoresButton" }
+                .SelectMany(button => new[] { "click " + button, "wait 0.5", "key Escape", "wait 0.5", "screen" }).ToList();
+            commands.InsertRange(commands.IndexOf("click HighscoresButton") + 2, new[] { "type UsernameInput Flipper", "click AcceptUsernameButton", "wait 1", "click OK" });
+            var screens = Screens(new PlayerProcess().Run(new[] { "wait 4", "click SettingsButton", "wait 0.2", "click SetUsernameButton", "wait 0.2", "key Escape",
+                "wait 0.2", "screen", "key Escape", "wait 0.2" }.Concat(commands).Append("quit").ToArray()));
+            Assert.Contains("    Settings\n", screens[0]);
+            Assert.DoesNotContain("    SetUsername\n", screens[0]);
+            Assert.All(screens.Skip(1), menu => Assert.Matches("^\n    MainMenu\n(      .*\n)*  [A-Z]", menu));
         }
 
         [Fact]

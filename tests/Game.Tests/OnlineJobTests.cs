@@ -60,13 +60,15 @@ namespace Game.Tests
         {
             var output = Run(new PlayerProcess(), "GAME_SERVER_USERS=Ann:120", "wait 3", "click SettingsButton", "click SetUsernameButton",
                 "type UsernameInput ab", "screen", "type UsernameInput ann", "click AcceptUsernameButton", "wait 1", "screen",
-                "click OK", "click SetUsernameButton", "type UsernameInput Flipper", "click AcceptUsernameButton", "wait 1", "screen", "quit");
+                "click OK", "click SetUsernameButton", "type UsernameInput Flipper", "click AcceptUsernameButton", "wait 1", "screen",
+                "click OK", "click SettingsBackButton", "wait 0.5", "screen", "quit");
             var screens = output.Split("GameplayCanvas");
 
             Assert.Contains("UsernameTooShort", screens[1]);
             Assert.Contains("AcceptUsernameButton [button, disabled]", screens[1]);
             Assert.Contains("Could not change your name.", screens[2]);
             Assert.Contains("Your name has been changed.", screens[3]);
+            Assert.Contains("    MainMenu\n", screens[4]);
         }
 
         [Fact]
@@ -113,6 +115,8 @@ namespace Game.Tests
         public void CloudSyncKeepsThisDeviceOrTakesTheCloudCopy()
         {
             var first = new PlayerProcess();
+            Directory.CreateDirectory(first.DataFolder);
+            File.WriteAllText(Path.Combine(first.DataFolder, "PlayerPrefs.json"), "{\"tbs.delfinek.softCurrency\": {\"t\": \"int\", \"v\": 50}}");
             var local = Run(first, "", "wait 3", "SetLowPower true", "click SettingsButton", "click SyncButton", "click This device", "click OK", "wait 1", "screen", "quit");
             Assert.Matches("SyncButton \\[button, disabled\\]\\s+Label \"SYNCED\"", local);
             Assert.Contains("tbs.cloud.deviceSynced", File.ReadAllText(Path.Combine(first.DataFolder, "SavedGames.json")));
@@ -120,7 +124,8 @@ namespace Game.Tests
             var second = new PlayerProcess();
             Directory.CreateDirectory(second.DataFolder);
             File.Copy(Path.Combine(first.DataFolder, "SavedGames.json"), Path.Combine(second.DataFolder, "SavedGames.json"));
-            Run(second, "", "wait 3", "click SettingsButton", "click SyncButton", "click Cloud", "click OK", "wait 1", "quit");
+            var cloud = Run(second, "", "wait 3", "click SettingsButton", "click SyncButton", "click Cloud", "click OK", "wait 1", "screen", "quit");
+            Assert.Contains("SoftCurrency\n        Image\n        Value \"50\"", cloud);
             Assert.Matches("\"tbs.dolphydash.lowquality\": \\{\\s*\"t\": \"int\",\\s*\"v\": 1", second.Prefs);
             Assert.Matches("\"tbs.cloud.deviceSynced\": \\{\\s*\"t\": \"int\",\\s*\"v\": 1", second.Prefs);
 

@@ -114,8 +114,9 @@ namespace Game.Tests
         [Fact]
         public void J27_CompletedQuestsAreRewardedAtGameOverWithAStar()
         {
+            // Opening and closing the quests screen first changes nothing.
             var player = Player(TutorialDone);
-            var output = Run(player, StartRun, new[] { "CompleteQuest 1" }, QuitRun,
+            var output = Run(player, new[] { "wait 2", "click QuestsButton", "wait 1", "click QuestsCloseButton" }, StartRun, new[] { "CompleteQuest 1" }, QuitRun,
                 new[] { "wait 1", "screen", "wait 6", "screen", "click QuestsNextButton", "wait 1", "screen" });
 
             var screens = Screens(output);

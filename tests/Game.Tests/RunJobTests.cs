@@ -279,15 +279,16 @@ namespace Game.Tests
             var player = WithQuests(("collect_fish", "{\"_collectRequired\":3,\"_initialised\":true}"),
                 ("collect_fish_run", "{\"_collectRequired\":3,\"_initialised\":true}"));
             // The first fish comes at 13.8 s; both quests show their progress 2 s later, one after the other.
-            var output = player.Run(Start.Concat(new[] { "wait 15.5", "screen", "wait 1.5", "screen", "wait 2", "screen", "click PauseButton",
+            var output = player.Run(Start.Concat(new[] { "wait 15.5", "screen", "wait 1.5", "screen", "wait 2", "screen", "wait 1", "screen", "click PauseButton",
                 "click QuitButton", "click SkipButton", "click PlayAgainButton", "click StartRunButton", "screen", "quit" }).ToArray());
 
             var screens = Screens(output);
             Assert.DoesNotContain("NotificationLabel", screens[0]);
             Assert.Contains("NotificationText \"Collect 3 fish\"\n          NotificationValue \"1/3\"", screens[1]);
             Assert.Contains("NotificationText \"Collect 3 fish in one run\"\n          NotificationValue \"1/3\"", screens[2]);
-            Assert.Contains("Notification\n", screens[3]);
             Assert.DoesNotContain("NotificationLabel", screens[3]);
+            Assert.Contains("Notification\n", screens[4]);
+            Assert.DoesNotContain("NotificationLabel", screens[4]);
         }
     }
 }

@@ -1,6 +1,7 @@
 /*
  * A list that shows one row per data item: LoadView drops the rows it showed before and makes a
  * row from the row prefab for each item, under the content transform, in the data's order.
+ * While the list is hidden it keeps the data and makes the rows when it is shown again.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,8 +21,24 @@ namespace Zalvevex.Common.GUI
 
 		protected readonly List<ScrolledListElement<T>> _elements = new List<ScrolledListElement<T>>();
 
+		private IEnumerable<T> _hiddenData;
+
+		private void OnEnable()
+		{
+			if (_hiddenData != null)
+			{
+				LoadView(_hiddenData);
+			}
+		}
+
 		public void LoadView(IEnumerable<T> data)
 		{
+			_hiddenData = gameObject.activeInHierarchy ? null : data;
+			if (_hiddenData != null)
+			{
+				return;
+			}
+
 			foreach (var old in _elements)
 			{
 				old.gameObject.SetActive(false);
