@@ -16,7 +16,7 @@ public class RunPrinter : MonoBehaviour
         ObjectManager.ObjectsRemoved.Add(() => Log("world cleared"));
         ObjectManager.ObstacleSpawned.Add(o => Log("obstacle " + o.GetComponent<SceneObject>().objectID + " ahead"));
         PlayerMovementComponent.JumpStarted.Add(() => Log("jump"));
-        PlayerMovementComponent.JumpPeak.Add(height => Log("jump peak " + height));
+        PlayerMovementComponent.JumpPeak.Add(height => Log("jump peak " + (height == 0f ? 0f : height)));
         PlayerMovementComponent.JumpEnded.Add(() => Log("landed"));
         DashManager.DashStarted.Add(() => Log("dash"));
         DashManager.HeadStartUsed.Add(() => Log("head start"));
@@ -31,7 +31,7 @@ public class RunPrinter : MonoBehaviour
         GoldRushManager.GoldRushEnded.Add(() => Log("gold rush over"));
         ObjectManager.SharkAttackStarted.Add(() => Log("shark attack"));
         ObjectManager.SharkAttackEnded.Add(() => Log("shark attack survived"));
-        NearMiss.NearMissed.Add(o => Log("near miss " + o.objectID));
+        NearMiss.NearMissed.Add(o => Log("near miss" + (o == null ? "" : " " + o.objectID)));
         JumpOver.JumpedOver.Add(o => Log("jumped over " + o.objectID));
         DolphinAnimationEvents.SomersaultDone.Add(() => Log("somersault"));
         TutorialManager.TutorialEvent.Add(e => Log("tutorial " + e));

@@ -60,7 +60,8 @@ namespace Zalvevex.DolphyDash
 
 		private void GameEnded()
 		{
-			// The game can also be quit from the pause screen during the countdown.
+			// The game can also be quit from the pause screen during the offer or the countdown.
+			_isOffered = false;
 			_isCountingDown = false;
 		}
 

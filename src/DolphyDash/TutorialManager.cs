@@ -2,7 +2,9 @@
  * Tracks the tutorial sequences the player has finished, kept in storage. TutorialEvent carries the
  * named steps the screens report or react to ("EndGameWindowOpened", "PauseDisable", ...). A
  * sequence finishes when the player has done what it teaches: TAP_RIGHT_TO_DASH with the first
- * dash. SequenceFinished is raised once, with the sequence's name.
+ * dash. SequenceFinished is raised once, with the sequence's name. While TAP_RIGHT_TO_DASH is
+ * unfinished, a run starts with the pause button and the acceleration off ("PauseDisable",
+ * "DisableAcceleration"); both come back when the sequence finishes or the run ends.
  */
 using Zalvevex.Common;
 
@@ -21,6 +23,8 @@ namespace Zalvevex.DolphyDash
 		{
 			base.Initialize();
 			DashManager.DashStarted.Add(DashStarted);
+			GameMaster.GameStarted.Add(GameStarted);
+			GameMaster.GameEnded.Add(EnableRun);
 		}
 
 		public bool IsSequenceFinished(string sequenceName)
@@ -28,9 +32,28 @@ namespace Zalvevex.DolphyDash
 			return PersistentStorage.GetBool(STORAGE_KEY + sequenceName);
 		}
 
+		private void GameStarted()
+		{
+			if (IsSequenceFinished(TAP_RIGHT_TO_DASH))
+				return;
+
+			TutorialEvent.Invoke("PauseDisable");
+			TutorialEvent.Invoke("DisableAcceleration");
+		}
+
+		private void EnableRun()
+		{
+			TutorialEvent.Invoke("PauseEnable");
+			TutorialEvent.Invoke("EnableAcceleration");
+		}
+
 		private void DashStarted()
 		{
+			if (IsSequenceFinished(TAP_RIGHT_TO_DASH))
+				return;
+
 			FinishSequence(TAP_RIGHT_TO_DASH);
+			EnableRun();
 		}
 
 		private void FinishSequence(string sequenceName)

@@ -18,13 +18,14 @@ namespace Zalvevex.Scenes
 {
 	public static class GameplayScene
 	{
-		// State (bool, trigger or state name) -> the animation events of its clip: (seconds, method).
-		private static readonly Dictionary<int, (float, string)[]> AnimationEvents = new Dictionary<int, (float, string)[]>
+		// State (bool, trigger or state name) -> the animation events of its clip. A high jump plays
+		// HighJump, and JumpingLoops too when it has room for more loops; the somersault is HighJump's.
+		private static readonly Dictionary<int, AnimationEvent[]> AnimationEvents = new Dictionary<int, AnimationEvent[]>
 		{
-			{ Animator.StringToHash("isSwimming"), new[] { (0.2f, "DolphinSound") } },
-			{ Animator.StringToHash("DashStarted"), new[] { (0f, "AccelerationSound") } },
-			{ Animator.StringToHash("HighJump"), new[] { (0f, "HighJumpSound"), (0.5f, "Somersault") } },
-			{ Animator.StringToHash("JumpingLoops"), new[] { (0.5f, "Somersault"), (0.5f, "JumpLoopEnd") } },
+			{ Animator.StringToHash("isSwimming"), new[] { Event(0.2f, "DolphinSound") } },
+			{ Animator.StringToHash("DashStarted"), new[] { Event(0f, "AccelerationSound") } },
+			{ Animator.StringToHash("HighJump"), new[] { Event(0f, "HighJumpSound"), Event(0.5f, "Somersault") } },
+			{ Animator.StringToHash("JumpingLoops"), new[] { Event(0.5f, "JumpLoopEnd") } },
 		};
 
 		public static void Build()
@@ -69,16 +70,25 @@ namespace Zalvevex.Scenes
 			return SceneBuilder.Child(root, name);
 		}
 
+		private static AnimationEvent Event(float time, string method)
+		{
+			return new AnimationEvent { time = time, functionName = method };
+		}
+
 		private static void PlayAnimationEvents(Animator animator, int state)
 		{
 			if (!AnimationEvents.TryGetValue(state, out var events))
-				return;
-			foreach (var (time, method) in events)
 			{
-				Timer.InvokeDelayed(time / Mathf.Max(animator.speed, 0.1f), () =>
+				return;
+			}
+			foreach (var animationEvent in events)
+			{
+				Timer.InvokeDelayed(animationEvent.time / Mathf.Max(animator.speed, 0.1f), () =>
 				{
 					if (animator != null && animator.gameObject.activeInHierarchy)
-						animator.gameObject.SendMessage(method, SendMessageOptions.DontRequireReceiver);
+					{
+						animator.gameObject.SendMessage(animationEvent.functionName, SendMessageOptions.DontRequireReceiver);
+					}
 				});
 			}
 		}

@@ -45,15 +45,12 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A returning player who owns and wears the Orca, whose perk drops a coin every 10 m.
+        /// A returning player who owns and wears the Orca, whose perk drops a coin every 10 m, and owns a head start.
         /// </summary>
         static PlayerProcess OrcaPlayer()
         {
-            var player = new PlayerProcess();
-            Directory.CreateDirectory(player.DataFolder);
-            File.WriteAllText(Path.Combine(player.DataFolder, "PlayerPrefs.json"), "{\"tbs.delfinek.skinPossesedOrca\": {\"t\": \"int\", \"v\": 1}, " +
-                "\"tbs.delfinek.skinEquiped\": {\"t\": \"string\", \"v\": \"Orca\"}}");
-            return player;
+            return PlayerProcess.Returning("\"tbs.delfinek.skinPossesedOrca\": {\"t\": \"int\", \"v\": 1}",
+                "\"tbs.delfinek.skinEquiped\": {\"t\": \"string\", \"v\": \"Orca\"}", "\"tbs.boosters.count.BoosterHeadStart\": {\"t\": \"int\", \"v\": 1}");
         }
 
         static int Count(string text, string part)
@@ -141,7 +138,7 @@ namespace Game.Tests
         [Fact]
         public void PauseStopsTheRunQuitEndsItAndTheTallyCanBeSkipped()
         {
-            var output = new PlayerProcess().Run(StartRun.Concat(new[] { "wait 3", "click PauseButton", "wait 200", "screen",
+            var output = PlayerProcess.Returning().Run(StartRun.Concat(new[] { "wait 3", "click PauseButton", "wait 200", "screen",
                 "key Escape", "wait 2", "click PauseButton", "wait 1", "click QuitButton", "wait 0.1", "click SkipButton",
                 "screen", "click PlayAgainButton", "wait 0.5", "screen", "quit" }).ToArray());
 
@@ -150,6 +147,12 @@ namespace Game.Tests
             var distance = Regex.Match(output, @"ended at (\d+) m").Groups[1].Value;
             Assert.Matches("    GameOver\n(.|\n)*Total \"" + distance + "\"\n(.|\n)*PlayAgainButton", output);
             Assert.Contains("    BoosterScreen\n", LastScreen(output));
+
+            // Quit during the continue offer (the dolphin dies at 126 s): the run ends once.
+            output = PlayerProcess.Returning().Run(StartRun.Concat(new[] { "wait 128", "screen", "click PauseButton", "click QuitButton", "wait 10", "quit" }).ToArray());
+            Assert.Contains("    ContinueScreen\n", LastScreen(output));
+            Assert.Single(Regex.Matches(output, @"\[Run\] ended"));
+            Assert.Single(Regex.Matches(output, "score [1-9]\\d* reported to lb_best_score"));
         }
 
         [Fact]
@@ -188,11 +191,16 @@ namespace Game.Tests
         [Fact]
         public void J22_AVideoDoublesTheRunsCoinsOnceAndAFailedOneGivesAToast()
         {
-            // The Orca's coins bring the run's own coins over the minimum of 50 (a run in the
-            // default skin stays under it: see RefusingTheContinueEndsTheRunWithTheTally).
+            // The Orca's coins over the head start's 500 m bring the run's own coins over the minimum of 50
+            // (a run in the default skin stays under it: see RefusingTheContinueEndsTheRunWithTheTally).
+            string[] HeadStartRun(params string[] after)
+            {
+                var commands = RunAndKeepClicking("NoThanksButton", after).ToList();
+                commands.Insert(commands.IndexOf("click StartRunButton"), "click HeadStartToggle");
+                return commands.ToArray();
+            }
             var player = OrcaPlayer();
-            var output = player.Run(RunAndKeepClicking("NoThanksButton", "wait 5", "screen", "click DoubleCoinsButton", "wait 1", "screen",
-                "click DoubleCoinsButton"));
+            var output = player.Run(HeadStartRun("wait 5", "screen", "click DoubleCoinsButton", "wait 1", "screen", "click DoubleCoinsButton"));
 
             var screens = Screens(output);
             int coins = int.Parse(Regex.Match(screens[0], "Coins \"(\\d+)\"").Groups[1].Value);
@@ -209,7 +217,7 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("GAME_AD_FAIL", "1");
             try
             {
-                output = player.Run(RunAndKeepClicking("NoThanksButton", "wait 5", "click DoubleCoinsButton", "wait 1", "screen"));
+                output = player.Run(HeadStartRun("wait 5", "click DoubleCoinsButton", "wait 1", "screen"));
             }
             finally
             {

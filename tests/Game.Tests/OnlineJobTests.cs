@@ -74,7 +74,7 @@ namespace Game.Tests
         [Fact]
         public void TopPlayersButtonTogglesTheGameOverScoreAndTheList()
         {
-            var output = Run(new PlayerProcess(), "", new[] { "wait 3" }.Concat(Run40).Concat(new[] { "click TopPlayersButton", "wait 1", "screen", "click TopPlayersButton", "screen", "quit" }).ToArray());
+            var output = Run(PlayerProcess.Returning(), "", new[] { "wait 3" }.Concat(Run40).Concat(new[] { "click TopPlayersButton", "wait 1", "screen", "click TopPlayersButton", "screen", "quit" }).ToArray());
             var screens = output.Split("GameplayCanvas");
 
             Assert.Contains("TopPlayersListRows", screens[1]);
@@ -86,7 +86,7 @@ namespace Game.Tests
         [Fact]
         public void PlayGamesSignsInOpensItsWindowsAndKeepsTheReportedBestScore()
         {
-            var player = new PlayerProcess();
+            var player = PlayerProcess.Returning();
             var output = Run(player, "", new[] { "wait 3", "click AchievementsButton", "click LeaderboardsButton" }.Concat(Run40).Concat(new[] { "quit" }).ToArray());
 
             Assert.Contains("Social: authenticated as local user Player", output);
@@ -101,7 +101,7 @@ namespace Game.Tests
         [Fact]
         public void AchievementOfTheRunIsReportedAtGameOverAndSyncedAtTheNextSignIn()
         {
-            var player = new PlayerProcess();
+            var player = PlayerProcess.Returning();
             var output = Run(player, "", "wait 3", "click PlayButton", "click StartRunButton", "wait 5", "AddRandomQuestCmd", "AddRandomQuestCmd",
                 "AddRandomQuestCmd", "CompleteQuest 3", "wait 2", "click PauseButton", "click QuitButton", "wait 6", "quit");
 
@@ -201,7 +201,7 @@ namespace Game.Tests
         [Fact]
         public void InterstitialWaitsForTheFirstRunBlockThenForTheIntervalAfterAnAd()
         {
-            var player = new PlayerProcess();
+            var player = PlayerProcess.Returning();
             var first = Run(player, "", new[] { "wait 3" }.Concat(Run40).Concat(new[] { "quit" }).ToArray());
             Assert.Contains("[Ads] pacing: first run block 600s, min game progress 80, every 3 games or 60s", first);
             Assert.DoesNotContain("ad_offer", first);

@@ -4,6 +4,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 namespace Game.Tests
 {
@@ -14,6 +15,22 @@ namespace Game.Tests
         public string Output { get; private set; }
 
         public string Prefs => File.Exists(Path.Combine(DataFolder, "PlayerPrefs.json")) ? File.ReadAllText(Path.Combine(DataFolder, "PlayerPrefs.json")) : "";
+
+        /// <summary>
+        /// A player who has done the dash tutorial (a first run cannot be paused before its first dash) and
+        /// has no quests, none due before tomorrow; with these saved
+        /// entries too ("key": {"t": type, "v": value}).
+        /// </summary>
+        public static PlayerProcess Returning(params string[] saved)
+        {
+            var player = new PlayerProcess();
+            Directory.CreateDirectory(player.DataFolder);
+            saved = saved.Append("\"tbs.tutorial.finished.TAP_RIGHT_TO_DASH\": {\"t\": \"int\", \"v\": 1}")
+                .Append("\"tbs.delfinek.questsActive\": {\"t\": \"string\", \"v\": \"{\\\"quests\\\":[]}\"}")
+                .Append("\"tbs.delfinek.questsLastRandomTime\": {\"t\": \"string\", \"v\": \"" + DateTime.Now.AddDays(1).Ticks + "\"}").ToArray();
+            File.WriteAllText(Path.Combine(player.DataFolder, "PlayerPrefs.json"), "{" + string.Join(",", saved) + "}");
+            return player;
+        }
 
         public string Run(params string[] commands)
         {

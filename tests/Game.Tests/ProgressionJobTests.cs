@@ -285,7 +285,7 @@ namespace Game.Tests
         [Fact]
         public void J37_OwnedBoostersAreEquippedAndSpentAtTheRunsStart()
         {
-            var player = Player(Saved("tbs.boosters.count.BoosterHeadStart", 1));
+            var player = Player(TutorialDone, Saved("tbs.boosters.count.BoosterHeadStart", 1));
             var output = Run(player, new[] { "wait 2", "click PlayButton", "wait 0.5", "click DoubleDashToggle", "click HeadStartToggle", "wait 0.5", "screen",
                 "click StartRunButton", "wait 2" }, QuitRun, new[] { "wait 1", "click SkipButton", "click PlayAgainButton", "wait 0.5", "screen" });
 

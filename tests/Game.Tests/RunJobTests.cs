@@ -106,7 +106,7 @@ namespace Game.Tests
         {
             var high = Play("wait 1", "press GameplayInput 300", "wait 0.5", "release GameplayInput", "wait 4");
             Assert.Contains("[Run] jump peak 7", high);
-            Assert.Contains("[Run] somersault", high);
+            Assert.Single(Regex.Matches(high, @"\[Run\] somersault"));
             Assert.Contains("[Run] slow motion", high);
             Assert.Matches(@"slow motion[^\n]*\n(.*\n)*.*\[Run\] normal time", high);
             Assert.Contains("[Run] landed", high);
@@ -130,10 +130,17 @@ namespace Game.Tests
         [Fact]
         public void TheDolphinSpeedsUpAndADashOnTheRightHalfFinishesTheDashTutorial()
         {
+            // Until that first dash the run keeps its starting speed and cannot be paused.
             var player = new PlayerProcess();
-            var output = player.Run(Start.Concat(new[] { "screen", "wait 10", "press GameplayInput 1500", "release GameplayInput",
+            var output = player.Run(Start.Concat(new[] { "screen", "wait 10", "press GameplayInput 1500", "release GameplayInput", "screen",
                 "wait 10", "press GameplayInput 1500", "release GameplayInput", "quit" }).ToArray());
+            var returning = Seeded(("tbs.tutorial.finished.TAP_RIGHT_TO_DASH", 1)).Run(Start.Concat(new[] { "screen", "wait 10",
+                "press GameplayInput 1500", "release GameplayInput", "quit" }).ToArray());
 
+            Assert.Contains("PauseButton [button, disabled]", Screens(output)[0]);
+            Assert.DoesNotContain("disabled", Screens(output)[1]);
+            Assert.DoesNotContain("disabled", Screens(returning)[0]);
+            Assert.True(Metres(output, "dash") < Metres(returning, "dash"));
             Assert.Contains("JumpText \"Hold left to swim up and jump\"", output);
             Assert.Contains("DashText \"Tap right to dash\"", output);
             var dashes = Regex.Matches(output, @"\[Run\] dash at (\d+) m").Select(m => int.Parse(m.Groups[1].Value)).ToList();
@@ -187,7 +194,7 @@ namespace Game.Tests
         public void J9_TheHeadStartDashesUnhurtAndWithoutInputToTheBoostersDistance()
         {
             // The head start keeps the dolphin at y -4, where it runs through four fugus of the seed's world.
-            var output = Seeded(("tbs.boosters.count.BoosterHeadStart", 1)).Run("wait 3", "click PlayButton", "wait 0.5", "click HeadStartToggle",
+            var output = Seeded(("tbs.boosters.count.BoosterHeadStart", 1), ("tbs.tutorial.finished.TAP_RIGHT_TO_DASH", 1)).Run("wait 3", "click PlayButton", "wait 0.5", "click HeadStartToggle",
                 "click StartRunButton", "wait 10", "press GameplayInput 1500", "release GameplayInput", "press GameplayInput 300", "wait 0.5",
                 "release GameplayInput", "wait 40", "screen", "press GameplayInput 1500", "release GameplayInput", "wait 1", "quit");
 
@@ -212,11 +219,11 @@ namespace Game.Tests
         public void J11_ACoinLineSwumWhollyThroughIsACoinSetAndOneMissedCoinSpoilsIt()
         {
             // The seed's first coin line: 9 coins from x 80 to 112, rising from y -6.7 to -3.8 and sinking to -5.5.
-            var whole = new PlayerProcess().Run(Frames(630, new[] { (400, 1), (448, 3), (495, 2), (529, 2) }));
+            var whole = WithQuests().Run(Frames(630, new[] { (400, 1), (448, 3), (495, 2), (529, 2) }));
             Assert.Contains("[Run] fish 9 at", whole);
             Assert.Single(Regex.Matches(whole, @"\[Run\] coin set"));
 
-            var missed = new PlayerProcess().Run(Frames(630, new[] { (400, 1), (448, 3), (495, 2) }));
+            var missed = WithQuests().Run(Frames(630, new[] { (400, 1), (448, 3), (495, 2) }));
             Assert.Contains("[Run] fish 8 at", missed);
             Assert.DoesNotContain("fish 9", missed);
             Assert.DoesNotContain("coin set", missed);
@@ -227,7 +234,7 @@ namespace Game.Tests
         {
             // The seed's first shards lie at x 122 (y -5.5), 165 (y -4.5) and 215 (y -5.5): a tap rises to each.
             // The right half is tapped while time stands still.
-            var player = new PlayerProcess();
+            var player = WithQuests();
             var output = player.Run(Frames(1530, new[] { (552, 2), (739, 3), (864, 4) },
                 (945, "screen"), (945, "press GameplayInput 1500"), (945, "release GameplayInput")));
 
@@ -245,7 +252,7 @@ namespace Game.Tests
             Assert.Matches(@"""goldRushes"":\s*\{\s*""t"":\s*""int"",\s*""v"":\s*1\b", player.Prefs);
 
             // Two shards are no gold rush.
-            player = new PlayerProcess();
+            player = WithQuests();
             output = player.Run(Frames(1000, new[] { (552, 2), (739, 3) }));
             Assert.Contains("[Run] shard 2", output);
             Assert.DoesNotContain("gold rush", output);
