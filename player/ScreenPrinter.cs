@@ -1,6 +1,6 @@
 // The renderer's stand-in: prints what the screen shows, as text. Each active canvas with its
-// active children (the panels among them): texts, buttons, toggles, sliders, image fills and
-// the fade of canvas groups.
+// active children (the panels among them): texts, buttons, toggles, sliders, image fills, the
+// size of a sprite of its own and the fade of canvas groups.
 using System.Text;
 using TMPro;
 using UnityEngine;
@@ -45,6 +45,9 @@ public static class ScreenPrinter
         var image = node.GetComponent<Image>();
         if (image != null && image.type == Image.Type.Filled)
             parts.Append(" [fill " + image.fillAmount.ToString("0.##") + "]");
+        // A sprite of its own (e.g. downloaded) by its size; the 2x2 art placeholders are left out.
+        if (image != null && image.sprite != null && image.sprite.rect.width > 2)
+            parts.Append(" [image " + image.sprite.rect.width + "x" + image.sprite.rect.height + "]");
         var group = node.GetComponent<CanvasGroup>();
         if (group != null)
             parts.Append(" [alpha " + group.alpha.ToString("0.##") + "]");

@@ -5,6 +5,7 @@ namespace Zalvevex.DolphyDash
 {
 	public enum CurrencySpentFor
 	{
-		Skin
+		Skin,
+		Booster
 	}
 }

@@ -4,8 +4,9 @@
  * minimum speed) and destroys dashable enemies; the dash is ready again after the cooldown, counted
  * from the dash's start. With the double-dash booster two dashes can be used before the cooldown.
  * The head-start booster makes the player dash, invulnerable and without input, from the start of
- * the run to the booster's distance. The destruction effect and sounds are what a dashed object
- * leaves behind.
+ * the run to the booster's distance. While a fish-magnet booster is active, the fish within its
+ * value of the dolphin fly to it, so that the player picks them up. The destruction effect and
+ * sounds are what a dashed object leaves behind.
  */
 using UnityEngine;
 using Zalvevex.Common;
@@ -14,6 +15,8 @@ namespace Zalvevex.DolphyDash
 {
 	public class DashManager : Manager<DashManager>
 	{
+		private const float MAGNET_SPEED = 40f;
+
 		public static BetterEvent DashStarted = new BetterEvent(10);
 		public static BetterEvent DashEnded = new BetterEvent(10);
 		public static BetterEvent HeadStartUsed = new BetterEvent(10);
@@ -98,6 +101,21 @@ namespace Zalvevex.DolphyDash
 				>= BoostersManager.GetCurrentlyAppliedValue(BoosterType.BoosterHeadStart))
 			{
 				EndHeadStart();
+			}
+
+			float magnet = Mathf.Max(BoostersManager.GetCurrentlyAppliedValue(BoosterType.BoosterFishMagnet),
+				BoostersManager.GetCurrentlyAppliedValue(BoosterType.BoosterMagnetLine));
+			if (magnet > 0 && Manager<GameMaster>.Instance.gameState == eGameState.eGameState_Gameplay)
+				PullFish(magnet, dt);
+		}
+
+		private static void PullFish(float range, float dt)
+		{
+			Vector3 player = PlayerMovementComponent.Instance.positionCached;
+			foreach (var pickup in Manager<ObjectManager>.Instance.pickupList)
+			{
+				if (pickup is Coin && Vector3.Distance(pickup.transformCached.position, player) < range)
+					pickup.transformCached.position = Vector3.MoveTowards(pickup.transformCached.position, player, MAGNET_SPEED * dt);
 			}
 		}
 

@@ -1,11 +1,9 @@
 /*
  * The reward icons of a level row: one pooled icon per reward that is not a skin (skins have their
- * own icons), showing the reward's sprite and amount.
+ * own icons), set by its RewardIcon.
  */
 using System.Collections.Generic;
-using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using Zalvevex.Common;
 
 namespace Zalvevex.DolphyDash
@@ -13,7 +11,7 @@ namespace Zalvevex.DolphyDash
 	public class LevelRewardsIcons : Base
 	{
 		/// <summary>
-		/// Icon prefab with an Image and a TextMeshProUGUI in it.
+		/// Icon prefab with a RewardIcon.
 		/// </summary>
 		[SerializeField]
 		private GameObject _rewardIconPrefab;
@@ -37,8 +35,7 @@ namespace Zalvevex.DolphyDash
 
 				var icon = ObjectPoolManager.CreatePooled(_rewardIconPrefab);
 				icon.transform.SetParent(transformCached, false);
-				icon.GetComponentInChildren<Image>().sprite = Manager<RewardManager>.Instance.GetRewardImage(reward.type);
-				icon.GetComponentInChildren<TextMeshProUGUI>().SetText(Manager<RewardManager>.Instance.GetRewardText(reward) ?? string.Empty);
+				icon.GetComponent<RewardIcon>().SetReward(reward);
 				_icons.Add(icon);
 			}
 		}

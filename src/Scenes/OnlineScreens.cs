@@ -50,7 +50,8 @@ namespace Zalvevex.Scenes
 			SceneBuilder.Set(openHighscores, "shopPanel", highscores);
 			GameCenterButtons(menuView, "");
 			var promo = online.AddComponent<CrossPromoConfigManager>();
-			SceneBuilder.Set(promo, "CrossPromoButton", SceneBuilder.Button(menuView, "CrossPromoButton", "More games").gameObject);
+			var promoButton = SceneBuilder.Button(menuView, "CrossPromoButton", "More games", () => Application.OpenURL(promoConfig.GameUrl));
+			SceneBuilder.Set(promo, "CrossPromoButton", promoButton.gameObject.AddComponent<OnlineCrossPromoButton>().gameObject);
 			SceneBuilder.Set(promo, "CrossPromoConfig", promoConfig);
 			var remote = RemoteClient(root);
 			SceneBuilder.Button(menuView, "RemoteClientButton", "Remote display", () => remote.SetActive(true));

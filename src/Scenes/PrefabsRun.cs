@@ -1,13 +1,14 @@
 /*
  * The prefabs of a run, registered under the Resources paths the game loads them from: the world
  * objects the spawners place (Objects/<name>: the fish coin, the obstacles, the gold rush shard, the
- * shark), the dolphin models (Bodies/Models/<Skin>), and the effects the player and the dash leave
- * behind. Obstacles are triggers on the DeadlyCollider layer; pickups are plain colliders on the
- * Pickup layer, found by the player's trigger, so the near-miss box (a plain collider too) only
- * meets obstacles.
+ * shark, the rocket with its warning icon), the dolphin models (Bodies/Models/<Skin>), and the
+ * effects the player and the dash leave behind. Obstacles are triggers on the DeadlyCollider layer;
+ * pickups are plain colliders on the Pickup layer, found by the player's trigger, so the near-miss
+ * box (a plain collider too) only meets obstacles.
  */
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 using Zalvevex.Common;
 using Zalvevex.DolphyDash;
 
@@ -23,9 +24,10 @@ namespace Zalvevex.Scenes
 		{
 			Register("Objects/Fuel", Pickup<Coin>("Fuel", 0.8f, ObjectID.None));
 			Register("Objects/GoldRushShard", Pickup<GoldRushShard>("GoldRushShard", 1f, ObjectID.None));
-			Register("Objects/Fugu", Obstacle("Fugu", new Vector2(1.5f, 1.5f), ObjectID.Fugu, Dashable.Yes));
-			Register("Objects/Ship", Obstacle("Ship", new Vector2(6f, 2f), ObjectID.Ship, Dashable.No));
-			Register("Objects/Shark", Obstacle("Shark", new Vector2(3f, 1.2f), ObjectID.Shark, Dashable.WithBooster));
+			Register("Objects/Fugu", Obstacle<SceneObject>("Fugu", new Vector2(1.5f, 1.5f), ObjectID.Fugu, Dashable.Yes));
+			Register("Objects/Ship", Obstacle<SceneObject>("Ship", new Vector2(6f, 2f), ObjectID.Ship, Dashable.No));
+			Register("Objects/Shark", Obstacle<SceneObject>("Shark", new Vector2(3f, 1.2f), ObjectID.Shark, Dashable.WithBooster));
+			Register("Objects/Rocket", Rocket());
 
 			foreach (Skin skin in Enum.GetValues(typeof(Skin)))
 			{
@@ -78,14 +80,26 @@ namespace Zalvevex.Scenes
 			return prefab;
 		}
 
-		private static GameObject Obstacle(string name, Vector2 size, ObjectID id, Dashable dashable)
+		private static GameObject Obstacle<T>(string name, Vector2 size, ObjectID id, Dashable dashable) where T : SceneObject
 		{
-			var prefab = WorldObject<SceneObject>(name, size, "DeadlyCollider", id);
+			var prefab = WorldObject<T>(name, size, "DeadlyCollider", id);
 			prefab.GetComponent<BoxCollider>().isTrigger = true;
 			var sceneObject = prefab.GetComponent<SceneObject>();
 			sceneObject.type = SceneObject.ObjectType.Obstacle;
 			sceneObject.isDashable = dashable;
 			return prefab;
+		}
+
+		// The rocket shows its warning icon from its view distance ahead of the view, then flies in.
+		private static GameObject Rocket()
+		{
+			var rocket = Obstacle<RocketObstacle>("Rocket", new Vector2(2f, 0.6f), ObjectID.Rocket, Dashable.Yes).GetComponent<RocketObstacle>();
+			rocket.type = SceneObject.ObjectType.RocketObstacle;
+			SceneBuilder.Set(rocket, "_additionalViewDistance", 10f);
+			var warning = PrefabAsset.Create("RocketWarning");
+			warning.AddComponent<RectTransform>();
+			warning.AddComponent<Image>();
+			return SceneBuilder.Set(rocket, "_warningIconPrefab", warning).gameObject;
 		}
 
 		private static GameObject Effect(string name)

@@ -1,5 +1,6 @@
 /*
- * One booster of the booster screen: how many the player owns, and a toggle that equips it for the
+ * One booster of the booster screen: how many the player owns, its price and a button that buys one
+ * with coins (nothing is bought when the coins are too few), and a toggle that equips it for the
  * next run or takes it off. A booster the player does not own cannot be equipped: the inventory
  * refuses it and the toggle goes back off.
  */
@@ -22,9 +23,16 @@ namespace Zalvevex.Scenes
 		[SerializeField]
 		private Toggle _equip;
 
+		[SerializeField]
+		private TextMeshProUGUI _price;
+
+		[SerializeField]
+		private Button _buy;
+
 		private void Awake()
 		{
 			_equip.onValueChanged.AddListener(EquipChanged);
+			_buy.onClick.AddListener(Buy);
 		}
 
 		private void OnEnable()
@@ -33,6 +41,17 @@ namespace Zalvevex.Scenes
 			var booster = new Booster(_type);
 			_equip.isOn = inventory.IsEquipped(booster);
 			_count.SetText(inventory.GetPossesedBoostersCount(booster).ToString());
+			_price.SetText(booster.Price.ToString());
+		}
+
+		private void Buy()
+		{
+			var booster = new Booster(_type);
+			if (Manager<CurrencyManager>.Instance.PurchaseWithSoftCurrency(booster.Price, CurrencySpentFor.Booster))
+			{
+				Manager<BoosterInventoryManager>.Instance.AddToInventory(booster);
+				OnEnable();
+			}
 		}
 
 		private void EquipChanged(bool on)

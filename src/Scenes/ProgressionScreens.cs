@@ -252,6 +252,7 @@ namespace Zalvevex.Scenes
 			var icon = Prefab("RewardIcon");
 			icon.AddComponent<Image>();
 			SceneBuilder.Text(icon, "Amount");
+			icon.AddComponent<RewardIcon>();
 			var icons = SceneBuilder.UI(row, "Rewards").AddComponent<LevelRewardsIcons>();
 			SceneBuilder.Set(element, "_rewardsIcons", SceneBuilder.Set(icons, "_rewardIconPrefab", icon));
 			SceneBuilder.Set(element, "_skinsIcons", SkinIcons(row));
@@ -351,7 +352,8 @@ namespace Zalvevex.Scenes
 			return panel;
 		}
 
-		// The booster choices: for each booster the count owned and the toggle that equips it.
+		// The booster choices: for each booster the count owned, the toggle that equips it, its price
+		// and the button that buys it.
 		private static void BuildBoosterChoices(GameObject boosterScreen)
 		{
 			foreach (var type in new[] { BoosterType.BoosterDoubleDash, BoosterType.BoosterFishMagnet, BoosterType.BoosterHeadStart })
@@ -362,6 +364,8 @@ namespace Zalvevex.Scenes
 				SceneBuilder.Set(choice, "_type", type);
 				SceneBuilder.Set(choice, "_count", SceneBuilder.Text(row, name + "Count"));
 				SceneBuilder.Set(choice, "_equip", SceneBuilder.Toggle(row, name + "Toggle"));
+				SceneBuilder.Set(choice, "_price", SceneBuilder.Text(row, name + "Price"));
+				SceneBuilder.Set(choice, "_buy", SceneBuilder.Button(row, name + "BuyButton", "Buy"));
 			}
 		}
 

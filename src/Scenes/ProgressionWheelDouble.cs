@@ -2,8 +2,10 @@
  * The wheel panel's extras: the free-spin icons follow the spins the player has, and after a spin
  * the double button offers the won reward once more for a rewarded video. The video bridge calls
  * VideoCallBack on this object; then the won reward on the wheel is doubled, which grants it again.
+ * The doubled label shows the segment's own reward again when the next spin starts.
  */
 using System;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Zalvevex.Common;
@@ -24,11 +26,12 @@ namespace Zalvevex.Scenes
 
 		private Reward _won;
 		private bool _doubling;
+		private TextMeshProUGUI _doubledLabel;
 
 		private void Awake()
 		{
 			_doubleButton.onClick.AddListener(WatchVideo);
-			WheelOfFortune.SpinStarted.Add(() => _doubleButton.gameObject.SetActive(false));
+			WheelOfFortune.SpinStarted.Add(SpinStarted);
 			WheelOfFortune.SpinEnded.Add(() => _doubleButton.gameObject.SetActive(true));
 			WheelOfFortune.RewardGained.Add(RewardGained);
 			WheelOfFortuneManager.SpinCountChanged.Add(_freeSpins.SetupIcons);
@@ -38,6 +41,16 @@ namespace Zalvevex.Scenes
 		private void Start()
 		{
 			_freeSpins.SetupIcons(Manager<WheelOfFortuneManager>.Instance.SpinCount);
+		}
+
+		private void SpinStarted()
+		{
+			_doubleButton.gameObject.SetActive(false);
+			if (_doubledLabel != null)
+			{
+				_doubledLabel.SetText(Manager<RewardManager>.Instance.GetRewardText(_won));
+				_doubledLabel = null;
+			}
 		}
 
 		private void RewardGained(Reward reward)
@@ -66,6 +79,7 @@ namespace Zalvevex.Scenes
 			var segments = Manager<GameConfigManager>.Instance.WheelOfFortuneConfig.segments;
 			int index = Array.FindIndex(segments, s => s.reward.type == _won.type && s.reward.value == _won.value);
 			_doubling = true;
+			_doubledLabel = _rewards.transform.GetChild(index).GetComponentInChildren<TextMeshProUGUI>();
 			_rewards.transform.GetChild(index).GetComponent<WheelOfFortuneReward>().DoubleReward(_won);
 		}
 	}

@@ -10,7 +10,8 @@
 // env GAME_SERVER_USERS="Name:score,Name2:score2" registers those players (on devices of their own) at the start.
 // It also answers the outside services that the game reaches through WWW (the player points their hosts here):
 //   json.gp                       -> {"geoplugin_countryCode": env GAME_COUNTRY, default "US"}  (geolocation)
-//   config                        -> {"ImageUrl": "<this server>/crosspromo.jpg"}  (the remote config)
+//   config                        -> {"ImageUrl": "<this server>/crosspromo.jpg", "GameUrl": "<a store link>"}
+//                                     (the remote config)
 //   crosspromo.jpg                -> a small JPEG image (the cross-promotion advert)
 using System;
 using System.Collections.Generic;
@@ -97,7 +98,7 @@ namespace GameServer
                 if (path == "json.gp")
                     reply = new Dictionary<string, string> { { "geoplugin_countryCode", Environment.GetEnvironmentVariable("GAME_COUNTRY") ?? "US" } };
                 else if (path == "config")
-                    reply = new { ImageUrl = context.Request.Url.GetLeftPart(UriPartial.Authority) + "/crosspromo.jpg" };
+                    reply = new { ImageUrl = context.Request.Url.GetLeftPart(UriPartial.Authority) + "/crosspromo.jpg", GameUrl = PromotedGame };
                 else if (user == null)
                     reply = null;
                 else if (path == "login")
@@ -115,6 +116,8 @@ namespace GameServer
             byte[] body = Encoding.UTF8.GetBytes(reply != null ? JsonConvert.SerializeObject(reply) : "not found");
             Send(context, reply != null ? 200 : 404, reply != null ? "application/json" : "text/plain", body);
         }
+
+        private const string PromotedGame = "https://play.google.com/store/apps/details?id=com.example.promoted";
 
         // A JPEG header of a 64x32 image: start, baseline frame (8-bit, height, width, 3 components), end.
         private static readonly byte[] CrossPromoImage =

@@ -141,13 +141,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CrossPromoButtonShowsTheDownloadedAdvertAndTheKeptOneOffline()
+        public void CrossPromoButtonShowsTheDownloadedAdvertAndTheKeptOneOfflineAndOpensThePromotedGame()
         {
             var player = new PlayerProcess();
-            Assert.Contains("CrossPromoButton [button]", Run(player, "", "wait 3", "screen", "quit"));
+            var output = Run(player, "", "wait 3", "screen", "click CrossPromoButton", "quit");
+            Assert.Contains("CrossPromoButton [button] [image 64x32]", output);
+            Assert.Contains("Application: open URL https://play.google.com/store/apps/details?id=com.example.promoted", output);
             Assert.True(File.Exists(Path.Combine(player.DataFolder, "SavedImageKey.asset")));
 
-            Assert.Contains("CrossPromoButton [button]", Run(player, "GAME_OFFLINE=1", "wait 3", "screen", "quit"));
+            Assert.Contains("CrossPromoButton [button] [image 64x32]", Run(player, "GAME_OFFLINE=1", "wait 3", "screen", "quit"));
             Assert.DoesNotContain("CrossPromoButton", Run(new PlayerProcess(), "GAME_OFFLINE=1", "wait 3", "screen", "quit"));
         }
 

@@ -209,8 +209,8 @@ namespace Game.Tests
             var screens = Screens(output);
             Assert.Contains("CurrentLevel \"1\"", screens[0]);
             Assert.Equal(new[] { 2, 3, 4, 5, 6, 7, 8, 9, 10 }, Numbers(screens[0], " Level"));
-            Assert.Matches("Level \"2\"\n\\s+Rewards\n\\s+RewardIcon\\(Clone\\)\n\\s+Amount \"200\"", screens[0]);
-            Assert.Matches("Level \"5\"\n(.*\n){5}\\s+SkinIcons\n\\s+SkinIcon\\(Clone\\)", screens[0]);
+            Assert.Matches("Level \"2\"\n\\s+Rewards\n\\s+RewardIcon\\(Clone\\)\n\\s+Amount \"200x\"", screens[0]);
+            Assert.Matches("Level \"5\"\n\\s+Rewards\n\\s+RewardIcon\\(Clone\\)\n\\s+RewardIcon\\(Clone\\)\n\\s+Amount \"2x\"\n\\s+SkinIcons\n\\s+SkinIcon\\(Clone\\)", screens[0]);
             Assert.Contains("CurrentLevel \"5\"", screens[1]);
         }
 
@@ -282,18 +282,26 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J37_OwnedBoostersAreEquippedAndSpentAtTheRunsStart()
+        public void J37_BoostersAreBoughtEquippedAndSpentAtTheRunsStartAndTheMagnetPullsFish()
         {
-            var player = Player(Saved("tbs.boosters.count.BoosterHeadStart", 1));
-            var output = Run(player, new[] { "wait 2", "click PlayButton", "wait 0.5", "click DoubleDashToggle", "click HeadStartToggle", "wait 0.5", "screen",
-                "click StartRunButton", "wait 2" }, QuitRun, new[] { "wait 1", "click SkipButton", "click PlayAgainButton", "wait 0.5", "screen" });
+            var player = Player(Saved("tbs.boosters.count.BoosterHeadStart", 1), Saved("tbs.delfinek.softCurrency", 400));
+            var output = Run(player, new[] { "wait 2", "click PlayButton", "wait 0.5", "click DoubleDashToggle", "click HeadStartToggle",
+                "click FishMagnetBuyButton", "click HeadStartBuyButton", "wait 0.5", "screen", "click StartRunButton", "wait 2" }, QuitRun,
+                new[] { "wait 1", "click SkipButton", "click PlayAgainButton", "wait 0.5", "screen" });
 
             var screens = Screens(output);
-            Assert.Contains("DoubleDashCount \"0\"\n        DoubleDashToggle [off]", screens[0]);
+            Assert.Contains("DoubleDashCount \"0\"\n        DoubleDashToggle [off]\n        DoubleDashPrice \"300\"", screens[0]);
             Assert.Contains("HeadStartCount \"1\"\n        HeadStartToggle [on]", screens[0]);
+            Assert.Contains("FishMagnetCount \"1\"", screens[0]);
             Assert.Contains("[Run] head start", output);
             Assert.Contains("HeadStartCount \"0\"\n        HeadStartToggle [off]", screens[1]);
             Assert.Equal(0, SavedInt(player, "tbs.boosters.count.BoosterHeadStart"));
+            Assert.Equal(100, SavedInt(player, "tbs.delfinek.softCurrency"));
+
+            // The magnet pulls in the whole first coin line of the seed's run, of which a dolphin left alone catches two.
+            output = Run(player, new[] { "wait 2", "click PlayButton", "wait 0.5", "click FishMagnetToggle", "click StartRunButton", "wait 20" });
+            Assert.Contains("[Run] fish 9 at", output);
+            Assert.Equal(0, SavedInt(player, "tbs.boosters.count.BoosterFishMagnet"));
         }
 
         [Fact]
@@ -314,6 +322,14 @@ namespace Game.Tests
             Assert.True(won > 0);
             Assert.Equal(2 * won, SavedInt(player, "tbs.delfinek.softCurrency"));
             Assert.Equal(0, SavedInt(player, "tbs.delfinek.wheelSpins"));
+
+            // The doubled label shows the segment's own reward again when the next spin starts.
+            output = Player(Saved("tbs.delfinek.wheelSpins", 1)).Run("wait 2", "click WheelButton", "wait 0.5", "click SpinButton", "wait 7", "screen",
+                "click DoubleRewardButton", "wait 2", "screen", "click SpinButton", "wait 0.5", "screen", "quit");
+            var labels = Screens(output).Select(screen => string.Join(",", Regex.Matches(screen, "WheelReward\\(Clone\\)\n\\s+Icon\n\\s+Text \"(\\w*)\"")
+                .Select(m => m.Groups[1].Value))).ToArray();
+            Assert.NotEqual(labels[0], labels[1]);
+            Assert.Equal(labels[0], labels[2]);
         }
 
         [Fact]

@@ -176,11 +176,25 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SetObstacleConfigRestartsTheWorldAndRefusesAConfigThatDoesNotExist()
+        public void SetObstacleConfigRestartsTheWorldWithTheOtherSpawnDataAndRefusesAConfigThatDoesNotExist()
         {
-            var output = Play("wait 5", "SetObstacleConfig 0", "wait 1", "SetObstacleConfig 99", "wait 1");
+            var output = Play("wait 5", "SetObstacleConfig 1", "wait 10", "SetObstacleConfig 99", "wait 1");
             Assert.Equal(3, Regex.Matches(output, @"\[Run\] world cleared").Count);
-            Assert.Single(Regex.Matches(output, "MAX VALUE IS 0"));
+            Assert.Single(Regex.Matches(output, "MAX VALUE IS 1"));
+            var switched = Before(output, "MAX VALUE").Split("[Run] world cleared")[2];
+            Assert.Contains("[Run] obstacle Rocket ahead", switched);
+            Assert.DoesNotMatch(@"obstacle (Fugu|Ship) ahead", switched);
+        }
+
+        [Fact]
+        public void J10_ARocketIsAnnouncedByItsWarningIconAndThenFliesIn()
+        {
+            // Rockets come from 250 m on; the head start carries the dolphin there unhurt.
+            var output = Seeded(("tbs.boosters.count.BoosterHeadStart", 1)).Run("wait 3", "click PlayButton", "wait 0.5", "click HeadStartToggle",
+                "click StartRunButton", "wait 29.5", "screen", "wait 1", "screen", "wait 18", "quit");
+            Assert.Contains("\n  RocketWarning(Clone)", Screens(output)[0]);
+            Assert.DoesNotContain("RocketWarning", Screens(output)[1]);
+            Assert.Contains("[Run] near miss Rocket", output.Substring(output.IndexOf("RocketWarning")));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 /*
  * The cross-promotion part of the remote config: the address of the advert image that the
- * cross-promo button shows. ConfigDownloaderBase fills it from the downloaded JSON.
+ * cross-promo button shows, and the promoted game's link that a click on it opens.
+ * ConfigDownloaderBase fills it from the downloaded JSON.
  */
 using UnityEngine;
 
@@ -9,5 +10,6 @@ namespace Zalvevex.Common.HttpClient
 	public class CrossPromoConfig : ScriptableObject
 	{
 		public string ImageUrl;
+		public string GameUrl;
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Application, RuntimePlatform, Debug, Screen, SleepTimeout and SystemInfo: an Android
-// device with plain fixed values; Debug writes one line per message to standard output.
+// device with plain fixed values; Debug writes one line per message to standard output, and so does OpenURL.
 using System;
 using System.IO;
 
@@ -45,6 +45,9 @@ namespace UnityEngine
         public static bool isEditor { get { return false; } }
 
         public static void Quit() { QuitRequested = true; }
+
+        // Logs the address; nothing is opened.
+        public static void OpenURL(string url) { Debug.Log("Application: open URL " + url); }
 
         // env GAME_OFFLINE=1: no network (WWW requests fail too).
         public static NetworkReachability internetReachability
