@@ -148,8 +148,8 @@ namespace Game.Tests
             Assert.Matches("    GameOver\n(.|\n)*Total \"" + distance + "\"\n(.|\n)*PlayAgainButton", output);
             Assert.Contains("    BoosterScreen\n", LastScreen(output));
 
-            // Quit during the continue offer (the dolphin dies at 126 s): the run ends once.
-            output = PlayerProcess.Returning().Run(StartRun.Concat(new[] { "wait 128", "screen", "click PauseButton", "click QuitButton", "wait 10", "quit" }).ToArray());
+            // Quit during the continue offer (the dolphin dies at 107 s): the run ends once.
+            output = PlayerProcess.Returning().Run(StartRun.Concat(new[] { "wait 109", "screen", "click PauseButton", "click QuitButton", "wait 10", "quit" }).ToArray());
             Assert.Contains("    ContinueScreen\n", LastScreen(output));
             Assert.Single(Regex.Matches(output, @"\[Run\] ended"));
             Assert.Single(Regex.Matches(output, "score [1-9]\\d* reported to lb_best_score"));

@@ -68,7 +68,9 @@ namespace UnityEngine
 
         public bool isDone { get { return m_Request.IsCompleted; } }
 
-        public override bool keepWaiting { get { return !isDone; } }
+        // Frames here take no real time: a waiting coroutine gives the request up to 0.1 s of real time a
+        // frame, as a frame of the real player would.
+        public override bool keepWaiting { get { return !m_Request.Wait(100); } }
 
         public float progress { get { return isDone ? 1f : 0f; } }
 
