@@ -334,7 +334,7 @@ namespace Zalvevex.Common
 		[Opencoding.CommandHandlerSystem.CommandHandler]
 		public static void ForceQuestCompletition(int questIndex)
 		{
-			Manager<QuestManager>.Instance.Complete(Manager<QuestManager>.Instance._questsData.Active[0]);
+			Manager<QuestManager>.Instance.Complete(Manager<QuestManager>.Instance._questsData.Active[questIndex]);
 		}
 
 

@@ -1,6 +1,7 @@
-// J63: every debug-console command that the game registers runs when typed; an unknown one is
-// refused.
+// J63: typed debug-console commands do what they name. The other commands are typed in the job tests
+// of what they change (SetObstacleConfig, EquipSkin, CompleteQuest, AddHCAnimation, the Ad commands).
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -8,29 +9,23 @@ namespace Game.Tests
     public class ConsoleJobTests
     {
         [Fact]
-        public void TypedCommandRunsAndAnUnknownOneIsRefused()
+        public void TypedCommandsDoWhatTheyName()
         {
-            var player = new PlayerProcess();
-            var output = player.Run("wait 3", "SetLowPower true", "NoSuchCommand 1", "wait 1.5", "quit");
+            var player = PlayerProcess.Returning();
+            var output = player.Run("wait 3", "SetLowPower true", "SetLevel 4", "click LevelRewardsButton", "wait 0.5", "screen", "click LevelRewardsCloseButton",
+                "AddRandomQuestCmd", "ClearQuests", "click QuestsButton", "wait 0.5", "screen", "click QuestsCloseButton",
+                "AddRandomQuestCmd", "AddRandomQuestCmd", "click QuestsButton", "wait 0.5", "screen", "click QuestsCloseButton",
+                "click PlayButton", "wait 0.5", "click StartRunButton", "wait 2", "ForceQuestCompletition 1", "click PauseButton", "wait 0.5",
+                "click QuitButton", "wait 1", "screen", "quit");
 
+            var screens = output.Split("UI\n  Panels").Skip(1).ToArray();
             Assert.Matches("\"tbs.dolphydash.lowquality\": \\{\\s*\"t\": \"int\",\\s*\"v\": 1", player.Prefs);
-            Assert.Contains("NoSuchCommand", output);
-        }
-
-        [Fact]
-        public void EveryCommandOfTheGameRunsWhenTyped()
-        {
-            var commands = new[]
-            {
-                "SetObstacleConfig 0", "EquipSkin Default", "SetLevel 2", "AddRandomQuestCmd", "ForceQuestCompletition 0", "AddRandomQuestCmd",
-                "CompleteQuest 1", "ClearQuests", "AddHCAnimation", "SetLowPower false", "AdInit appodeal", "AdShow", "AdShowFrom appodeal",
-                "AdShowSkipable", "AdShowNonSkipable", "AdShowRewardedFrom appodeal", "AdGetProviders", "AdGetStatus", "AdGetActivePlacements",
-                "RemoteSend score 1",
-            };
-            var output = new PlayerProcess().Run(new[] { "wait 3" }.Concat(commands).Concat(new[] { "wait 2", "quit" }).ToArray());
-
-            Assert.DoesNotContain("Error", output);
-            Assert.Contains("Provider: appodeal rewarded status: ready", output);
+            Assert.Contains("CurrentLevel \"4\"", screens[0]);
+            Assert.Contains("NoQuests \"No quests\"", screens[1]);
+            var quests = Regex.Matches(screens[2], "Description \"(.*)\"").Select(m => m.Groups[1].Value).ToArray();
+            Assert.Equal(2, quests.Length);
+            Assert.Matches("CompletedQuest\\(Clone\\)\n\\s+Description \"" + quests[1] + "\"", screens[3]);
+            Assert.Single(Regex.Matches(screens[3], "CompletedQuest\\(Clone\\)"));
         }
     }
 }

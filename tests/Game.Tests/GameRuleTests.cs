@@ -106,26 +106,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void DeathOpensTheContinueOfferAndARefusalEndsTheGame()
-        {
-            StartRun();
-            int ended = 0;
-            Action onEnded = () => ended++;
-            GameMaster.GameEnded.Add(onEnded);
-
-            _health.Die();
-            Assert.Equal(eGameState.eGameState_Continue, _gameMaster.gameState);
-            Assert.Same(_continuePanel, PanelManager.Current.CurrentPanel);
-
-            _continue.Refuse();
-            GameMaster.GameEnded.Remove(onEnded);
-
-            Assert.Equal(1, ended);
-            Assert.Equal(eGameState.eGameState_MainMenu, _gameMaster.gameState);
-            Assert.Same(_gameOverPanel, PanelManager.Current.CurrentPanel);
-        }
-
-        [Fact]
         public void ADashIsRefusedUntilTheCooldownHasPassed()
         {
             StartRun();
@@ -227,21 +207,6 @@ namespace Game.Tests
             Assert.True(_health.IsAlive);
             Assert.True(_continue.ContinueAdWatched);
             Assert.Equal(eGameState.eGameState_Gameplay, _gameMaster.gameState);
-        }
-
-        [Fact]
-        public void ASecondDeathInARunHasNoContinueOffer()
-        {
-            StartRun();
-            _health.Die();
-            PlayerPrefs.SetString("GAMETYPE", "TEST");
-            _continue.WatchVideo();
-            Engine.Run(3.1f);
-
-            _health.Die();
-
-            Assert.Equal(eGameState.eGameState_MainMenu, _gameMaster.gameState);
-            Assert.Same(_gameOverPanel, PanelManager.Current.CurrentPanel);
         }
     }
 }

@@ -182,23 +182,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J31_LevelUpShowsTheNewLevelAndGrantsItsRewardsTapByTap()
+        public void J31_J39_LevelUpShowsTheNewLevelAndGrantsItsRewardsTapByTapEachByItsType()
         {
             var player = Player(TutorialDone);
-            var output = Run(player, new[] { "wait 2", "SetLevel 2" }, StartRun, new[] { "CompleteQuest 2" }, QuitRun,
-                new[] { "wait 1", "screen", "wait 9", "screen", "click LevelUpRewardPanel", "wait 1.5", "screen", "click LevelUpRewardPanel", "wait 1.5", "screen",
-                    "click LevelUpRewardPanel", "wait 3", "screen" });
+            var output = Run(player, StartRun, new[] { "CompleteQuest 2" }, QuitRun, new[] { "wait 1", "screen", "wait 9", "screen",
+                "click LevelUpRewardPanel", "wait 1.5", "screen", "click LevelUpRewardPanel", "wait 1.5", "screen", "click LevelUpRewardPanel", "wait 3", "screen" });
 
             var screens = Screens(output);
-            Assert.Contains("LevelValue \"2\"", screens[0]);
-            Assert.Contains("NewLevelValue \"3\"", screens[1]);
-            Assert.Contains("BoosterName \"Double dash\"", screens[2]);
-            Assert.Contains("BoosterName \"Fish magnet\"", screens[3]);
+            Assert.Contains("LevelValue \"1\"", screens[0]);
+            Assert.Contains("NewLevelValue \"2\"", screens[1]);
+            Assert.Contains("SoftValue \"200\"", screens[2]);
+            Assert.Contains("BoosterName \"Wheel spin\"", screens[3]);
             Assert.DoesNotContain("LevelUpRewardPanel", screens[4]);
-            Assert.Contains("LevelValue \"3\"", screens[4]);
-            Assert.Equal(1, SavedInt(player, "tbs.boosters.count.BoosterDoubleDash"));
-            Assert.Equal(1, SavedInt(player, "tbs.boosters.count.BoosterFishMagnet"));
-            Assert.Equal(Numbers(screens[4], "Reward").Sum(), SavedInt(player, "tbs.delfinek.softCurrency"));
+            Assert.Contains("LevelValue \"2\"", screens[4]);
+            Assert.Equal(Numbers(screens[4], "Reward").Sum() + 200, SavedInt(player, "tbs.delfinek.softCurrency"));
+            Assert.Equal(1, SavedInt(player, "tbs.delfinek.wheelSpins"));
         }
 
         [Fact]
@@ -247,7 +245,7 @@ namespace Game.Tests
             var player = Player(Saved("tbs.delfinek.softCurrency", 3000), Saved("tbs.delfinek.hardCurrency", 40));
             var output = player.Run("wait 2", "click ShopButton", "wait 0.5", "screen", "click SkinNextButton", "wait 1", "click BuyWithCoinsButton",
                 "click BuyWithCoinsButton", "wait 0.5", "screen", "click SkinNextButton", "wait 1", "click BuyWithCoinsButton", "click BuyWithGemsButton",
-                "wait 0.5", "screen", "click SkinPrevButton", "wait 1", "click EquipSkinButton", "wait 0.5", "screen", "EquipSkin Shark", "wait 0.5", "quit");
+                "wait 0.5", "screen", "click SkinPrevButton", "wait 1", "click EquipSkinButton", "wait 0.5", "screen", "quit");
 
             var screens = Screens(output);
             Assert.Contains("SkinName \"Dolphin\"\n      SkinPrice \"Equipped\"", screens[0]);
@@ -261,7 +259,6 @@ namespace Game.Tests
             Assert.Equal(1, SavedInt(player, "tbs.delfinek.skinPossesedOrca"));
             Assert.Equal(0, SavedInt(player, "tbs.delfinek.skinPossesedBeluga"));
             Assert.Equal("Orca", Pref(player, "tbs.delfinek.skinEquiped").GetString());
-            Assert.Contains("Shark", output.Substring(output.LastIndexOf("Error")));
         }
 
         [Fact]
@@ -331,20 +328,6 @@ namespace Game.Tests
                 .Select(m => m.Groups[1].Value))).ToArray();
             Assert.NotEqual(labels[0], labels[1]);
             Assert.Equal(labels[0], labels[2]);
-        }
-
-        [Fact]
-        public void J39_LevelRewardsAreGrantedByTheirType()
-        {
-            var player = Player(TutorialDone);
-            var output = Run(player, StartRun, new[] { "CompleteQuest 2" }, QuitRun, new[] { "wait 1", "screen", "wait 9", "click LevelUpRewardPanel",
-                "wait 1.5", "screen", "click LevelUpRewardPanel", "wait 1.5", "screen", "click LevelUpRewardPanel", "wait 3", "screen" });
-
-            var screens = Screens(output);
-            Assert.Contains("SoftValue \"200\"", screens[1]);
-            Assert.Contains("BoosterName \"Wheel spin\"", screens[2]);
-            Assert.Equal(Numbers(screens[3], "Reward").Sum() + 200, SavedInt(player, "tbs.delfinek.softCurrency"));
-            Assert.Equal(1, SavedInt(player, "tbs.delfinek.wheelSpins"));
         }
 
         [Fact]

@@ -68,9 +68,11 @@ namespace UnityEngine
 
         public bool isDone { get { return m_Request.IsCompleted; } }
 
-        // Frames here take no real time: a waiting coroutine gives the request up to 0.1 s of real time a
-        // frame, as a frame of the real player would.
-        public override bool keepWaiting { get { return !m_Request.Wait(100); } }
+        // Frames here take no real time: after its first frame, a waiting coroutine gives the request up to
+        // 0.1 s of real time a frame, as a frame of the real player would.
+        public override bool keepWaiting { get { return m_Polls++ == 0 || !m_Request.Wait(100); } }
+
+        private int m_Polls;
 
         public float progress { get { return isDone ? 1f : 0f; } }
 
