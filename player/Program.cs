@@ -12,21 +12,23 @@ public static class Program
 {
     public static int Main()
     {
-        // The game's endpoints data points at this port; GAME_SERVER moves both to another address.
+        // The game's endpoints data points at this port; GAME_SERVER moves the server, and the endpoints' host
+        // (127.0.0.1) is sent to it. The outside services that the game names (geolocation, the remote config)
+        // are answered by the same server.
         var address = new Uri(Environment.GetEnvironmentVariable("GAME_SERVER") ?? "http://127.0.0.1:47321/");
         var server = GameServer.Server.Start(address.Port);
-        // The outside services that the game names (geolocation, the remote config) are answered by the same server.
-        if (Environment.GetEnvironmentVariable("GAME_HTTP_HOSTS") == null)
-        {
-            var local = address.GetLeftPart(UriPartial.Authority);
-            Environment.SetEnvironmentVariable("GAME_HTTP_HOSTS", "www.geoplugin.net=" + local + ",abconfig.example=" + local);
-        }
+        var local = address.GetLeftPart(UriPartial.Authority);
+        var hosts = Environment.GetEnvironmentVariable("GAME_HTTP_HOSTS") ?? "www.geoplugin.net=" + local + ",abconfig.example=" + local;
+        Environment.SetEnvironmentVariable("GAME_HTTP_HOSTS", hosts + ",127.0.0.1=" + local);
+        // The remote display's server program (a stand-in) hears what the game's link sends to its server end.
+        RemoteDisplay.Server.Start();
+        Zalvevex.Common.NetworkLink.ServerRecievedFromClient += RemoteDisplay.Server.Received;
         UnityEngine.Object.DontDestroyOnLoad(new GameObject("RunPrinter").AddComponent<RunPrinter>().gameObject);
         Zalvevex.Scenes.SceneList.Register();
         SceneManager.LoadScene(Zalvevex.Scenes.SceneList.Boot);
 
         string line;
-        while ((line = Console.ReadLine()) != null && !Application.QuitRequested)
+        while ((line = Console.ReadLine()) != null)
         {
             var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0)

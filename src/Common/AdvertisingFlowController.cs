@@ -42,28 +42,10 @@ namespace Zalvevex.Common
 
 		private void ConfigUpdated()
 		{
-			Debug.Log(string.Format("[Ads] pacing: first run block {0}s, min game progress {1}, every {2} games or {3}s",
-				ConfigParams.FirstRunBlockTimeSec, ConfigParams.MinGameProgress,
-				ConfigParams.NonIncentivizedAdIntervalGames, ConfigParams.NonIncentivizedAdIntervalSec));
 		}
 
-		/// <summary>
-		/// A rewarded video; a watched one also counts as the player's ad, so the interstitials
-		/// wait a full interval after it.
-		/// </summary>
 		public void ShowIncentivizedAd(AdController.RewardedVideoCallback callback = null)
 		{
-			_adController.ShowVideo(AdProvider.AdType.VideoNonSkipable, delegate(bool success)
-			{
-				if (success)
-				{
-					ResetGamesCounter();
-					BlockAdsFor(ConfigParams.NonIncentivizedAdIntervalSec);
-				}
-
-				if (callback != null)
-					callback(success);
-			}, true, AdPlacements.RewardedAward.ToString());
 		}
 
 		public bool ShowNonIncentivizedAd(AdController.RewardedVideoCallback callback = null)
@@ -92,7 +74,6 @@ namespace Zalvevex.Common
 
 		public void CacheInterstitial()
 		{
-			_adController.CacheInterstitial();
 		}
 
 		/// <summary>

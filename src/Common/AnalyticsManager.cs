@@ -1203,8 +1203,6 @@ namespace Zalvevex.Common
         /// <param name="signature">The signature.</param>
         public void LogInAppPurchase(string evt, string transId, string productId, double price, string currancyCode, string receipt = null, string signature = null)
         {
-            foreach (var analyticsProvider in analyticProviders)
-                analyticsProvider.LogInAppPurchase(evt, transId, productId, price, currancyCode, receipt, signature);
         }
 
         /// <summary>

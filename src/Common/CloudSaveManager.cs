@@ -1,12 +1,11 @@
 /*
- * Keeps the player's progress in the cloud (Play Games saved games). The progress is the whole of
- * PlayerPrefs, as its saved file holds it. SyncThisDevice saves the prefs and sends that copy to
- * the cloud; ApplyCloudCopy (PersistentStorage.Load(true)) replaces the prefs with the cloud copy,
- * when there is one. SetSyncCompleted marks this device as synced once the player has chosen which
- * progress to keep; as every cloud copy is sent after that choice, the mark survives a cloud load.
+ * Keeps the player's progress in the cloud (Play Games saved games). The progress is every key that
+ * PersistentStorage has written, with its value. SyncThisDevice sends that copy to the cloud;
+ * ApplyCloudCopy (PersistentStorage.Load(true)) replaces the prefs with the cloud copy, when there is one.
+ * SetSyncCompleted marks this device as synced once the player has chosen which progress to keep;
+ * as every cloud copy is sent after that choice, the mark survives a cloud load.
  */
 using System.Collections.Generic;
-using System.IO;
 using GooglePlayGames;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -17,7 +16,6 @@ namespace Zalvevex.Common
 	{
 		private const string SAVE_NAME = "progress";
 		private const string SYNCED_KEY = "tbs.cloud.deviceSynced";
-		private const string PREFS_FILE = "PlayerPrefs.json";
 
 		public static bool IsDeviceSynced
 		{
@@ -31,8 +29,10 @@ namespace Zalvevex.Common
 
 		public static void SyncThisDevice()
 		{
-			PlayerPrefs.Save();
-			SavedGames.Save(SAVE_NAME, File.ReadAllText(Path.Combine(Application.persistentDataPath, PREFS_FILE)));
+			JObject copy = new JObject();
+			foreach (string key in PersistentStorage.Keys)
+				copy[key] = key[0] == 'i' ? (JToken)PersistentStorage.GetInt(key.Substring(1)) : PersistentStorage.GetString(key.Substring(1));
+			SavedGames.Save(SAVE_NAME, copy.ToString());
 		}
 
 		public static void ApplyCloudCopy()
@@ -44,14 +44,10 @@ namespace Zalvevex.Common
 			PlayerPrefs.DeleteAll();
 			foreach (KeyValuePair<string, JToken> entry in JObject.Parse(data))
 			{
-				string type = (string)entry.Value["t"];
-				JToken value = entry.Value["v"];
-				if (type == "int")
-					PlayerPrefs.SetInt(entry.Key, (int)value);
-				else if (type == "float")
-					PlayerPrefs.SetFloat(entry.Key, (float)value);
+				if (entry.Key[0] == 'i')
+					PersistentStorage.SetInt(entry.Key.Substring(1), (int)entry.Value);
 				else
-					PlayerPrefs.SetString(entry.Key, (string)value);
+					PersistentStorage.SetString(entry.Key.Substring(1), (string)entry.Value);
 			}
 		}
 	}

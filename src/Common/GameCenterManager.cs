@@ -86,11 +86,6 @@ namespace Zalvevex.Common
 
 		public void ResetAchievements()
 		{
-			foreach (AchievementConfig.Definition paramSet in achievementConfig.achievements)
-			{
-				PersistentStorage.SetBool(ACHIEVEMENT_STORE_KEY + paramSet.id, false);
-			}
-			SocialManager.ResetAchievements();
 		}
 
 		/// <summary>

@@ -1,7 +1,8 @@
 /*
- * Typed keys over PlayerPrefs: bools are kept as ints and longs as strings. Save writes the
- * prefs to disk, and Load raises Loaded so that the managers re-read what they keep; Load(true)
- * first replaces the prefs with the cloud copy (CloudSaveManager), when there is one.
+ * Typed keys over PlayerPrefs: bools are kept as ints and longs as strings. Keys lists the keys
+ * written here, each behind its type's letter (i or s), for the cloud copy. Save writes the prefs
+ * to disk, and Load raises Loaded so that the managers re-read what they keep; Load(true) first
+ * replaces the prefs with the cloud copy (CloudSaveManager), when there is one.
  */
 using UnityEngine;
 
@@ -10,6 +11,20 @@ namespace Zalvevex.Common
 	public static class PersistentStorage
 	{
 		public static BetterEvent Loaded = new BetterEvent();
+
+		private const string KEYS_KEY = "tbs.storage.keys";
+
+		public static string[] Keys
+		{
+			get { return PlayerPrefs.GetString(KEYS_KEY).Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries); }
+		}
+
+		private static void Record(string typedKey)
+		{
+			string keys = PlayerPrefs.GetString(KEYS_KEY);
+			if (!("\n" + keys).Contains("\n" + typedKey + "\n"))
+				PlayerPrefs.SetString(KEYS_KEY, keys + typedKey + "\n");
+		}
 
 		public static bool HasKey(string key)
 		{
@@ -24,6 +39,7 @@ namespace Zalvevex.Common
 		public static void SetInt(string key, int value)
 		{
 			PlayerPrefs.SetInt(key, value);
+			Record("i" + key);
 		}
 
 		public static bool GetBool(string key, bool defaultValue = false)
@@ -33,7 +49,7 @@ namespace Zalvevex.Common
 
 		public static void SetBool(string key, bool value)
 		{
-			PlayerPrefs.SetInt(key, value ? 1 : 0);
+			SetInt(key, value ? 1 : 0);
 		}
 
 		public static long GetLong(string key, long defaultValue = 0)
@@ -50,6 +66,7 @@ namespace Zalvevex.Common
 		public static void SetString(string key, string value)
 		{
 			PlayerPrefs.SetString(key, value);
+			Record("s" + key);
 		}
 
 		public static void Save()

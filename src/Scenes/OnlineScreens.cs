@@ -37,7 +37,6 @@ namespace Zalvevex.Scenes
 			link.AddComponent<NetworkIdentity>();
 			link.AddComponent<NetworkLink>();
 			link.AddComponent<NetworkConnectionManager>();
-			link.AddComponent<OnlineRemoteServer>();
 
 			var highscores = SceneBuilder.Panel<HighscoresPanel>(panels.gameObject, "Highscores");
 			SceneBuilder.Set(highscores, "_list", HighscoreList(highscores.gameObject));

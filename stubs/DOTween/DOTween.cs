@@ -38,21 +38,6 @@ namespace DG.Tweening
         {
             return new Sequence();
         }
-
-        // Kills every top-level tween with the given target; returns how many.
-        public static int Kill(object targetOrId, bool complete = false)
-        {
-            int count = 0;
-            foreach (Tween t in TweenManager.Snapshot())
-            {
-                if (t.active && Equals(t.target, targetOrId))
-                {
-                    t.Kill(complete);
-                    count++;
-                }
-            }
-            return count;
-        }
     }
 
     internal static class TweenValues

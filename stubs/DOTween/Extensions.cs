@@ -388,11 +388,6 @@ namespace DG.Tweening
             return t.active && t.isPlaying;
         }
 
-        public static bool IsActive(this Tween t)
-        {
-            return t != null && t.active;
-        }
-
         // Back to the start and playing (from before the delay when includeDelay).
         public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1f)
         {

@@ -9,7 +9,6 @@ namespace GooglePlayGames
     public class PlayGamesPlatform
     {
         private static PlayGamesPlatform s_Instance;
-        private static PlayGamesClientConfiguration s_Configuration = PlayGamesClientConfiguration.DefaultConfiguration;
 
         private PlayGamesPlatform()
         {
@@ -29,7 +28,6 @@ namespace GooglePlayGames
 
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
-            s_Configuration = configuration;
             if (DebugLogEnabled)
                 Debug.Log("PlayGamesPlatform: initialized (saved games " + (configuration.EnableSavedGames ? "on" : "off") + ")");
         }

@@ -33,7 +33,6 @@ namespace TMPro
         public OnChangeEvent onValueChanged
         {
             get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
         }
     }
 }

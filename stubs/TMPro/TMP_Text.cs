@@ -23,8 +23,6 @@ namespace TMPro
         protected TMP_FontAsset m_fontAsset;
         [SerializeField]
         protected Material m_fontMaterial;
-        [SerializeField]
-        protected float m_fontSize = 36f;
 
         public virtual string text
         {
@@ -42,12 +40,6 @@ namespace TMPro
         {
             get { return m_fontMaterial; }
             set { m_fontMaterial = value; }
-        }
-
-        public float fontSize
-        {
-            get { return m_fontSize; }
-            set { m_fontSize = value; }
         }
 
         protected override void Awake()

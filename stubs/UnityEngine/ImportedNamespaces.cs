@@ -2,10 +2,7 @@
 // each holds one small type of the engine's, so that the namespace exists.
 namespace UnityEngine.Serialization
 {
-    public class FormerlySerializedAsAttribute : System.Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName) { }
-    }
+    public class FormerlySerializedAsAttribute : System.Attribute { }
 }
 
 namespace UnityEngine.Video
@@ -15,5 +12,5 @@ namespace UnityEngine.Video
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+    public enum ShadowCastingMode { Off }
 }

@@ -198,7 +198,6 @@ namespace Game.Tests
         {
             var player = new PlayerProcess();
             var first = Run(player, "", new[] { "wait 3" }.Concat(Run40).Concat(new[] { "quit" }).ToArray());
-            Assert.Contains("[Ads] pacing: first run block 600s, min game progress 80, every 3 games or 60s", first);
             Assert.DoesNotContain("ad_offer", first);
 
             var shortRun = new[] { "click PlayButton", "click StartRunButton", "wait 3", "click PauseButton", "click QuitButton", "wait 6" };

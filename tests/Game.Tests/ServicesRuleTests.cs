@@ -26,7 +26,7 @@ namespace Game.Tests
             Engine.Reset();
             PlayerPrefs.DeleteAll();
             _server = GameServer.Server.Start(Port);
-            Environment.SetEnvironmentVariable("GAME_SERVER", Address);
+            Environment.SetEnvironmentVariable("GAME_HTTP_HOSTS", "127.0.0.1=" + Address);
 
             new GameObject("RequestRunner").AddComponent<RequestRunner>();
             _users = new GameObject("UserManager").AddComponent<UserManager>();
@@ -35,7 +35,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER", null);
+            Environment.SetEnvironmentVariable("GAME_HTTP_HOSTS", null);
             _server.Stop();
         }
 

@@ -3,7 +3,7 @@
  * server address; the JSON reply is read into the caller's result type and handed back with an
  * error text (null on success). ServerRunning tells whether the last request reached the server.
  * The address is the endpoints config's game-server address (GeneralConfigManager's, else the one
- * in Resources/Config/Endpoints); the environment variable GAME_SERVER overrides it.
+ * in Resources/Config/Endpoints).
  */
 using System;
 using System.Collections;
@@ -15,7 +15,6 @@ namespace Zalvevex.Common.HttpClient
 	public class RequestRunner : Manager<RequestRunner>
 	{
 		private const string ENDPOINTS_PATH = "Config/Endpoints";
-		private const string SERVER_OVERRIDE_VARIABLE = "GAME_SERVER";
 
 		private EndpointsConfig _endpoints;
 
@@ -45,9 +44,7 @@ namespace Zalvevex.Common.HttpClient
 		{
 			get
 			{
-				string address = Environment.GetEnvironmentVariable(SERVER_OVERRIDE_VARIABLE);
-				if (string.IsNullOrEmpty(address))
-					address = Endpoints.GameServerAddress;
+				string address = Endpoints.GameServerAddress;
 				return address.EndsWith("/") ? address : address + "/";
 			}
 		}

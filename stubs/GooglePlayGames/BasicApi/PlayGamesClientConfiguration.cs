@@ -4,8 +4,6 @@ namespace GooglePlayGames.BasicApi
 {
     public struct PlayGamesClientConfiguration
     {
-        public static readonly PlayGamesClientConfiguration DefaultConfiguration = new Builder().Build();
-
         private readonly bool m_EnableSavedGames;
 
         private PlayGamesClientConfiguration(Builder builder)

@@ -1,28 +1,12 @@
-// Stand-in for UnityEngine.Application, RuntimePlatform, Debug, Screen, SleepTimeout and SystemInfo: an Android
+// Stand-in for UnityEngine.Application, Debug, Screen, SleepTimeout and SystemInfo: an Android
 // device with plain fixed values; Debug writes one line per message to standard output.
 using System;
 using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
-        WebGLPlayer = 17
-    }
-
     public static class Application
     {
-        // Contract extra: set by Quit(); the player stops when it sees it.
-        public static bool QuitRequested;
-
         // env GAME_DATA, else ~/.zalvevex-game; created when missing.
         public static string persistentDataPath
         {
@@ -36,15 +20,9 @@ namespace UnityEngine
             }
         }
 
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-
         public static string version { get { return "1.0"; } }
 
         public static int targetFrameRate { get; set; } = -1;
-
-        public static bool isEditor { get { return false; } }
-
-        public static void Quit() { QuitRequested = true; }
 
         // env GAME_OFFLINE=1: no network (WWW requests fail too).
         public static NetworkReachability internetReachability
@@ -56,7 +34,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
@@ -66,30 +43,15 @@ namespace UnityEngine
 
         public static void Log(object message) { Console.WriteLine(message); }
 
-        public static void Log(object message, Object context) { Log(message); }
-
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
-
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
-
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-
-        public static void LogError(object message, Object context) { LogError(message); }
 
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 
         public static void LogException(Exception exception) { LogError(exception); }
-
-        public static void LogException(Exception exception, Object context) { LogError(exception); }
     }
 
     public static class SleepTimeout
     {
-        public const int NeverSleep = -1;
         public const int SystemSetting = -2;
     }
 
@@ -99,17 +61,12 @@ namespace UnityEngine
 
         public static int height { get; private set; } = 1080;
 
-        public static bool fullScreen { get; set; } = true;
-
-        public static float dpi { get { return 420f; } }
-
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
             Screen.height = height;
-            fullScreen = fullscreen;
         }
     }
 

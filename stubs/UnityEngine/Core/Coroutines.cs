@@ -1,5 +1,5 @@
 // Stand-in for Unity's coroutines and yield instructions (Coroutine, WaitForSeconds, WaitForSecondsRealtime,
-// WaitWhile, WaitUntil, WaitForEndOfFrame, CustomYieldInstruction, AsyncOperation) and the scheduler that
+// WaitWhile, WaitForEndOfFrame, CustomYieldInstruction, AsyncOperation) and the scheduler that
 // resumes them in the engine's frame loop.
 using System;
 using System.Collections;
@@ -76,15 +76,6 @@ namespace UnityEngine
         public override bool keepWaiting { get { return m_Predicate(); } }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-
-        public override bool keepWaiting { get { return !m_Predicate(); } }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_IsDone;
@@ -93,10 +84,6 @@ namespace UnityEngine
         public bool isDone { get { return m_IsDone; } }
 
         public float progress { get { return m_Progress; } }
-
-        public bool allowSceneActivation { get; set; } = true;
-
-        public int priority { get; set; }
 
         public event Action<AsyncOperation> completed;
 

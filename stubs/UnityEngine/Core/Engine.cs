@@ -226,16 +226,6 @@ namespace UnityEngine
             s_Invokes.Add(new InvokeTimer { Owner = owner, Method = method, Due = Time.s_Time + time, Repeat = repeat });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            s_Invokes.RemoveAll(t => ReferenceEquals(t.Owner, owner) && (method == null || t.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_Invokes.Exists(t => ReferenceEquals(t.Owner, owner) && (method == null || t.Method == method));
-        }
-
         private static void TickInvokes()
         {
             foreach (InvokeTimer t in s_Invokes.ToArray())

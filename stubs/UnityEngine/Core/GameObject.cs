@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.GameObject: components, active state (driving Awake/OnEnable/OnDisable through Engine),
-// layer, tag, scene, Find, SendMessage/BroadcastMessage. Also PrefabAsset, the contract's way to make prefab assets.
+// layer, tag, Find, SendMessage. Also PrefabAsset, the contract's way to make prefab assets.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
@@ -10,19 +10,6 @@ namespace UnityEngine
     {
         RequireReceiver = 0,
         DontRequireReceiver = 1
-    }
-
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
     }
 
     public sealed class GameObject : Object
@@ -51,8 +38,6 @@ namespace UnityEngine
 
         public Transform transform { get { return m_Transform; } }
 
-        public GameObject gameObject { get { return this; } }
-
         public int layer { get; set; }
 
         public string tag { get; set; } = "Untagged";
@@ -76,8 +61,6 @@ namespace UnityEngine
         // Active in a scene: the condition for lifecycle callbacks.
         internal bool IsLive { get { return !m_Destroyed && !IsAsset && activeInHierarchy; } }
 
-        public Scene scene { get { return new Scene(m_Transform.root.m_GameObject.m_SceneHandle); } }
-
         public void SetActive(bool value)
         {
             if (m_ActiveSelf == value)
@@ -96,9 +79,8 @@ namespace UnityEngine
         public Component AddComponent(Type componentType)
         {
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && GetComponent(t) == null)
-                        AddComponent(t);
+                if (GetComponent(req.m_Type0) == null)
+                    AddComponent(req.m_Type0);
 
             if (typeof(Transform).IsAssignableFrom(componentType))
                 return ReplaceTransform(componentType);
@@ -153,8 +135,6 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() { return Cast<T>(GetComponents(typeof(T))); }
 
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy)
@@ -192,8 +172,6 @@ namespace UnityEngine
             return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive));
         }
 
-        public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
-
         public Component GetComponentInParent(Type type, bool includeInactive)
         {
             for (Transform t = m_Transform; t != null; t = t.m_Parent)
@@ -206,8 +184,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
 
         public T GetComponentInParent<T>(bool includeInactive)
         {
@@ -258,8 +234,6 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
@@ -273,19 +247,6 @@ namespace UnityEngine
                         received |= Engine.SendMessageTo(c, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (Component c in GetComponentsInChildren(typeof(MonoBehaviour)))
-                received |= Engine.SendMessageTo(c, methodName, parameter);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
     }
 

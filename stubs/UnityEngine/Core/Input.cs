@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Input, KeyCode, Touch and TouchPhase: keys, mouse and touches come from the contract's
-// Simulate* extras (set by the player's typed commands or by tests) and are latched once a frame by Engine.
+// Stand-in for UnityEngine.Input, KeyCode, Touch and TouchPhase: keys and the mouse come from the contract's
+// Simulate* extras (set by the player's typed commands or by tests) and are latched once a frame by Engine;
+// there are no touches.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,46 +8,27 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Backspace = 8,
-        Tab = 9,
         Return = 13,
         Escape = 27,
         Space = 32,
-        Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52,
-        Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
-        A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107, L = 108,
-        M = 109, N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118, W = 119,
-        X = 120, Y = 121, Z = 122,
-        Delete = 127,
-        UpArrow = 273,
-        DownArrow = 274,
         RightArrow = 275,
-        LeftArrow = 276,
-        Mouse0 = 323,
-        Mouse1 = 324,
-        Mouse2 = 325
+        LeftArrow = 276
     }
 
     public enum TouchPhase
     {
         Began = 0,
         Moved = 1,
-        Stationary = 2,
-        Ended = 3,
-        Canceled = 4
+        Ended = 3
     }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
+        public Vector2 position { get; }
 
-        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; }
 
-        public Vector2 deltaPosition { get; set; }
-
-        public TouchPhase phase { get; set; }
-
-        public int tapCount { get; set; }
+        public TouchPhase phase { get; }
     }
 
     public static class Input
@@ -71,9 +53,6 @@ namespace UnityEngine
             s_MouseSet[button] = down;
             mousePosition = position;
         }
-
-        // Contract extra: the current touches (none when empty).
-        public static void SimulateTouches(params Touch[] touches) { s_Touches = touches ?? new Touch[0]; }
 
         internal static void BeginFrame()
         {
@@ -112,8 +91,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return s_MouseUp[button]; }
 
         public static int touchCount { get { return s_Touches.Length; } }
-
-        public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
 
         public static Touch GetTouch(int index) { return s_Touches[index]; }
 

@@ -47,25 +47,11 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, routine, null); }
 
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, null, routine); }
-
-        public void StopAllCoroutines() { Coroutines.StopAll(this); }
-
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.AddInvoke(this, methodName, time, repeatRate);
         }
-
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-
-        public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Object and ScriptableObject: names, instance ids, destroyed-equals-null comparison,
-// Destroy/DestroyImmediate/DontDestroyOnLoad, Instantiate (clone with serialized fields, see Cloner) and FindObjectOfType.
+// Destroy/DontDestroyOnLoad, Instantiate (clone with serialized fields, see Cloner) and FindObjectOfType.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
@@ -22,8 +22,6 @@ namespace UnityEngine
 
         internal virtual string NameGet() { return m_Name; }
         internal virtual void NameSet(string value) { m_Name = value; }
-
-        public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID() { return m_InstanceId; }
 
@@ -56,13 +54,6 @@ namespace UnityEngine
             Engine.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj))
-                return;
-            Engine.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -72,8 +63,6 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false, null, null); }
-
-        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
 
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
         {
@@ -85,11 +74,6 @@ namespace UnityEngine
             return Cloner.Clone(original, null, true, position, rotation);
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Clone(original, parent, true, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
@@ -97,19 +81,9 @@ namespace UnityEngine
             return (T)Instantiate((Object)original, parent, false);
         }
 
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Instantiate((Object)original, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
         }
 
         public static Object FindObjectOfType(Type type)
@@ -120,8 +94,6 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-        public static Object[] FindObjectsOfType(Type type) { return new List<Object>(FindAll(type)).ToArray(); }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {

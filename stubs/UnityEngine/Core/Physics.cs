@@ -1,5 +1,5 @@
-// Stand-in for Unity's physics as the game uses it: Box and Sphere colliders with world AABB bounds, a plain
-// Rigidbody, LayerMask with a fixed layer table, and trigger events (OnTriggerEnter/OnTriggerExit each frame for
+// Stand-in for Unity's physics as the game uses it: Box colliders with world AABB bounds, LayerMask with a
+// fixed layer table, and trigger events (OnTriggerEnter/OnTriggerExit each frame for
 // pairs that start or stop overlapping where one collider is a trigger). No dynamics.
 using System.Collections.Generic;
 
@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
+        public bool enabled { get; } = true;
 
         public bool isTrigger { get; set; }
 
@@ -37,30 +37,6 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; } = Vector3.zero;
-
-        public float radius { get; set; } = 0.5f;
-
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector3 s = transform.lossyScale;
-                float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
-                return new Bounds(transform.TransformPoint(center), Vector3.one * (2f * r));
-            }
-        }
-    }
-
-    public class Rigidbody : Component
-    {
-        public bool isKinematic { get; set; }
-
-        public bool useGravity { get; set; } = true;
-    }
-
     public struct LayerMask
     {
         // Unity's built-in layers, then the project's own from 8 on.
@@ -72,38 +48,13 @@ namespace UnityEngine
 
         private int m_Mask;
 
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-
-        public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
 
         public static int NameToLayer(string layerName)
         {
             if (string.IsNullOrEmpty(layerName))
                 return -1;
             return System.Array.IndexOf(s_Names, layerName);
-        }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < s_Names.Length ? s_Names[layer] : "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int layer = NameToLayer(n);
-                if (layer >= 0)
-                    mask |= 1 << layer;
-            }
-            return mask;
         }
     }
 

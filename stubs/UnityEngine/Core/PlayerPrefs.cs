@@ -40,13 +40,9 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, "int", defaultValue); }
 
-        public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, "float", defaultValue); }
-
         public static string GetString(string key, string defaultValue = "") { return Get(key, "string", defaultValue); }
 
         public static void SetInt(string key, int value) { Values[key] = new KeyValuePair<string, object>("int", value); }
-
-        public static void SetFloat(string key, float value) { Values[key] = new KeyValuePair<string, object>("float", value); }
 
         public static void SetString(string key, string value)
         {
@@ -54,8 +50,6 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-        public static void DeleteKey(string key) { Values.Remove(key); }
 
         public static void DeleteAll() { Values.Clear(); }
 

@@ -13,8 +13,6 @@ namespace UnityEngine
             return int.TryParse(seed, out int value) ? new System.Random(value) : new System.Random();
         }
 
-        public static void InitState(int seed) { s_Random = new System.Random(seed); }
-
         // A float in [0, 1], both ends included.
         public static float value { get { return (float)(s_Random.Next(0, 16777217) / 16777216.0); } }
 

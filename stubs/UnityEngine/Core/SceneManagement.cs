@@ -19,17 +19,7 @@ namespace UnityEngine.SceneManagement
 
         internal Scene(int handle) { m_Handle = handle; }
 
-        public int handle { get { return m_Handle; } }
-
-        public string name { get { return SceneManager.NameOf(m_Handle); } }
-
         public bool isLoaded { get { return SceneManager.IsLoaded(m_Handle); } }
-
-        public bool IsValid() { return m_Handle != 0; }
-
-        public static bool operator ==(Scene lhs, Scene rhs) { return lhs.m_Handle == rhs.m_Handle; }
-
-        public static bool operator !=(Scene lhs, Scene rhs) { return lhs.m_Handle != rhs.m_Handle; }
 
         public override bool Equals(object other) { return other is Scene s && s.m_Handle == m_Handle; }
 
@@ -61,8 +51,6 @@ namespace UnityEngine.SceneManagement
             s_Builds[name] = build;
         }
 
-        public static Scene GetActiveScene() { return new Scene(s_Active); }
-
         public static Scene GetSceneByName(string name)
         {
             foreach (int handle in s_Loaded)
@@ -74,8 +62,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 
         public static void LoadScene(string sceneName, LoadSceneMode mode) { Load(sceneName, mode); }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
 
         // The operation's progress rises over three frames; then the scene is built and it is done.
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
@@ -136,13 +122,6 @@ namespace UnityEngine.SceneManagement
 
         // The scene a new GameObject belongs to: the one being built, else the active one.
         internal static int HandleForNewObject() { return s_Building != 0 ? s_Building : s_Active; }
-
-        internal static string NameOf(int handle)
-        {
-            if (handle == DontDestroyOnLoadHandle)
-                return "DontDestroyOnLoad";
-            return s_Names.TryGetValue(handle, out string n) ? n : null;
-        }
 
         internal static bool IsLoaded(int handle) { return s_Loaded.Contains(handle) || handle == DontDestroyOnLoadHandle; }
 

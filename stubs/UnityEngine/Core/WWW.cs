@@ -21,7 +21,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
                 m_Error = "Cannot resolve destination host";
@@ -64,17 +63,11 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; private set; }
-
         public bool isDone { get { return m_Request.IsCompleted; } }
 
         public override bool keepWaiting { get { return !isDone; } }
 
-        public float progress { get { return isDone ? 1f : 0f; } }
-
         public string error { get { return isDone ? m_Error : null; } }
-
-        public byte[] bytes { get { return isDone ? m_Bytes : new byte[0]; } }
 
         public string text { get { return isDone ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
 

@@ -14,8 +14,6 @@ namespace UnityEngine
         [SerializeField] private float m_Volume = 1f;
         [SerializeField] private float m_Pitch = 1f;
         [SerializeField] private bool m_Loop;
-        [SerializeField] private bool m_Mute;
-        [SerializeField] private bool m_PlayOnAwake = true;
 
         [NonSerialized] private State m_State;
         [NonSerialized] private double m_StartClock;   // audio clock time at which the position was m_StartPos
@@ -47,24 +45,6 @@ namespace UnityEngine
                 }
                 m_Pitch = value;
             }
-        }
-
-        public bool loop
-        {
-            get { return m_Loop; }
-            set { m_Loop = value; }
-        }
-
-        public bool mute
-        {
-            get { return m_Mute; }
-            set { m_Mute = value; }
-        }
-
-        public bool playOnAwake
-        {
-            get { return m_PlayOnAwake; }
-            set { m_PlayOnAwake = value; }
         }
 
         public bool isPlaying { get { return ClipPlaying() || Now < m_OneShotEnd; } }

@@ -62,18 +62,6 @@ namespace UnityEngine
             set { m_Orthographic = value; }
         }
 
-        public float orthographicSize
-        {
-            get { return m_OrthographicSize; }
-            set { m_OrthographicSize = value; }
-        }
-
-        public float fieldOfView
-        {
-            get { return m_FieldOfView; }
-            set { m_FieldOfView = value; }
-        }
-
         public float aspect
         {
             get

@@ -24,16 +24,6 @@ namespace UnityEngine
         [SerializeField] private Mesh m_Mesh;
         [NonSerialized] private bool m_Owned;
 
-        public Mesh sharedMesh
-        {
-            get { return m_Mesh; }
-            set
-            {
-                m_Mesh = value;
-                m_Owned = false;
-            }
-        }
-
         public Mesh mesh
         {
             get
@@ -50,11 +40,6 @@ namespace UnityEngine
                     m_Owned = true;
                 }
                 return m_Mesh;
-            }
-            set
-            {
-                m_Mesh = value;
-                m_Owned = true;
             }
         }
     }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's ParticleSystem: a plain state holder (no particles are simulated). It keeps
-// playing/paused state and time, and its module structs (main, emission, shape) write through to it.
+// time, and its module structs (main, emission, shape) write through to it.
 using System;
 
 namespace UnityEngine
@@ -7,21 +7,8 @@ namespace UnityEngine
     public enum ParticleSystemShapeType
     {
         Sphere = 0,
-        Hemisphere = 2,
         Cone = 4,
-        Box = 5,
-        Mesh = 6,
-        ConeVolume = 7,
-        Circle = 10,
-        SingleSidedEdge = 12,
-        MeshRenderer = 13,
-        SkinnedMeshRenderer = 14,
-        BoxShell = 15,
-        BoxEdge = 16,
-        Donut = 17,
-        Rectangle = 18,
-        Sprite = 19,
-        SpriteRenderer = 20
+        SkinnedMeshRenderer = 14
     }
 
     public class ParticleSystem : Component
@@ -31,18 +18,10 @@ namespace UnityEngine
         [SerializeField] private bool m_EmissionEnabled = true;
         [SerializeField] private MinMaxCurve m_RateOverTime = 10f;
         [SerializeField] private Burst[] m_Bursts = new Burst[0];
-        [SerializeField] private bool m_ShapeEnabled = true;
         [SerializeField] private ParticleSystemShapeType m_ShapeType = ParticleSystemShapeType.Cone;
         [SerializeField] private SkinnedMeshRenderer m_ShapeSkinnedMeshRenderer;
 
-        [NonSerialized] private bool m_Playing;
-        [NonSerialized] private bool m_Paused;
         [NonSerialized] private float m_Time;
-
-        public bool isPlaying { get { return m_Playing; } }
-        public bool isPaused { get { return m_Paused; } }
-        public bool isStopped { get { return !m_Playing && !m_Paused; } }
-        public bool isEmitting { get { return m_Playing && m_EmissionEnabled; } }
 
         public float time
         {
@@ -70,11 +49,6 @@ namespace UnityEngine
 
         public void Play(bool withChildren)
         {
-            foreach (ParticleSystem ps in Systems(withChildren))
-            {
-                ps.m_Playing = true;
-                ps.m_Paused = false;
-            }
         }
 
         public void Stop() { Stop(true); }
@@ -82,28 +56,16 @@ namespace UnityEngine
         public void Stop(bool withChildren)
         {
             foreach (ParticleSystem ps in Systems(withChildren))
-            {
-                ps.m_Playing = false;
-                ps.m_Paused = false;
                 ps.m_Time = 0f;
-            }
         }
 
         public void Pause() { Pause(true); }
 
         public void Pause(bool withChildren)
         {
-            foreach (ParticleSystem ps in Systems(withChildren))
-            {
-                if (ps.m_Playing)
-                {
-                    ps.m_Playing = false;
-                    ps.m_Paused = true;
-                }
-            }
         }
 
-        // Fast-forwards by t seconds (from 0 when restart), then leaves the system paused, as Unity does.
+        // Fast-forwards by t seconds (from 0 when restart).
         public void Simulate(float t, bool withChildren = true, bool restart = true, bool fixedTimeStep = true)
         {
             foreach (ParticleSystem ps in Systems(withChildren))
@@ -111,8 +73,6 @@ namespace UnityEngine
                 if (restart)
                     ps.m_Time = 0f;
                 ps.m_Time += Mathf.Max(0f, t);
-                ps.m_Playing = false;
-                ps.m_Paused = true;
             }
         }
 
@@ -125,49 +85,23 @@ namespace UnityEngine
 
         public struct MinMaxCurve
         {
-            private float m_Min;
             private float m_Max;
 
             public MinMaxCurve(float constant)
             {
-                m_Min = constant;
                 m_Max = constant;
             }
 
-            public MinMaxCurve(float min, float max)
-            {
-                m_Min = min;
-                m_Max = max;
-            }
-
-            public float constant { get { return m_Max; } set { m_Min = value; m_Max = value; } }
-            public float constantMin { get { return m_Min; } set { m_Min = value; } }
-            public float constantMax { get { return m_Max; } set { m_Max = value; } }
+            public float constant { get { return m_Max; } }
 
             public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
         }
 
         public struct Burst
         {
-            private float m_Time;
             private short m_MinCount;
             private short m_MaxCount;
 
-            public Burst(float time, short count)
-            {
-                m_Time = time;
-                m_MinCount = count;
-                m_MaxCount = count;
-            }
-
-            public Burst(float time, short minCount, short maxCount)
-            {
-                m_Time = time;
-                m_MinCount = minCount;
-                m_MaxCount = maxCount;
-            }
-
-            public float time { get { return m_Time; } set { m_Time = value; } }
             public short minCount { get { return m_MinCount; } set { m_MinCount = value; } }
             public short maxCount { get { return m_MaxCount; } set { m_MaxCount = value; } }
         }
@@ -177,12 +111,6 @@ namespace UnityEngine
             private readonly ParticleSystem m_System;
 
             internal MainModule(ParticleSystem system) { m_System = system; }
-
-            public MinMaxCurve startLifetime
-            {
-                get { return m_System.m_StartLifetime; }
-                set { m_System.m_StartLifetime = value; }
-            }
 
             public MinMaxCurve startRotationZ
             {
@@ -233,12 +161,6 @@ namespace UnityEngine
             private readonly ParticleSystem m_System;
 
             internal ShapeModule(ParticleSystem system) { m_System = system; }
-
-            public bool enabled
-            {
-                get { return m_System.m_ShapeEnabled; }
-                set { m_System.m_ShapeEnabled = value; }
-            }
 
             public ParticleSystemShapeType shapeType
             {

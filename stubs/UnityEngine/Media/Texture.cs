@@ -8,21 +8,7 @@ namespace UnityEngine
     public enum RenderTextureFormat
     {
         ARGB32 = 0,
-        Depth = 1,
-        ARGBHalf = 2,
-        Shadowmap = 3,
-        RGB565 = 4,
-        ARGB4444 = 5,
-        ARGB1555 = 6,
-        Default = 7,
-        ARGB2101010 = 8,
-        DefaultHDR = 9,
-        ARGBFloat = 11,
-        RGFloat = 12,
-        RGHalf = 13,
-        RFloat = 14,
-        RHalf = 15,
-        R8 = 16
+        Default = 7
     }
 
     public class Texture : Object
@@ -153,22 +139,11 @@ namespace UnityEngine
         private bool m_Created;
         private int m_AntiAliasing = 1;
 
-        public RenderTexture(int width, int height, int depth)
-            : this(width, height, depth, RenderTextureFormat.Default)
-        {
-        }
-
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
-            this.format = format;
         }
-
-        public int depth { get; set; }
-
-        public RenderTextureFormat format { get; set; }
 
         public int antiAliasing
         {
@@ -188,7 +163,5 @@ namespace UnityEngine
             m_Created = true;
             return true;
         }
-
-        public void Release() { m_Created = false; }
     }
 }

@@ -107,7 +107,6 @@ namespace UnityEngine.Networking
 
     public class NetworkMessage
     {
-        public short msgType;
         public NetworkReader reader;
 
         public TMsg ReadMessage<TMsg>() where TMsg : MessageBase, new()
@@ -137,11 +136,6 @@ namespace UnityEngine.Networking
             m_Handlers[msgType] = handler;
         }
 
-        public void UnregisterHandler(short msgType)
-        {
-            m_Handlers.Remove(msgType);
-        }
-
         public void Shutdown()
         {
             s_Clients.Remove(this);
@@ -150,7 +144,7 @@ namespace UnityEngine.Networking
         internal void Receive(short msgType, byte[] data)
         {
             if (m_Handlers.TryGetValue(msgType, out NetworkMessageDelegate handler))
-                handler(new NetworkMessage { msgType = msgType, reader = new NetworkReader(data) });
+                handler(new NetworkMessage { reader = new NetworkReader(data) });
         }
     }
 

@@ -8,14 +8,11 @@ namespace UnityEngine.Networking
     [AttributeUsage(AttributeTargets.Method)]
     public class CommandAttribute : Attribute
     {
-        public int channel = 0;
     }
 
     [DisallowMultipleComponent]
     public sealed class NetworkIdentity : MonoBehaviour
     {
-        public bool isServer { get { return true; } }
-        public bool isClient { get { return true; } }
         public bool isLocalPlayer { get { return true; } }
     }
 
@@ -23,8 +20,6 @@ namespace UnityEngine.Networking
     {
         private NetworkIdentity Identity { get { return GetComponent<NetworkIdentity>(); } }
 
-        public bool isServer { get { return Identity != null && Identity.isServer; } }
-        public bool isClient { get { return Identity != null && Identity.isClient; } }
         public bool isLocalPlayer { get { return Identity != null && Identity.isLocalPlayer; } }
     }
 }

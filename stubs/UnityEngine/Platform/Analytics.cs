@@ -7,14 +7,7 @@ namespace UnityEngine.Analytics
 {
     public enum AnalyticsResult
     {
-        Ok,
-        NotInitialized,
-        AnalyticsDisabled,
-        TooManyItems,
-        SizeLimitReached,
-        TooManyRequests,
-        InvalidData,
-        UnsupportedPlatform
+        Ok
     }
 
     public enum Gender
@@ -39,11 +32,6 @@ namespace UnityEngine.Analytics
             string data = string.Join(", ", eventData.Select(p => p.Key + "=" + System.Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
             Debug.Log("Analytics: CustomEvent " + customEventName + " {" + data + "}");
             return AnalyticsResult.Ok;
-        }
-
-        public static AnalyticsResult Transaction(string productId, decimal amount, string currency)
-        {
-            return Transaction(productId, amount, currency, null, null);
         }
 
         public static AnalyticsResult Transaction(string productId, decimal amount, string currency, string receiptPurchaseData, string signature)

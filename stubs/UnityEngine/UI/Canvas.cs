@@ -12,8 +12,6 @@ namespace UnityEngine
         private float m_Alpha = 1f;
         [SerializeField]
         private bool m_Interactable = true;
-        [SerializeField]
-        private bool m_BlocksRaycasts = true;
 
         public float alpha
         {
@@ -25,12 +23,6 @@ namespace UnityEngine
         {
             get { return m_Interactable; }
             set { m_Interactable = value; }
-        }
-
-        public bool blocksRaycasts
-        {
-            get { return m_BlocksRaycasts; }
-            set { m_BlocksRaycasts = value; }
         }
     }
 }

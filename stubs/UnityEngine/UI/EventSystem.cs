@@ -43,15 +43,6 @@ namespace UnityEngine.EventSystems
                 s_EventSystems.RemoveAll(e => e == null);
                 return s_EventSystems.Count > 0 ? s_EventSystems[0] : null;
             }
-            set
-            {
-                int index = s_EventSystems.IndexOf(value);
-                if (index > 0)
-                {
-                    s_EventSystems.RemoveAt(index);
-                    s_EventSystems.Insert(0, value);
-                }
-            }
         }
 
         protected override void OnEnable()
@@ -69,11 +60,8 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        private readonly EventSystem m_EventSystem;
-
         public BaseEventData(EventSystem eventSystem)
         {
-            m_EventSystem = eventSystem;
         }
     }
 
@@ -81,9 +69,7 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton
         {
-            Left = 0,
-            Right = 1,
-            Middle = 2
+            Left = 0
         }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)

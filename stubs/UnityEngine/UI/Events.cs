@@ -26,12 +26,6 @@ namespace UnityEngine.Events
             _calls.Add(call);
         }
 
-        protected void RemoveCall(Delegate call)
-        {
-            if (_calls != null)
-                _calls.RemoveAll(c => c.Equals(call));
-        }
-
         protected Delegate[] GetCalls()
         {
             return _calls == null ? Array.Empty<Delegate>() : _calls.ToArray();
@@ -52,11 +46,6 @@ namespace UnityEngine.Events
             AddCall(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            RemoveCall(call);
-        }
-
         public void Invoke()
         {
             foreach (Delegate call in GetCalls())
@@ -70,11 +59,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            RemoveCall(call);
         }
 
         public void Invoke(T0 arg0)

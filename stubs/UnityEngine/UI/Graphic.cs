@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's Graphic and MaskableGraphic: the colour, material and raycast flag of a
+// Stand-in for UnityEngine.UI's Graphic and MaskableGraphic: the colour and material of a
 // UI element (nothing is drawn).
 using UnityEngine.EventSystems;
 
@@ -11,8 +11,6 @@ namespace UnityEngine.UI
         private Material m_Material;
         [SerializeField]
         private Color m_Color = Color.white;
-        [SerializeField]
-        private bool m_RaycastTarget = true;
 
         public virtual Color color
         {
@@ -24,12 +22,6 @@ namespace UnityEngine.UI
         {
             get { return m_Material; }
             set { m_Material = value; }
-        }
-
-        public virtual bool raycastTarget
-        {
-            get { return m_RaycastTarget; }
-            set { m_RaycastTarget = value; }
         }
     }
 

@@ -4,7 +4,7 @@ namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum Type { Simple, Filled }
 
         [SerializeField]
         private Type m_Type;
@@ -14,8 +14,6 @@ namespace UnityEngine.UI
         private float m_FillAmount = 1f;
         [SerializeField]
         private bool m_FillClockwise = true;
-        [SerializeField]
-        private bool m_PreserveAspect;
 
         public Sprite sprite
         {
@@ -39,12 +37,6 @@ namespace UnityEngine.UI
         {
             get { return m_FillClockwise; }
             set { m_FillClockwise = value; }
-        }
-
-        public bool preserveAspect
-        {
-            get { return m_PreserveAspect; }
-            set { m_PreserveAspect = value; }
         }
     }
 

@@ -14,24 +14,6 @@ namespace UnityEngine
         [SerializeField]
         private Vector2 m_SizeDelta = new Vector2(100f, 100f);
 
-        public Vector2 anchorMin
-        {
-            get { return m_AnchorMin; }
-            set { m_AnchorMin = value; }
-        }
-
-        public Vector2 anchorMax
-        {
-            get { return m_AnchorMax; }
-            set { m_AnchorMax = value; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return m_Pivot; }
-            set { m_Pivot = value; }
-        }
-
         public Vector2 sizeDelta
         {
             get { return m_SizeDelta; }

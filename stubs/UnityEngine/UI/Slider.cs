@@ -1,16 +1,9 @@
-// Stand-in for UnityEngine.UI's Slider: a value kept between minValue and maxValue; a change raises
-// onValueChanged. Nothing is drawn; handleRect is only held.
-using UnityEngine.Events;
-
+// Stand-in for UnityEngine.UI's Slider: a value kept between minValue and maxValue. Nothing is drawn;
+// handleRect is only held.
 namespace UnityEngine.UI
 {
     public class Slider : Selectable
     {
-        [System.Serializable]
-        public class SliderEvent : UnityEvent<float>
-        {
-        }
-
         [SerializeField]
         private RectTransform m_HandleRect;
         [SerializeField]
@@ -19,8 +12,6 @@ namespace UnityEngine.UI
         private float m_MaxValue = 1f;
         [SerializeField]
         private float m_Value;
-        [SerializeField]
-        private SliderEvent m_OnValueChanged = new SliderEvent();
 
         public RectTransform handleRect
         {
@@ -58,19 +49,9 @@ namespace UnityEngine.UI
             set { Set(value); }
         }
 
-        public SliderEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
         private void Set(float input)
         {
-            float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (m_Value == newValue)
-                return;
-            m_Value = newValue;
-            m_OnValueChanged.Invoke(newValue);
+            m_Value = Mathf.Clamp(input, m_MinValue, m_MaxValue);
         }
     }
 }
