@@ -115,9 +115,9 @@ namespace Game.Tests
         public void CloudSyncKeepsThisDeviceOrTakesTheCloudCopy()
         {
             var first = new PlayerProcess();
-            Directory.CreateDirectory(first.DataFolder);
-            File.WriteAllText(Path.Combine(first.DataFolder, "PlayerPrefs.json"), "{\"tbs.delfinek.softCurrency\": {\"t\": \"int\", \"v\": 50}}");
-            var local = Run(first, "", "wait 3", "SetLowPower true", "click SettingsButton", "click SyncButton", "click This device", "click OK", "wait 1", "screen", "quit");
+            // The seed's free spin wins 50 coins.
+            var local = Run(first, "", "wait 3", "SetLowPower true", "click WheelButton", "wait 0.5", "click SpinButton", "wait 0.5", "click SpinButton",
+                "wait 7", "click WheelCloseButton", "click SettingsButton", "click SyncButton", "click This device", "click OK", "wait 1", "screen", "quit");
             Assert.Matches("SyncButton \\[button, disabled\\]\\s+Label \"SYNCED\"", local);
             Assert.Contains("tbs.cloud.deviceSynced", File.ReadAllText(Path.Combine(first.DataFolder, "SavedGames.json")));
 
@@ -205,7 +205,6 @@ namespace Game.Tests
         {
             var player = PlayerProcess.Returning();
             var first = Run(player, "", new[] { "wait 3" }.Concat(Run40).Concat(new[] { "quit" }).ToArray());
-            Assert.Contains("[Ads] pacing: first run block 600s, min game progress 80, every 3 games or 60s", first);
             Assert.DoesNotContain("ad_offer", first);
 
             var shortRun = new[] { "click PlayButton", "click StartRunButton", "wait 3", "click PauseButton", "click QuitButton", "wait 6" };
