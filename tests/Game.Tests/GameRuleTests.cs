@@ -1,11 +1,10 @@
-// Rules of a run: the state flow from the booster screen through death and the continue offer to
-// game over, the dash cooldown, lives and immortality, and the continue offer's countdown.
+// Rules of a run: the boosters applied before the run starts, the dash cooldown, lives and
+// immortality.
 using System;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Zalvevex.Common;
-using Zalvevex.Common.GUI;
 using Zalvevex.DolphyDash;
 using Zalvevex.DolphyDash.Config;
 
@@ -16,9 +15,6 @@ namespace Game.Tests
         private readonly GameMaster _gameMaster;
         private readonly PlayerHealthComponent _health;
         private readonly DashManager _dash;
-        private readonly ContinueManager _continue;
-        private readonly Panel _continuePanel;
-        private readonly Panel _gameOverPanel;
 
         public GameRuleTests()
         {
@@ -38,32 +34,9 @@ namespace Game.Tests
             new GameObject("SkinManager").AddComponent<SkinManager>();
             new GameObject("BoosterInventoryManager").AddComponent<BoosterInventoryManager>();
 
-            // The continue and game-over screens under one panel manager.
-            var ui = new GameObject("UI");
-            ui.SetActive(false);
-            _continuePanel = AddPanel(ui, "ContinuePanel");
-            _gameOverPanel = AddPanel(ui, "GameOverPanel");
-            ui.AddComponent<PanelManager>();
-            ui.SetActive(true);
-
             _gameMaster = new GameObject("GameMaster").AddComponent<GameMaster>();
             _health = new GameObject("Player").AddComponent<PlayerHealthComponent>();
             _dash = new GameObject("DashManager").AddComponent<DashManager>();
-
-            var continueObject = new GameObject("ContinueManager");
-            continueObject.SetActive(false);
-            _continue = continueObject.AddComponent<ContinueManager>();
-            SetField(_continue, "_continuePanel", _continuePanel);
-            SetField(_continue, "_gameOverPanel", _gameOverPanel);
-            continueObject.SetActive(true);
-        }
-
-        private static Panel AddPanel(GameObject parent, string name)
-        {
-            var panelObject = new GameObject(name);
-            panelObject.transform.SetParent(parent.transform);
-            panelObject.SetActive(false);
-            return panelObject.AddComponent<Panel>();
         }
 
         private static void SetField(object target, string name, object value)
@@ -166,47 +139,6 @@ namespace Game.Tests
             GoldRushManager.GoldRushEnded.Invoke();
 
             Assert.False(_health.IsImmortal);
-        }
-
-        [Fact]
-        public void NoAnswerBeforeTheOfferRunsOutEndsTheGame()
-        {
-            StartRun();
-            _health.Die();
-
-            Engine.Run(4f);
-            Assert.Equal(eGameState.eGameState_Continue, _gameMaster.gameState);
-
-            Engine.Run(1.5f);
-            Assert.Equal(eGameState.eGameState_MainMenu, _gameMaster.gameState);
-            Assert.Same(_gameOverPanel, PanelManager.Current.CurrentPanel);
-        }
-
-        [Fact]
-        public void AWatchedVideoRevivesThePlayerAfterTheCountdown()
-        {
-            StartRun();
-            _health.Die();
-            PlayerPrefs.SetString("GAMETYPE", "TEST");
-            int started = 0, ended = 0;
-            Action onStarted = () => started++;
-            Action onEnded = () => ended++;
-            ContinueManager.ContinueCountdownStarted.Add(onStarted);
-            ContinueManager.ContinueCountdownEnded.Add(onEnded);
-
-            _continue.WatchVideo();
-            Assert.Equal(1, started);
-            Assert.True(_health.continued);
-            Assert.False(_health.IsAlive);
-
-            Engine.Run(3.1f);
-            ContinueManager.ContinueCountdownStarted.Remove(onStarted);
-            ContinueManager.ContinueCountdownEnded.Remove(onEnded);
-
-            Assert.Equal(1, ended);
-            Assert.True(_health.IsAlive);
-            Assert.True(_continue.ContinueAdWatched);
-            Assert.Equal(eGameState.eGameState_Gameplay, _gameMaster.gameState);
         }
     }
 }

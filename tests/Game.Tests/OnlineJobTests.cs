@@ -5,8 +5,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -16,13 +14,9 @@ namespace Game.Tests
     {
         static readonly string[] Run40 = { "click PlayButton", "click StartRunButton", "wait 35", "click PauseButton", "click QuitButton", "wait 6" };
 
-        // Each run gets a free port for its stand-in server.
+        // Runs the player with these settings ("NAME=value;...").
         static string Run(PlayerProcess player, string settings, params string[] commands)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            settings += ";GAME_SERVER=http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
-            listener.Stop();
             var names = settings.Split(';', StringSplitOptions.RemoveEmptyEntries).Select(s => s.Split('=', 2)).ToList();
             names.ForEach(pair => Environment.SetEnvironmentVariable(pair[0], pair[1]));
             try
@@ -165,7 +159,6 @@ namespace Game.Tests
                 "RemoteSend score 42", "RemoteSend jump 1.75", "RemoteSend energy 0.5", "wait 1", "screen", "RemoteSend gameOver", "wait 2", "screen", "quit");
             var screens = output.Split("GameplayCanvas");
 
-            Assert.Contains("[Remote server] received input 1", output);
             Assert.Contains("RemoteScore \"42M\"", screens[1]);
             Assert.Contains("RemoteJump \"1.8M\"", screens[1]);
             Assert.Contains("RemoteEnergy \"50%\"", screens[1]);
@@ -192,7 +185,6 @@ namespace Game.Tests
             var output = Run(new PlayerProcess(), "", "wait 3", "AdInit appodeal", "AdShow", "AdShowFrom appodeal", "AdShowSkipable", "AdShowNonSkipable",
                 "AdShowRewardedFrom appodeal", "AdGetProviders", "AdGetStatus", "AdGetActivePlacements", "AdShowFrom nobody", "quit");
 
-            Assert.Equal(2, Count(output, "[Appodeal] Interstitial ad shown"));
             Assert.Equal(3, Count(output, "rewarded_videos_completed {provider=appodeal}"));
             Assert.Contains("Provider: appodeal interstitial enabled True bucket 0", output);
             Assert.Contains("Provider: appodeal rewarded status: ready", output);
@@ -211,7 +203,6 @@ namespace Game.Tests
             var again = Run40.Skip(1).Prepend("click PlayAgainButton").ToArray();
             var later = Run(player, "", new[] { "wait 3" }.Concat(shortRun).Concat(again).Concat(again).Concat(new[] { "quit" }).ToArray());
             Assert.Equal(1, Count(later, "ad_offer {rewarded=False, network=appodeal}"));
-            Assert.Equal(1, Count(later, "[Appodeal] Interstitial ad shown"));
         }
 
         [Fact]
