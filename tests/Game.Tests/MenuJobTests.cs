@@ -5,7 +5,6 @@
 // be doubled), the game-end bookkeeping (J24) and the overlays (J60: spinner, modal window). A run
 // without input ends on the obstacles.
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -49,8 +48,8 @@ namespace Game.Tests
         /// </summary>
         static PlayerProcess OrcaPlayer()
         {
-            return PlayerProcess.Returning("\"tbs.delfinek.skinPossesedOrca\": {\"t\": \"int\", \"v\": 1}",
-                "\"tbs.delfinek.skinEquiped\": {\"t\": \"string\", \"v\": \"Orca\"}", "\"tbs.boosters.count.BoosterHeadStart\": {\"t\": \"int\", \"v\": 1}");
+            return PlayerProcess.Returning(PlayerProcess.Saved("tbs.delfinek.skinPossesedOrca", 1), PlayerProcess.Saved("tbs.delfinek.skinEquiped", "Orca"),
+                PlayerProcess.Saved("tbs.boosters.count.BoosterHeadStart", 1));
         }
 
         static int Count(string text, string part)

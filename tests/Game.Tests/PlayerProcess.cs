@@ -5,6 +5,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
 
 namespace Game.Tests
 {
@@ -17,19 +18,32 @@ namespace Game.Tests
         public string Prefs => File.Exists(Path.Combine(DataFolder, "PlayerPrefs.json")) ? File.ReadAllText(Path.Combine(DataFolder, "PlayerPrefs.json")) : "";
 
         /// <summary>
-        /// A player who has done the dash tutorial (a first run cannot be paused before its first dash) and
-        /// has no quests, none due before tomorrow; with these saved
-        /// entries too ("key": {"t": type, "v": value}).
+        /// A player whose saved data holds these entries (see Saved).
         /// </summary>
-        public static PlayerProcess Returning(params string[] saved)
+        public static PlayerProcess WithSaved(params string[] saved)
         {
             var player = new PlayerProcess();
             Directory.CreateDirectory(player.DataFolder);
-            saved = saved.Append("\"tbs.tutorial.finished.TAP_RIGHT_TO_DASH\": {\"t\": \"int\", \"v\": 1}")
-                .Append("\"tbs.delfinek.questsActive\": {\"t\": \"string\", \"v\": \"{\\\"quests\\\":[]}\"}")
-                .Append("\"tbs.delfinek.questsLastRandomTime\": {\"t\": \"string\", \"v\": \"" + DateTime.Now.AddDays(1).Ticks + "\"}").ToArray();
             File.WriteAllText(Path.Combine(player.DataFolder, "PlayerPrefs.json"), "{" + string.Join(",", saved) + "}");
             return player;
+        }
+
+        /// <summary>
+        /// One saved entry: an int, or a string for any other value.
+        /// </summary>
+        public static string Saved(string key, object value)
+        {
+            return "\"" + key + "\": {\"t\": \"" + (value is int ? "int" : "string") + "\", \"v\": " + JsonSerializer.Serialize(value) + "}";
+        }
+
+        /// <summary>
+        /// A player who has done the dash tutorial (a first run cannot be paused before its first dash) and
+        /// has no quests, none due before tomorrow; with these saved entries too.
+        /// </summary>
+        public static PlayerProcess Returning(params string[] saved)
+        {
+            return WithSaved(saved.Append(Saved("tbs.tutorial.finished.TAP_RIGHT_TO_DASH", 1)).Append(Saved("tbs.delfinek.questsActive", "{\"quests\":[]}"))
+                .Append(Saved("tbs.delfinek.questsLastRandomTime", DateTime.Now.AddDays(1).Ticks.ToString())).ToArray());
         }
 
         public string Run(params string[] commands)

@@ -1,11 +1,11 @@
 // Quests, levels and rewards, the wheel of fortune, skins, boosters and the wallet through the
 // player (J25-J40). A test may start from saved data (a returning player who finished the dash
 // tutorial, owns coins or boosters); everything else is typed as a player would.
-using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.PlayerProcess;
 
 namespace Game.Tests
 {
@@ -15,24 +15,6 @@ namespace Game.Tests
 
         static readonly string[] StartRun = { "wait 2", "click PlayButton", "wait 0.5", "click StartRunButton", "wait 2" };
         static readonly string[] QuitRun = { "click PauseButton", "wait 0.5", "click QuitButton" };
-
-        static PlayerProcess Player(params string[] saved)
-        {
-            var player = new PlayerProcess();
-            Directory.CreateDirectory(player.DataFolder);
-            File.WriteAllText(Path.Combine(player.DataFolder, "PlayerPrefs.json"), "{" + string.Join(",", saved) + "}");
-            return player;
-        }
-
-        static string Saved(string key, int value)
-        {
-            return "\"" + key + "\": {\"t\": \"int\", \"v\": " + value + "}";
-        }
-
-        static string Saved(string key, string value)
-        {
-            return "\"" + key + "\": {\"t\": \"string\", \"v\": " + JsonSerializer.Serialize(value) + "}";
-        }
 
         static JsonElement Pref(PlayerProcess player, string key)
         {
@@ -84,7 +66,7 @@ namespace Game.Tests
             Assert.Equal(0, Count(Screens(output)[0], "QuestRow(Clone)"));
             Assert.Contains("NoQuests \"No quests\"", Screens(output)[0]);
 
-            output = Player(TutorialDone).Run("wait 2", "click QuestsButton", "wait 1", "screen", "AddRandomQuestCmd", "wait 0.5", "screen",
+            output = WithSaved(TutorialDone).Run("wait 2", "click QuestsButton", "wait 1", "screen", "AddRandomQuestCmd", "wait 0.5", "screen",
                 "ClearQuests", "wait 62", "screen", "wait 60", "screen", "wait 120", "screen", "quit");
             var screens = Screens(output);
             Assert.Equal(new[] { 3, 3, 1, 2, 3 }, screens.Select(screen => Count(screen, "QuestRow(Clone)")));
@@ -97,7 +79,7 @@ namespace Game.Tests
         {
             var active = """{"quests":[{"questCode":"collect_fish","state":"{\"_collectRequired\":2,\"_initialised\":true}"},""" +
                 """{"questCode":"distance","state":"{\"_distanceRequired\":5000,\"_initialised\":true}"}]}""";
-            var player = Player(TutorialDone, Saved("tbs.delfinek.questsActive", active),
+            var player = WithSaved(TutorialDone, Saved("tbs.delfinek.questsActive", active),
                 Saved("tbs.delfinek.questsLastRandomTime", System.DateTime.Now.Ticks.ToString()));
             var output = Run(player, StartRun, new[] { "wait 15", "screen" }, QuitRun, new[] { "wait 1", "screen", "wait 8", "click QuestsNextButton",
                 "click PlayAgainButton", "wait 0.5", "click BoosterBackButton", "wait 0.5", "click QuestsButton", "wait 0.5", "screen" });
@@ -115,7 +97,7 @@ namespace Game.Tests
         public void J27_CompletedQuestsAreRewardedAtGameOverWithAStar()
         {
             // Opening and closing the quests screen first changes nothing.
-            var player = Player(TutorialDone);
+            var player = WithSaved(TutorialDone);
             var output = Run(player, new[] { "wait 2", "click QuestsButton", "wait 1", "click QuestsCloseButton" }, StartRun, new[] { "CompleteQuest 1" }, QuitRun,
                 new[] { "wait 1", "screen", "wait 6", "screen", "click QuestsNextButton", "wait 1", "screen" });
 
@@ -138,7 +120,7 @@ namespace Game.Tests
         [Fact]
         public void J28_AVideoGivesAnExtraQuestWhenASlotIsFree()
         {
-            var output = Player(TutorialDone).Run("wait 2", "click QuestsButton", "wait 1", "ClearQuests", "AddRandomQuestCmd", "wait 0.5", "screen",
+            var output = WithSaved(TutorialDone).Run("wait 2", "click QuestsButton", "wait 1", "ClearQuests", "AddRandomQuestCmd", "wait 0.5", "screen",
                 "click QuestAdButton", "wait 0.5", "screen", "quit");
 
             var screens = Screens(output);
@@ -151,7 +133,7 @@ namespace Game.Tests
         [Fact]
         public void J29_AVideoSwapsAQuestForAnotherWhenAllSlotsAreFull()
         {
-            var output = Player(TutorialDone).Run("wait 2", "click QuestsButton", "wait 1", "screen", "click QuestAdButton", "wait 0.5", "screen",
+            var output = WithSaved(TutorialDone).Run("wait 2", "click QuestsButton", "wait 1", "screen", "click QuestAdButton", "wait 0.5", "screen",
                 "click QuestAdButton", "wait 0.5", "screen", "click QuestAdButton", "wait 0.5", "click Quest2SwapQuestButton", "wait 1", "screen", "quit");
 
             var screens = Screens(output);
@@ -168,7 +150,7 @@ namespace Game.Tests
         [Fact]
         public void J30_RemovingAQuestAsksFirstAndCountsItAsDone()
         {
-            var player = Player(TutorialDone);
+            var player = WithSaved(TutorialDone);
             var output = player.Run("wait 2", "click QuestsButton", "wait 1", "click Quest1RemoveQuestButton", "wait 0.5", "screen",
                 "click No", "wait 0.5", "screen", "click Quest1RemoveQuestButton", "wait 0.5", "click Yes", "wait 0.5", "screen", "quit");
 
@@ -184,7 +166,7 @@ namespace Game.Tests
         [Fact]
         public void J31_J39_LevelUpShowsTheNewLevelAndGrantsItsRewardsTapByTapEachByItsType()
         {
-            var player = Player(TutorialDone);
+            var player = WithSaved(TutorialDone);
             var output = Run(player, StartRun, new[] { "CompleteQuest 2" }, QuitRun, new[] { "wait 1", "screen", "wait 9", "screen",
                 "click LevelUpRewardPanel", "wait 1.5", "screen", "click LevelUpRewardPanel", "wait 1.5", "screen", "click LevelUpRewardPanel", "wait 3", "screen" });
 
@@ -216,7 +198,7 @@ namespace Game.Tests
         [Fact]
         public void J33_AFreeQuestSlotSchedulesTheQuestReadyNotification()
         {
-            var player = Player(TutorialDone);
+            var player = WithSaved(TutorialDone);
             var output = player.Run("wait 2", "wait 30", "quit");
             Assert.DoesNotContain(": Quests", output);
 
@@ -227,7 +209,7 @@ namespace Game.Tests
         [Fact]
         public void J34_WalletLabelsFollowTheCurrencyAndCoinsFlyIn()
         {
-            var player = Player(Saved("tbs.delfinek.softCurrency", 3000), Saved("tbs.delfinek.hardCurrency", 7));
+            var player = WithSaved(Saved("tbs.delfinek.softCurrency", 3000), Saved("tbs.delfinek.hardCurrency", 7));
             var output = player.Run("wait 2", "screen", "AddHCAnimation", "wait 0.3", "screen", "click ShopButton", "wait 0.5", "click SkinNextButton",
                 "wait 1", "click BuyWithCoinsButton", "wait 0.5", "screen", "wait 1", "screen", "quit");
 
@@ -242,7 +224,7 @@ namespace Game.Tests
         [Fact]
         public void J35_SkinsAreBoughtWithCoinsOrGemsWhenAffordableAndEquipped()
         {
-            var player = Player(Saved("tbs.delfinek.softCurrency", 3000), Saved("tbs.delfinek.hardCurrency", 40));
+            var player = WithSaved(Saved("tbs.delfinek.softCurrency", 3000), Saved("tbs.delfinek.hardCurrency", 40));
             var output = player.Run("wait 2", "click ShopButton", "wait 0.5", "screen", "click SkinNextButton", "wait 1", "click BuyWithCoinsButton",
                 "click BuyWithCoinsButton", "wait 0.5", "screen", "click SkinNextButton", "wait 1", "click BuyWithCoinsButton", "click BuyWithGemsButton",
                 "wait 0.5", "screen", "click SkinPrevButton", "wait 1", "click EquipSkinButton", "wait 0.5", "screen", "quit");
@@ -264,7 +246,7 @@ namespace Game.Tests
         [Fact]
         public void J36_APremiumSkinIsOnlyGrantedByAPaidStorePurchase()
         {
-            var player = Player(Saved("tbs.delfinek.softCurrency", 3000), Saved("tbs.delfinek.hardCurrency", 40));
+            var player = WithSaved(Saved("tbs.delfinek.softCurrency", 3000), Saved("tbs.delfinek.hardCurrency", 40));
             var next = new[] { "click SkinNextButton", "wait 1" };
             var output = Run(player, new[] { "wait 2", "click ShopButton", "wait 0.5" }, next, next, next, next,
                 new[] { "screen", "click BuyInAppButton", "wait 1", "screen", "click BuyWithCoinsButton" });
@@ -282,7 +264,7 @@ namespace Game.Tests
         [Fact]
         public void J37_BoostersAreBoughtEquippedAndSpentAtTheRunsStartAndTheMagnetPullsFish()
         {
-            var player = Player(TutorialDone, Saved("tbs.boosters.count.BoosterHeadStart", 1), Saved("tbs.delfinek.softCurrency", 400));
+            var player = WithSaved(TutorialDone, Saved("tbs.boosters.count.BoosterHeadStart", 1), Saved("tbs.delfinek.softCurrency", 400));
             var output = Run(player, new[] { "wait 2", "click PlayButton", "wait 0.5", "click DoubleDashToggle", "click HeadStartToggle",
                 "click FishMagnetBuyButton", "click HeadStartBuyButton", "wait 0.5", "screen", "click StartRunButton", "wait 2" }, QuitRun,
                 new[] { "wait 1", "click SkipButton", "click PlayAgainButton", "wait 0.5", "screen" });
@@ -322,7 +304,7 @@ namespace Game.Tests
             Assert.Equal(0, SavedInt(player, "tbs.delfinek.wheelSpins"));
 
             // The doubled label shows the segment's own reward again when the next spin starts.
-            output = Player(Saved("tbs.delfinek.wheelSpins", 1)).Run("wait 2", "click WheelButton", "wait 0.5", "click SpinButton", "wait 7", "screen",
+            output = WithSaved(Saved("tbs.delfinek.wheelSpins", 1)).Run("wait 2", "click WheelButton", "wait 0.5", "click SpinButton", "wait 7", "screen",
                 "click DoubleRewardButton", "wait 2", "screen", "click SpinButton", "wait 0.5", "screen", "quit");
             var labels = Screens(output).Select(screen => string.Join(",", Regex.Matches(screen, "WheelReward\\(Clone\\)\n\\s+Icon\n\\s+Text \"(\\w*)\"")
                 .Select(m => m.Groups[1].Value))).ToArray();

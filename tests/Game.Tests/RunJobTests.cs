@@ -5,10 +5,10 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.PlayerProcess;
 
 namespace Game.Tests
 {
@@ -22,27 +22,14 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A player whose saved data holds the given entries (key, int or string value).
-        /// </summary>
-        private static PlayerProcess Seeded(params (string key, object value)[] saved)
-        {
-            var player = new PlayerProcess();
-            Directory.CreateDirectory(player.DataFolder);
-            File.WriteAllText(Path.Combine(player.DataFolder, "PlayerPrefs.json"), "{" + string.Join(",", saved.Select(entry =>
-                "\"" + entry.key + "\": {\"t\": \"" + (entry.value is int ? "int" : "string") + "\", \"v\": " +
-                System.Text.Json.JsonSerializer.Serialize(entry.value) + "}")) + "}");
-            return player;
-        }
-
-        /// <summary>
         /// A returning player (dash tutorial done) with these active quests and none due for a while.
         /// </summary>
         private static PlayerProcess WithQuests(params (string code, string state)[] quests)
         {
             var active = "{\"quests\":[" + string.Join(",", quests.Select(quest => "{\"questCode\":\"" + quest.code + "\",\"state\":" +
                 System.Text.Json.JsonSerializer.Serialize(quest.state) + "}")) + "]}";
-            return Seeded(("tbs.tutorial.finished.TAP_RIGHT_TO_DASH", 1), ("tbs.delfinek.questsActive", active),
-                ("tbs.delfinek.questsLastRandomTime", DateTime.Now.Ticks.ToString()));
+            return WithSaved(Saved("tbs.tutorial.finished.TAP_RIGHT_TO_DASH", 1), Saved("tbs.delfinek.questsActive", active),
+                Saved("tbs.delfinek.questsLastRandomTime", DateTime.Now.Ticks.ToString()));
         }
 
         /// <summary>
@@ -134,7 +121,7 @@ namespace Game.Tests
             var player = new PlayerProcess();
             var output = player.Run(Start.Concat(new[] { "screen", "wait 10", "press GameplayInput 1500", "release GameplayInput", "screen",
                 "wait 10", "press GameplayInput 1500", "release GameplayInput", "quit" }).ToArray());
-            var returning = Seeded(("tbs.tutorial.finished.TAP_RIGHT_TO_DASH", 1)).Run(Start.Concat(new[] { "screen", "wait 10",
+            var returning = WithSaved(Saved("tbs.tutorial.finished.TAP_RIGHT_TO_DASH", 1)).Run(Start.Concat(new[] { "screen", "wait 10",
                 "press GameplayInput 1500", "release GameplayInput", "quit" }).ToArray());
 
             Assert.Contains("PauseButton [button, disabled]", Screens(output)[0]);
@@ -197,7 +184,7 @@ namespace Game.Tests
         public void J10_ARocketIsAnnouncedByItsWarningIconAndThenFliesIn()
         {
             // Rockets come from 250 m on; the head start carries the dolphin there unhurt.
-            var output = PlayerProcess.Returning("\"tbs.boosters.count.BoosterHeadStart\": {\"t\": \"int\", \"v\": 1}").Run("wait 3", "click PlayButton",
+            var output = Returning(Saved("tbs.boosters.count.BoosterHeadStart", 1)).Run("wait 3", "click PlayButton",
                 "wait 0.5", "click HeadStartToggle", "click StartRunButton", "wait 29.5", "screen", "wait 1", "screen", "wait 18", "quit");
             Assert.Contains("\n  RocketWarning(Clone)", Screens(output)[0]);
             Assert.DoesNotContain("RocketWarning", Screens(output)[1]);
@@ -208,7 +195,7 @@ namespace Game.Tests
         public void J9_TheHeadStartDashesUnhurtAndWithoutInputToTheBoostersDistance()
         {
             // The head start keeps the dolphin at y -4, where it runs through four fugus of the seed's world.
-            var output = Seeded(("tbs.boosters.count.BoosterHeadStart", 1), ("tbs.tutorial.finished.TAP_RIGHT_TO_DASH", 1)).Run("wait 3", "click PlayButton", "wait 0.5", "click HeadStartToggle",
+            var output = WithSaved(Saved("tbs.boosters.count.BoosterHeadStart", 1), Saved("tbs.tutorial.finished.TAP_RIGHT_TO_DASH", 1)).Run("wait 3", "click PlayButton", "wait 0.5", "click HeadStartToggle",
                 "click StartRunButton", "wait 10", "press GameplayInput 1500", "release GameplayInput", "press GameplayInput 300", "wait 0.5",
                 "release GameplayInput", "wait 40", "screen", "press GameplayInput 1500", "release GameplayInput", "wait 1", "quit");
 
