@@ -1,14 +1,13 @@
 /*
  * Keeps the player's progress in the cloud (Play Games saved games). The progress is every key that
  * PersistentStorage has written, with its value. SyncThisDevice sends that copy to the cloud;
- * ApplyCloudCopy (PersistentStorage.Load(true)) replaces the prefs with the cloud copy, when there is one.
+ * ApplyCloudCopy (PersistentStorage.Load(true)) replaces those keys with the cloud copy, when there is one.
  * SetSyncCompleted marks this device as synced once the player has chosen which progress to keep;
  * as every cloud copy is sent after that choice, the mark survives a cloud load.
  */
 using System.Collections.Generic;
 using GooglePlayGames;
 using Newtonsoft.Json.Linq;
-using UnityEngine;
 
 namespace Zalvevex.Common
 {
@@ -41,7 +40,7 @@ namespace Zalvevex.Common
 			if (string.IsNullOrEmpty(data))
 				return;
 
-			PlayerPrefs.DeleteAll();
+			PersistentStorage.DeleteAll();
 			foreach (KeyValuePair<string, JToken> entry in JObject.Parse(data))
 			{
 				if (entry.Key[0] == 'i')

@@ -1,8 +1,8 @@
 /*
  * The quest state kept in persistent storage: the active quests with their progress, the codes of
- * the completed quests and the time of the last random quest (DateTime ticks). Create loads it;
- * it is written back when a quest is added, removed or completed, when the last quest time is
- * set and when a run ends.
+ * the completed quests and the time of the last random quest (DateTime ticks). Create loads it and
+ * a storage load (the cloud copy) reads it again; it is written back when a quest is added, removed
+ * or completed, when the last quest time is set and when a run ends.
  */
 using System;
 using System.Collections.Generic;
@@ -59,13 +59,23 @@ namespace Zalvevex.Common
 			QuestManager.QuestRemoved += quest => _current.Save();
 			QuestManager.QuestCompleted += quest => _current.Save();
 			GameMaster.GameEnded.Add(() => _current.Save());
+			PersistentStorage.Loaded.Add(() => _current.Load());
 		}
 
 		public static QuestsPersistentData Create()
 		{
-			var data = new QuestsPersistentData();
-			data._lastRandomQuestTime = PersistentStorage.GetLong(LAST_RANDOM_QUEST_TIME_STORAGE_KEY);
-			data.Completed = JsonUtility.FromJson<StoredCodes>(PersistentStorage.GetString(COMPLETED_STORAGE_KEY, "{}")).codes;
+			_current = new QuestsPersistentData();
+			_current.Load();
+			return _current;
+		}
+
+		// The active quests read before are let go (their handlers removed).
+		private void Load()
+		{
+			Active.ForEach(quest => quest.RemoveHandlers());
+			Active.Clear();
+			_lastRandomQuestTime = PersistentStorage.GetLong(LAST_RANDOM_QUEST_TIME_STORAGE_KEY);
+			Completed = JsonUtility.FromJson<StoredCodes>(PersistentStorage.GetString(COMPLETED_STORAGE_KEY, "{}")).codes;
 
 			// Each active quest is rebuilt from its specification, given back its saved fields
 			// (progress, goal, _initialised) and then initialised, which subscribes its handlers.
@@ -81,11 +91,8 @@ namespace Zalvevex.Common
 				var quest = (QuestImplementation)Activator.CreateInstance(Type.GetType(specification.className + ", Assembly-CSharp"));
 				JsonUtility.FromJsonOverwrite(storedQuest.state, quest);
 				quest.Init(specification);
-				data.Active.Add(quest);
+				Active.Add(quest);
 			}
-
-			_current = data;
-			return data;
 		}
 
 		private void Save()

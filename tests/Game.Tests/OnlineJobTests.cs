@@ -108,18 +108,23 @@ namespace Game.Tests
         [Fact]
         public void CloudSyncKeepsThisDeviceOrTakesTheCloudCopy()
         {
-            var first = new PlayerProcess();
-            // The seed's free spin wins 50 coins.
+            // Two quests done (level 2); the seed's free spin wins 50 coins; a video gives a quest, and the quest data is saved.
+            var first = PlayerProcess.WithSaved(PlayerProcess.Saved("tbs.delfinek.questsCompleted", "{\"codes\":[\"collect_fish\",\"dash_fugu\"]}"));
             var local = Run(first, "", "wait 3", "SetLowPower true", "click WheelButton", "wait 0.5", "click SpinButton", "wait 0.5", "click SpinButton",
-                "wait 7", "click WheelCloseButton", "click SettingsButton", "click SyncButton", "click This device", "click OK", "wait 1", "screen", "quit");
+                "wait 7", "click WheelCloseButton", "click QuestsButton", "wait 1", "click QuestAdButton", "wait 1", "click QuestsCloseButton",
+                "click SettingsButton", "click SyncButton", "click This device", "click OK", "wait 1", "screen", "quit");
             Assert.Matches("SyncButton \\[button, disabled\\]\\s+Label \"SYNCED\"", local);
             Assert.Contains("tbs.cloud.deviceSynced", File.ReadAllText(Path.Combine(first.DataFolder, "SavedGames.json")));
 
             var second = new PlayerProcess();
             Directory.CreateDirectory(second.DataFolder);
             File.Copy(Path.Combine(first.DataFolder, "SavedGames.json"), Path.Combine(second.DataFolder, "SavedGames.json"));
-            var cloud = Run(second, "", "wait 3", "click SettingsButton", "click SyncButton", "click Cloud", "click OK", "wait 1", "screen", "quit");
+            var cloud = Run(second, "", "wait 3", "click SettingsButton", "click SyncButton", "click Cloud", "click OK", "wait 1", "screen",
+                "click SettingsBackButton", "click LevelRewardsButton", "wait 1", "screen", "click LevelRewardsCloseButton", "click QuestsButton", "wait 1",
+                "click QuestAdButton", "wait 1", "quit");
             Assert.Contains("SoftCurrency\n        Image\n        Value \"50\"", cloud);
+            Assert.Contains("CurrentLevel \"2\"", cloud);
+            Assert.Contains("edu.Ka.showKds(video, 5, QuestManager,VideoCallBack,adID)", cloud);
             Assert.Matches("\"tbs.dolphydash.lowquality\": \\{\\s*\"t\": \"int\",\\s*\"v\": 1", second.Prefs);
             Assert.Matches("\"tbs.cloud.deviceSynced\": \\{\\s*\"t\": \"int\",\\s*\"v\": 1", second.Prefs);
 
