@@ -103,8 +103,7 @@ namespace Zalvevex.DolphyDash
 				EndHeadStart();
 			}
 
-			float magnet = Mathf.Max(BoostersManager.GetCurrentlyAppliedValue(BoosterType.BoosterFishMagnet),
-				BoostersManager.GetCurrentlyAppliedValue(BoosterType.BoosterMagnetLine));
+			float magnet = BoostersManager.GetCurrentlyAppliedValue(BoosterType.BoosterFishMagnet);
 			if (magnet > 0 && Manager<GameMaster>.Instance.gameState == eGameState.eGameState_Gameplay)
 				PullFish(magnet, dt);
 		}

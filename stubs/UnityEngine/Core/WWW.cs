@@ -65,8 +65,8 @@ namespace UnityEngine
 
         public bool isDone { get { return m_Request.IsCompleted; } }
 
-        // Frames here take no real time: after its first frame, a waiting coroutine gives the request up to
-        // 0.1 s of real time a frame, as a frame of the real player would.
+        // Frames here take no real time: after its first frame, a waiting coroutine gives the request a grace
+        // period of up to 0.1 s of real time a frame, for the stand-in server to answer.
         public override bool keepWaiting { get { return m_Polls++ == 0 || !m_Request.Wait(100); } }
 
         private int m_Polls;
