@@ -8,6 +8,7 @@ public class RunPrinter : MonoBehaviour
 {
     private static readonly string[] TimeNames = { "time stopped", "slow motion", "normal time" };
     private int _time = 2;
+    private bool _surfaceOnTop;
 
     private void Awake()
     {
@@ -43,6 +44,12 @@ public class RunPrinter : MonoBehaviour
         int time = Time.timeScale <= 0f ? 0 : Time.timeScale < 0.5f ? 1 : Time.timeScale >= 1f ? 2 : _time;
         if (time != _time)
             Log(TimeNames[_time = time]);
+
+        // The water line as drawn: the surface over its underside when the materials' order says so.
+        Material surface = Zalvevex.Scenes.WorldScene.OceanMaterial;
+        bool surfaceOnTop = surface != null && surface.renderQueue > Zalvevex.Scenes.WorldScene.OceanRantMaterial.renderQueue;
+        if (surfaceOnTop != _surfaceOnTop)
+            Log((_surfaceOnTop = surfaceOnTop) ? "water drawn as seen from above" : "water drawn as seen from below");
     }
 
     private static void Log(string moment)

@@ -115,6 +115,18 @@ namespace Zalvevex.Scenes
 			SceneBuilder.Set(movement, "_splashSFX", new[] { PrefabsRun.SplashSound });
 			player.AddComponent<PlayerJumpInSlomoComponent>();
 
+			// The dolphin's particles: its trail, bubbles and (in a jump) drops from the skin's mesh, and
+			// the splash with its sound near the surface. Drops and splash start without emission.
+			Particles(player, "Trail").gameObject.AddComponent<TrailParticles>();
+			Particles(player, "Bubbles").gameObject.AddComponent<BubbleParticles>();
+			var drops = Particles(player, "WaterDrops");
+			drops.enableEmission = false;
+			drops.gameObject.AddComponent<WaterDropsParticles>();
+			var splashes = SceneBuilder.Child(player, "WaterSplashes");
+			SceneBuilder.Child(splashes, "SplashSound").AddComponent<AudioSource>();
+			Particles(splashes, "Splash").enableEmission = false;
+			splashes.AddComponent<WaterSplashes>();
+
 			// The body's trigger meets obstacles, pickups, the water and the air.
 			var body = SceneBuilder.Child(player, "Collider");
 			body.layer = player.layer;
@@ -135,6 +147,11 @@ namespace Zalvevex.Scenes
 			jumpCollider.center = new Vector3(0f, -15.5f, 0f);
 			jumpCollider.isTrigger = true;
 			jumpOver.AddComponent<JumpOver>();
+		}
+
+		private static ParticleSystem Particles(GameObject parent, string name)
+		{
+			return SceneBuilder.Child(parent, name).AddComponent<ParticleSystem>();
 		}
 
 		private static void BuildCamera(GameObject root)

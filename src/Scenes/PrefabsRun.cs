@@ -1,7 +1,8 @@
 /*
  * The prefabs of a run, registered under the Resources paths the game loads them from: the world
  * objects the spawners place (Objects/<name>: the fish coin, the obstacles, the gold rush shard, the
- * shark, the rocket with its warning icon), the dolphin models (Bodies/Models/<Skin>), and the
+ * shark, the rocket with its warning icon; the ship floats on the waves), the dolphin models
+ * (Bodies/Models/<Skin>, each with a blank skinned mesh for the particles to emit from), and the
  * effects the player and the dash leave behind. Obstacles are triggers on the DeadlyCollider layer;
  * pickups are plain colliders on the Pickup layer, found by the player's trigger, so the near-miss
  * box (a plain collider too) only meets obstacles.
@@ -25,7 +26,9 @@ namespace Zalvevex.Scenes
 			Register("Objects/Fuel", Pickup<Coin>("Fuel", 0.8f, ObjectID.None));
 			Register("Objects/GoldRushShard", Pickup<GoldRushShard>("GoldRushShard", 1f, ObjectID.None));
 			Register("Objects/Fugu", Obstacle<SceneObject>("Fugu", new Vector2(1.5f, 1.5f), ObjectID.Fugu, Dashable.Yes));
-			Register("Objects/Ship", Obstacle<SceneObject>("Ship", new Vector2(6f, 2f), ObjectID.Ship, Dashable.No));
+			var ship = Obstacle<SceneObject>("Ship", new Vector2(6f, 2f), ObjectID.Ship, Dashable.No);
+			ship.AddComponent<OnTheWater>();
+			Register("Objects/Ship", ship);
 			Register("Objects/Shark", Obstacle<SceneObject>("Shark", new Vector2(3f, 1.2f), ObjectID.Shark, Dashable.WithBooster));
 			Register("Objects/Rocket", Rocket());
 
@@ -33,6 +36,7 @@ namespace Zalvevex.Scenes
 			{
 				var model = PrefabAsset.Create(skin.ToString());
 				model.AddComponent<Animator>();
+				model.AddComponent<SkinnedMeshRenderer>();
 				model.AddComponent<DolphinAnimationEvents>();
 				Register("Bodies/Models/" + skin, model);
 			}

@@ -1,4 +1,4 @@
-// J6-J17, J20, J57: a run played through the gameplay input, read from the run's log lines ([Run] ...),
+// J6-J17, J20, J57, J61: a run played through the gameplay input, read from the run's log lines ([Run] ...),
 // the screen and the saved prefs. Steered runs tap the left half at given frames (1/30 s) of the
 // seed's run; the frames were read off a run's positions: a tap of 2 frames lifts the dolphin about
 // 3 units from its swimming depth (y -7) and lets it sink back within 1.5 s, without leaving the water.
@@ -178,6 +178,14 @@ namespace Game.Tests
             var switched = Before(output, "MAX VALUE").Split("[Run] world cleared")[2];
             Assert.Contains("[Run] obstacle Rocket ahead", switched);
             Assert.DoesNotMatch(@"obstacle (Fugu|Ship) ahead", switched);
+        }
+
+        [Fact]
+        public void J61_TheWaterIsDrawnAsSeenFromAboveWhileTheCameraIsOverTheWaterLine()
+        {
+            var output = Play("wait 1", "press GameplayInput 300", "wait 0.5", "release GameplayInput", "wait 4");
+            Assert.Matches(@"\[Run\] jump at .*\n(.*\n)*\[Run\] water drawn as seen from above .*\n(.*\n)*\[Run\] landed .*\n(.*\n)*" +
+                @"\[Run\] water drawn as seen from below", output);
         }
 
         [Fact]
