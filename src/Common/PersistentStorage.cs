@@ -1,9 +1,9 @@
 /*
  * Typed keys over PlayerPrefs: bools are kept as ints and longs as strings. Keys lists the keys
  * written here, each behind its type's letter (i or s), for the cloud copy; DeleteAll removes those
- * keys and their record, and leaves the other prefs alone. Save writes the prefs
- * to disk, and Load raises Loaded so that the managers re-read what they keep; Load(true) first
- * replaces those keys with the cloud copy (CloudSaveManager), when there is one.
+ * keys and their record, and leaves the other prefs alone. Save writes the prefs to disk, and Load
+ * raises Loaded so that the managers re-read what they keep; Load(true) first replaces those keys
+ * with the cloud copy (CloudSaveManager), when there is one.
  */
 using UnityEngine;
 

@@ -58,9 +58,6 @@ namespace Zalvevex.DolphyDash
 
 		private void FinishSequence(string sequenceName)
 		{
-			if (IsSequenceFinished(sequenceName))
-				return;
-
 			PersistentStorage.SetBool(STORAGE_KEY + sequenceName, true);
 			PersistentStorage.Save();
 			SequenceFinished.Invoke(sequenceName);

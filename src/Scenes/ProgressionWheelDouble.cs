@@ -79,8 +79,9 @@ namespace Zalvevex.Scenes
 			var segments = Manager<GameConfigManager>.Instance.WheelOfFortuneConfig.segments;
 			int index = Array.FindIndex(segments, s => s.reward.type == _won.type && s.reward.value == _won.value);
 			_doubling = true;
-			_doubledLabel = _rewards.transform.GetChild(index).GetComponentInChildren<TextMeshProUGUI>();
-			_rewards.transform.GetChild(index).GetComponent<WheelOfFortuneReward>().DoubleReward(_won);
+			var segment = _rewards.transform.GetChild(index);
+			_doubledLabel = segment.GetComponentInChildren<TextMeshProUGUI>();
+			segment.GetComponent<WheelOfFortuneReward>().DoubleReward(_won);
 		}
 	}
 }
