@@ -1,10 +1,11 @@
 /*
  * The gameplay sub-scene: the run's managers (config, game flow, dash, gold rush, spawning, skins,
  * boosters, wallet, sound), the dolphin with its movement, animation, health, score and collision
- * parts, the camera that follows it, the terrain with the water, air and existence colliders, and
- * an overlay canvas with the gameplay input (left half swims and jumps, right half dashes), the
- * mini tutorials and the gold rush icon. The animation clips are art and absent: the table here
- * says which animation events a dolphin state raises, and when, once the code plays that state.
+ * parts, its sounds and particles, the camera that follows it, the terrain with the water, air and
+ * existence colliders, and an overlay canvas with the gameplay input (left half swims and jumps,
+ * right half dashes), the mini tutorials and the gold rush icon. The animation clips are art and
+ * absent: the table here says which animation events a dolphin state raises, and when, once the
+ * code plays that state.
  */
 using System.Collections.Generic;
 using TMPro;
@@ -117,8 +118,16 @@ namespace Zalvevex.Scenes
 
 			// The dolphin's particles: its trail, bubbles and (in a jump) drops from the skin's mesh, and
 			// the splash with its sound near the surface. Drops and splash start without emission.
-			Particles(player, "Trail").gameObject.AddComponent<TrailParticles>();
-			Particles(player, "Bubbles").gameObject.AddComponent<BubbleParticles>();
+			var trail = Particles(player, "Trail").gameObject;
+			trail.AddComponent<TrailParticles>();
+			trail.AddComponent<RotateWithPlayer>();
+			var bubbles = Particles(player, "Bubbles").gameObject;
+			bubbles.AddComponent<BubbleParticles>();
+			var bubblesQuality = bubbles.AddComponent<ScaleEmissionToQuality>();
+			bubblesQuality.minQualityEmission = 5f;
+			bubblesQuality.maxQualityEmission = 20f;
+			bubblesQuality.minQualityLifetime = 0.5f;
+			bubblesQuality.maxQualityLifetime = 1.5f;
 			var drops = Particles(player, "WaterDrops");
 			drops.enableEmission = false;
 			drops.gameObject.AddComponent<WaterDropsParticles>();
@@ -126,6 +135,31 @@ namespace Zalvevex.Scenes
 			SceneBuilder.Child(splashes, "SplashSound").AddComponent<AudioSource>();
 			Particles(splashes, "Splash").enableEmission = false;
 			splashes.AddComponent<WaterSplashes>();
+
+			// The dash's and the gold rush's particles (off until their event), the shark attack's.
+			var dash = Particles(player, "DashParticles");
+			dash.enableEmission = false;
+			dash.gameObject.AddComponent<DashParticles>();
+			dash.gameObject.AddComponent<DashParticlesScaler>();
+			var goldRush = SceneBuilder.Child(player, "GoldRushParticles");
+			Particles(goldRush, "Particles").enableEmission = false;
+			goldRush.AddComponent<GoldRushParticles>();
+			goldRush.AddComponent<DisableBelowQuality>().minLevel = QualityManager.QualityLevel.HIGH;
+			Particles(player, "SharknadoIndicator").gameObject.AddComponent<SharknadoIndicator>();
+
+			// The dolphin's sounds, with blank clips; the dash's first clip is above the water, its second below.
+			Sounds(player, "DashSound", 2).AddComponent<DashSound>();
+			var death = SceneBuilder.Child(player, "DeathSound");
+			death.AddComponent<AudioSource>();
+			death.AddComponent<DeathSound>();
+			var headStart = SceneBuilder.Child(player, "HeadStartSound");
+			headStart.AddComponent<AudioSource>();
+			headStart.AddComponent<HeadStartSound>();
+			headStart.AddComponent<PauseSFX>();
+			Sounds(player, "HighJumpSound", 1).AddComponent<HighJumpSound>();
+			Sounds(player, "LowJumpSound", 1).AddComponent<LowJumpSound>();
+			Sounds(player, "GrowlSound", 1).AddComponent<GrowlSound>();
+			Sounds(player, "AccelerationSound", 1).AddComponent<AccelerationSound>();
 
 			// The body's trigger meets obstacles, pickups, the water and the air.
 			var body = SceneBuilder.Child(player, "Collider");
@@ -152,6 +186,13 @@ namespace Zalvevex.Scenes
 		private static ParticleSystem Particles(GameObject parent, string name)
 		{
 			return SceneBuilder.Child(parent, name).AddComponent<ParticleSystem>();
+		}
+
+		private static GameObject Sounds(GameObject parent, string name, int clips)
+		{
+			var child = SceneBuilder.Child(parent, name);
+			child.AddComponent<SoundPlayer>().sounds = PrefabsRun.Clips(name, clips);
+			return child;
 		}
 
 		private static void BuildCamera(GameObject root)

@@ -14,6 +14,7 @@ using UnityEngine.UI;
 using Zalvevex.Common;
 using Zalvevex.Common.GUI;
 using Zalvevex.DolphyDash;
+using Zalvevex.GUI;
 
 namespace Zalvevex.Scenes
 {
@@ -88,6 +89,16 @@ namespace Zalvevex.Scenes
 		{
 			var label = button.transform.Find("Label").gameObject.AddComponent<LocalizeLabel>();
 			label.textMeshPro = true;
+		}
+
+		/// <summary>
+		/// A reward's Double button: its label is set in the current language each time it shows.
+		/// </summary>
+		internal static Button DoubleButton(GameObject parent, string name)
+		{
+			var button = SceneBuilder.Button(parent, name, "Double");
+			SceneBuilder.Set(button.gameObject.AddComponent<MultipleAwardButton>(), "_label", button.transform.Find("Label").GetComponent<TextMeshProUGUI>());
+			return button;
 		}
 
 		private static void BuildTips(GameObject mainMenu)
@@ -191,7 +202,7 @@ namespace Zalvevex.Scenes
 			ScoreLine(panel, score, "Total", "_scoreCumulated", "_scoreCumulatedLabel");
 
 			var doubleContainer = SceneBuilder.UI(score, "DoubleCoins");
-			var doubleButton = SceneBuilder.Button(doubleContainer, "DoubleCoinsButton", "Double");
+			var doubleButton = DoubleButton(doubleContainer, "DoubleCoinsButton");
 			doubleButton.gameObject.AddComponent<AttentionButton>();
 			SceneBuilder.Set(panel, "_doublePointsButton", doubleButton);
 			SceneBuilder.Set(panel, "_doublePointsButtonContainer", doubleContainer);

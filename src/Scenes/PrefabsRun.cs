@@ -1,11 +1,11 @@
 /*
  * The prefabs of a run, registered under the Resources paths the game loads them from: the world
- * objects the spawners place (Objects/<name>: the fish coin, the obstacles, the gold rush shard, the
- * shark, the rocket with its warning icon; the ship floats on the waves), the dolphin models
- * (Bodies/Models/<Skin>, each with a blank skinned mesh for the particles to emit from), and the
- * effects the player and the dash leave behind. Obstacles are triggers on the DeadlyCollider layer;
- * pickups are plain colliders on the Pickup layer, found by the player's trigger, so the near-miss
- * box (a plain collider too) only meets obstacles.
+ * objects the spawners place (Objects/<name>: the fish coin with its bubble blow, the obstacles,
+ * the gold rush shard, the shark, the rocket with its warning icon; the ship floats on the waves),
+ * the dolphin models (Bodies/Models/<Skin>, each with a blank skinned mesh for the particles to
+ * emit from), and the effects the player and the dash leave behind. Obstacles are triggers on the
+ * DeadlyCollider layer; pickups are plain colliders on the Pickup layer, found by the player's
+ * trigger, so the near-miss box (a plain collider too) only meets obstacles.
  */
 using System;
 using UnityEngine;
@@ -23,7 +23,11 @@ namespace Zalvevex.Scenes
 
 		public static void Register()
 		{
-			Register("Objects/Fuel", Pickup<Coin>("Fuel", 0.8f, ObjectID.None));
+			var fuel = Pickup<Coin>("Fuel", 0.8f, ObjectID.None);
+			var blow = fuel.AddComponent<PickupBlow>();
+			SceneBuilder.Set(blow, "_animationObject", SceneBuilder.Child(fuel, "BlowAnimation"));
+			SceneBuilder.Set(blow, "_particleSystem", SceneBuilder.Child(fuel, "BlowParticles").AddComponent<ParticleSystem>());
+			Register("Objects/Fuel", fuel);
 			Register("Objects/GoldRushShard", Pickup<GoldRushShard>("GoldRushShard", 1f, ObjectID.None));
 			Register("Objects/Fugu", Obstacle<SceneObject>("Fugu", new Vector2(1.5f, 1.5f), ObjectID.Fugu, Dashable.Yes));
 			var ship = Obstacle<SceneObject>("Ship", new Vector2(6f, 2f), ObjectID.Ship, Dashable.No);
@@ -75,7 +79,7 @@ namespace Zalvevex.Scenes
 			var prefab = WorldObject<T>(name, new Vector2(size, size), "Pickup", id);
 			prefab.GetComponent<SceneObject>().type = SceneObject.ObjectType.Pickup;
 			if (typeof(T) == typeof(Coin))
-				prefab.AddComponent<SoundPlayer>().sounds = Clips(7);
+				prefab.AddComponent<SoundPlayer>().sounds = Clips("Fish", 7);
 			else
 			{
 				prefab.AddComponent<AudioSource>();
@@ -121,11 +125,11 @@ namespace Zalvevex.Scenes
 			return prefab;
 		}
 
-		private static AudioClip[] Clips(int count)
+		public static AudioClip[] Clips(string name, int count)
 		{
 			var clips = new AudioClip[count];
 			for (int i = 0; i < count; i++)
-				clips[i] = Resources.Load<AudioClip>("Sounds/Fish" + i);
+				clips[i] = Resources.Load<AudioClip>("Sounds/" + name + i);
 			return clips;
 		}
 	}

@@ -290,7 +290,20 @@ namespace Zalvevex.Scenes
 			var doubler = view.AddComponent<ProgressionWheelDouble>();
 			SceneBuilder.Set(doubler, "_rewards", rewards);
 			SceneBuilder.Set(doubler, "_freeSpins", freeSpins);
-			SceneBuilder.Set(doubler, "_doubleButton", SceneBuilder.Button(view, "DoubleRewardButton", "Double"));
+			SceneBuilder.Set(doubler, "_doubleButton", MenuScreens.DoubleButton(view, "DoubleRewardButton"));
+
+			// The pointer ticks as the poles pass it; the spin, its end and the award have their sounds.
+			var pointer = SceneBuilder.UI(view, "WheelPointer");
+			SceneBuilder.Set(pointer.AddComponent<WheelOfFortuneIndicator>(), "_wheel", disc.transform);
+			pointer.AddComponent<SoundPlayer>().sounds = PrefabsRun.Clips("WheelTick", 1);
+			pointer.AddComponent<WheelOfFortuneTickSound>();
+			var spinSound = SceneBuilder.Child(view, "WheelSpinSound");
+			spinSound.AddComponent<AudioSource>();
+			SceneBuilder.Child(spinSound, "WheelSpinEndSound").AddComponent<AudioSource>();
+			spinSound.AddComponent<WheelOfFortuneSpinningSound>();
+			var awardSound = SceneBuilder.Child(view, "WheelAwardSound");
+			awardSound.AddComponent<SoundPlayer>().sounds = PrefabsRun.Clips("WheelAward", 1);
+			awardSound.AddComponent<WheelOfFortuneAwardSound>();
 			CloseButton(panel, "WheelCloseButton");
 			return panel;
 		}

@@ -46,10 +46,10 @@ namespace Game.Tests
         /// <summary>
         /// A returning player who owns and wears the Orca, whose perk drops a coin every 10 m, and owns a head start.
         /// </summary>
-        static PlayerProcess OrcaPlayer()
+        static PlayerProcess OrcaPlayer(params string[] saved)
         {
-            return PlayerProcess.Returning(PlayerProcess.Saved("tbs.delfinek.skinPossesedOrca", 1), PlayerProcess.Saved("tbs.delfinek.skinEquiped", "Orca"),
-                PlayerProcess.Saved("tbs.boosters.count.BoosterHeadStart", 1));
+            return PlayerProcess.Returning(saved.Concat(new[] { PlayerProcess.Saved("tbs.delfinek.skinPossesedOrca", 1), PlayerProcess.Saved("tbs.delfinek.skinEquiped", "Orca"),
+                PlayerProcess.Saved("tbs.boosters.count.BoosterHeadStart", 1) }).ToArray());
         }
 
         static int Count(string text, string part)
@@ -147,8 +147,8 @@ namespace Game.Tests
             Assert.Matches("    GameOver\n(.|\n)*Total \"" + distance + "\"\n(.|\n)*PlayAgainButton", output);
             Assert.Contains("    BoosterScreen\n", LastScreen(output));
 
-            // Quit during the continue offer (the dolphin dies at 107 s): the run ends once.
-            output = PlayerProcess.Returning().Run(StartRun.Concat(new[] { "wait 109", "screen", "click PauseButton", "click QuitButton", "wait 10", "quit" }).ToArray());
+            // Quit during the continue offer (the dolphin dies at 48 s): the run ends once.
+            output = PlayerProcess.Returning().Run(StartRun.Concat(new[] { "wait 50", "screen", "click PauseButton", "click QuitButton", "wait 10", "quit" }).ToArray());
             Assert.Contains("    ContinueScreen\n", LastScreen(output));
             Assert.Single(Regex.Matches(output, @"\[Run\] ended"));
             Assert.Single(Regex.Matches(output, "score [1-9]\\d* reported to lb_best_score"));
@@ -212,7 +212,8 @@ namespace Game.Tests
             Assert.Equal(1, Count(output, "GameOverPanel.DoublePoints"));
             Assert.True(IsOn(player.Prefs, "tbs.delfinek.softCurrency", 2 * coins));
 
-            player = OrcaPlayer();
+            // In Polish the Double button reads the localization's label.
+            player = OrcaPlayer(PlayerProcess.Saved("tbs.language", "Polish"));
             Environment.SetEnvironmentVariable("GAME_AD_FAIL", "1");
             try
             {
@@ -224,7 +225,7 @@ namespace Game.Tests
             }
             Assert.Contains("Toast: ", output);
             Assert.Contains("Coins \"" + coins + "\"", LastScreen(output));
-            Assert.Contains("DoubleCoinsButton [button]", LastScreen(output));
+            Assert.Matches("DoubleCoinsButton \\[button\\]\n\\s+Label \"Podwój\"", LastScreen(output));
             Assert.True(IsOn(player.Prefs, "tbs.delfinek.softCurrency", coins));
         }
 

@@ -108,7 +108,7 @@ namespace Game.Tests
         [Fact]
         public void CloudSyncKeepsThisDeviceOrTakesTheCloudCopy()
         {
-            // Two quests done (level 2); the seed's free spin wins 50 coins; a video gives a quest, and the quest data is saved.
+            // Two quests done (level 2); the seed's free spin wins a fish magnet; a video gives a quest, and the quest data is saved.
             var first = PlayerProcess.WithSaved(PlayerProcess.Saved("tbs.delfinek.questsCompleted", "{\"codes\":[\"collect_fish\",\"dash_fugu\"]}"));
             var local = Run(first, "", "wait 3", "SetLowPower true", "click WheelButton", "wait 0.5", "click SpinButton", "wait 0.5", "click SpinButton",
                 "wait 7", "click WheelCloseButton", "click QuestsButton", "wait 1", "click QuestAdButton", "wait 1", "click QuestsCloseButton",
@@ -122,7 +122,7 @@ namespace Game.Tests
             var cloud = Run(second, "", "wait 3", "click SettingsButton", "click SyncButton", "click Cloud", "click OK", "wait 1", "screen",
                 "click SettingsBackButton", "click LevelRewardsButton", "wait 1", "screen", "click LevelRewardsCloseButton", "click QuestsButton", "wait 1",
                 "click QuestAdButton", "wait 1", "quit");
-            Assert.Contains("SoftCurrency\n        Image\n        Value \"50\"", cloud);
+            Assert.Matches("\"tbs.boosters.count.BoosterFishMagnet\": \\{\\s*\"t\": \"int\",\\s*\"v\": 1", second.Prefs);
             Assert.Contains("CurrentLevel \"2\"", cloud);
             Assert.Contains("edu.Ka.showKds(video, 5, QuestManager,VideoCallBack,adID)", cloud);
             Assert.Matches("\"tbs.dolphydash.lowquality\": \\{\\s*\"t\": \"int\",\\s*\"v\": 1", second.Prefs);

@@ -81,7 +81,7 @@ namespace Game.Tests
                 """{"questCode":"distance","state":"{\"_distanceRequired\":5000,\"_initialised\":true}"}]}""";
             var player = WithSaved(TutorialDone, Saved("tbs.delfinek.questsActive", active),
                 Saved("tbs.delfinek.questsLastRandomTime", System.DateTime.Now.Ticks.ToString()));
-            var output = Run(player, StartRun, new[] { "wait 15", "screen" }, QuitRun, new[] { "wait 1", "screen", "wait 8", "click QuestsNextButton",
+            var output = Run(player, StartRun, new[] { "wait 13.5", "screen" }, QuitRun, new[] { "wait 1", "screen", "wait 8", "click QuestsNextButton",
                 "click PlayAgainButton", "wait 0.5", "click BoosterBackButton", "wait 0.5", "click QuestsButton", "wait 0.5", "screen" });
 
             var screens = Screens(output);
@@ -298,9 +298,8 @@ namespace Game.Tests
             Assert.Contains("SpinButton [button, disabled]", screens[2]);
             Assert.Contains("DoubleRewardButton [button]", screens[3]);
             Assert.DoesNotContain("DoubleRewardButton", screens[4]);
-            int won = Numbers(screens[3], "Value").First();
-            Assert.True(won > 0);
-            Assert.Equal(2 * won, SavedInt(player, "tbs.delfinek.softCurrency"));
+            // The seed's free spin wins one fish magnet, and the double makes it two.
+            Assert.Equal(2, SavedInt(player, "tbs.boosters.count.BoosterFishMagnet"));
             Assert.Equal(0, SavedInt(player, "tbs.delfinek.wheelSpins"));
 
             // The doubled label shows the segment's own reward again when the next spin starts.

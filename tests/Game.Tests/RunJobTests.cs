@@ -2,6 +2,8 @@
 // the screen and the saved prefs. Steered runs tap the left half at given frames (1/30 s) of the
 // seed's run; the frames were read off a run's positions: a tap of 2 frames lifts the dolphin about
 // 3 units from its swimming depth (y -7) and lets it sink back within 1.5 s, without leaving the water.
+// The world is drawn from the same random numbers as the sounds' clips and pitches (clicks and taps
+// included), so a change to what draws them means reading the frames again.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -191,9 +193,11 @@ namespace Game.Tests
         [Fact]
         public void J10_ARocketIsAnnouncedByItsWarningIconAndThenFliesIn()
         {
-            // Rockets come from 250 m on; the head start carries the dolphin there unhurt.
+            // The head start holds the dolphin at y -4, above and below the first two rockets; the third, at
+            // y -7, flies in just after it ends, and a short tap lifts the dolphin close over it.
             var output = Returning(Saved("tbs.boosters.count.BoosterHeadStart", 1)).Run("wait 3", "click PlayButton",
-                "wait 0.5", "click HeadStartToggle", "click StartRunButton", "wait 29.5", "screen", "wait 1", "screen", "wait 18", "quit");
+                "wait 0.5", "click HeadStartToggle", "click StartRunButton", "wait 32", "screen", "wait 1", "screen", "wait 24.5",
+                "press GameplayInput 300", "wait 0.0333", "release GameplayInput", "wait 3", "quit");
             Assert.Contains("\n  RocketWarning(Clone)", Screens(output)[0]);
             Assert.DoesNotContain("RocketWarning", Screens(output)[1]);
             Assert.Contains("[Run] near miss Rocket", output.Substring(output.IndexOf("RocketWarning")));
@@ -202,10 +206,10 @@ namespace Game.Tests
         [Fact]
         public void J9_TheHeadStartDashesUnhurtAndWithoutInputToTheBoostersDistance()
         {
-            // The head start keeps the dolphin at y -4, where it runs through four fugus of the seed's world.
+            // The head start keeps the dolphin at y -4, where it runs through several fugus of the seed's world.
             var output = WithSaved(Saved("tbs.boosters.count.BoosterHeadStart", 1), Saved("tbs.tutorial.finished.TAP_RIGHT_TO_DASH", 1)).Run("wait 3", "click PlayButton", "wait 0.5", "click HeadStartToggle",
                 "click StartRunButton", "wait 10", "press GameplayInput 1500", "release GameplayInput", "press GameplayInput 300", "wait 0.5",
-                "release GameplayInput", "wait 40", "screen", "press GameplayInput 1500", "release GameplayInput", "wait 1", "quit");
+                "release GameplayInput", "wait 44", "screen", "press GameplayInput 1500", "release GameplayInput", "wait 1", "quit");
 
             Assert.Contains("[Run] head start at 0 m", output);
             Assert.Equal(500, Metres(output, "head start over"));
@@ -227,12 +231,12 @@ namespace Game.Tests
         [Fact]
         public void J11_ACoinLineSwumWhollyThroughIsACoinSetAndOneMissedCoinSpoilsIt()
         {
-            // The seed's first coin line: 9 coins from x 80 to 112, rising from y -6.7 to -3.8 and sinking to -5.5.
-            var whole = WithQuests().Run(Frames(630, new[] { (400, 1), (448, 3), (495, 2), (529, 2) }));
+            // The seed's first coin line: 9 coins from x 80 to 112, from y -4.2 up to -3.1, down to -6 and up to -4.2 again.
+            var whole = WithQuests().Run(Frames(630, new[] { (399, 2), (430, 1), (470, 1), (500, 2), (525, 1) }));
             Assert.Contains("[Run] fish 9 at", whole);
             Assert.Single(Regex.Matches(whole, @"\[Run\] coin set"));
 
-            var missed = WithQuests().Run(Frames(630, new[] { (400, 1), (448, 3), (495, 2) }));
+            var missed = WithQuests().Run(Frames(630, new[] { (399, 2), (430, 1), (470, 1), (500, 2) }));
             Assert.Contains("[Run] fish 8 at", missed);
             Assert.DoesNotContain("fish 9", missed);
             Assert.DoesNotContain("coin set", missed);
@@ -241,11 +245,11 @@ namespace Game.Tests
         [Fact]
         public void J12_ThreeShardsFreezeTimeForTheIconThenTheGoldRushSwimsFasterThroughACoinFrenzy()
         {
-            // The seed's first shards lie at x 122 (y -5.5), 165 (y -4.5) and 215 (y -5.5): a tap rises to each.
+            // The seed's first shards lie at x 133 (y -3.5), 175 (y -5) and 218 (y -2.5): a tap rises to each.
             // The right half is tapped while time stands still.
             var player = WithQuests();
-            var output = player.Run(Frames(1530, new[] { (552, 2), (739, 3), (864, 4) },
-                (945, "screen"), (945, "press GameplayInput 1500"), (945, "release GameplayInput")));
+            var output = player.Run(Frames(1560, new[] { (616, 3), (782, 3), (922, 3) },
+                (975, "screen"), (975, "press GameplayInput 1500"), (975, "release GameplayInput")));
 
             Assert.Matches(@"shard 3[^\n]*\n(.*\n)*.*time stopped[^\n]*\n(.*\n)*.*gold rush at[^\n]*\n(.*\n)*.*normal time", output);
             Assert.Matches(@"GoldRushIcon\n\s+Shard0\n\s+Shard1\n\s+Shard2\n", output);
@@ -262,7 +266,7 @@ namespace Game.Tests
 
             // Two shards are no gold rush.
             player = WithQuests();
-            output = player.Run(Frames(1000, new[] { (552, 2), (739, 3) }));
+            output = player.Run(Frames(1000, new[] { (616, 3), (782, 3) }));
             Assert.Contains("[Run] shard 2", output);
             Assert.DoesNotContain("gold rush", output);
             Assert.DoesNotContain("goldRushes", player.Prefs);
@@ -272,16 +276,16 @@ namespace Game.Tests
         public void J13_ASharkAttackSurvivedWithoutAJumpAdvancesTheSharknadoQuest()
         {
             var quest = ("sharknado", "{\"_sharknadosRequired\":2,\"_initialised\":true}");
-            // Two taps under water keep the dolphin off a fugu and off the sharks of the first attack (x 300 to 384).
-            var output = WithQuests(quest).Run(Frames(1520, new[] { (527, 3), (1239, 2) }, (1520, "screen")));
+            // Taps under water keep the dolphin off the fugus and off the sharks of the first attack (x 300 to 384).
+            var output = WithQuests(quest).Run(Frames(1520, new[] { (695, 3), (1035, 2), (1180, 3), (1421, 3), (1488, 3) }, (1520, "screen")));
             Assert.True(Metres(output, "shark attack survived") > Metres(output, "shark attack"));
             Assert.DoesNotContain("life lost", output);
             Assert.Contains("NotificationText \"Survive a sharknado\"\n          NotificationValue \"1/2\"", output);
 
             // Without the dash-power skin a dash does not break a shark, it costs a life; a jump during the
             // attack fails the quest, so surviving it shows no progress.
-            output = WithQuests(quest).Run(Frames(1560, new[] { (527, 3), (1400, 15) },
-                (1248, "press GameplayInput 1500"), (1248, "release GameplayInput"), (1540, "screen")));
+            output = WithQuests(quest).Run(Frames(1560, new[] { (695, 3), (1035, 2), (1400, 15) },
+                (1215, "press GameplayInput 1500"), (1215, "release GameplayInput"), (1540, "screen")));
             Assert.InRange(Metres(output, "life lost, lives 2") - Metres(output, "dash"), 0, 4);
             Assert.DoesNotContain("dashed Shark", output);
             Assert.Contains("[Run] jump at", output);
@@ -294,14 +298,14 @@ namespace Game.Tests
         {
             var player = WithQuests(("collect_fish", "{\"_collectRequired\":3,\"_initialised\":true}"),
                 ("collect_fish_run", "{\"_collectRequired\":3,\"_initialised\":true}"));
-            // The first fish comes at 13.8 s; both quests show their progress 2 s later, one after the other.
-            var output = player.Run(Start.Concat(new[] { "wait 15.5", "screen", "wait 1.5", "screen", "wait 2", "screen", "wait 1", "screen", "click PauseButton",
+            // The first two fish come at 16.3 s; both quests show their progress 2 s later, one after the other.
+            var output = player.Run(Start.Concat(new[] { "wait 15.5", "screen", "wait 3.5", "screen", "wait 1.5", "screen", "wait 2", "screen", "click PauseButton",
                 "click QuitButton", "click SkipButton", "click PlayAgainButton", "click StartRunButton", "screen", "quit" }).ToArray());
 
             var screens = Screens(output);
             Assert.DoesNotContain("NotificationLabel", screens[0]);
-            Assert.Contains("NotificationText \"Collect 3 fish\"\n          NotificationValue \"1/3\"", screens[1]);
-            Assert.Contains("NotificationText \"Collect 3 fish in one run\"\n          NotificationValue \"1/3\"", screens[2]);
+            Assert.Contains("NotificationText \"Collect 3 fish\"\n          NotificationValue \"2/3\"", screens[1]);
+            Assert.Contains("NotificationText \"Collect 3 fish in one run\"\n          NotificationValue \"2/3\"", screens[2]);
             Assert.DoesNotContain("NotificationLabel", screens[3]);
             Assert.Contains("Notification\n", screens[4]);
             Assert.DoesNotContain("NotificationLabel", screens[4]);
