@@ -148,7 +148,7 @@ namespace Zalvevex.Scenes
 			Particles(player, "SharknadoIndicator").gameObject.AddComponent<SharknadoIndicator>();
 
 			// The dolphin's sounds, with blank clips; the dash's first clip is above the water, its second below.
-			Sounds(player, "DashSound", 2).AddComponent<DashSound>();
+			SceneBuilder.Sounds(player, "DashSound", 2).AddComponent<DashSound>();
 			var death = SceneBuilder.Child(player, "DeathSound");
 			death.AddComponent<AudioSource>();
 			death.AddComponent<DeathSound>();
@@ -156,10 +156,10 @@ namespace Zalvevex.Scenes
 			headStart.AddComponent<AudioSource>();
 			headStart.AddComponent<HeadStartSound>();
 			headStart.AddComponent<PauseSFX>();
-			Sounds(player, "HighJumpSound", 1).AddComponent<HighJumpSound>();
-			Sounds(player, "LowJumpSound", 1).AddComponent<LowJumpSound>();
-			Sounds(player, "GrowlSound", 1).AddComponent<GrowlSound>();
-			Sounds(player, "AccelerationSound", 1).AddComponent<AccelerationSound>();
+			SceneBuilder.Sounds(player, "HighJumpSound", 1).AddComponent<HighJumpSound>();
+			SceneBuilder.Sounds(player, "LowJumpSound", 1).AddComponent<LowJumpSound>();
+			SceneBuilder.Sounds(player, "GrowlSound", 1).AddComponent<GrowlSound>();
+			SceneBuilder.Sounds(player, "AccelerationSound", 1).AddComponent<AccelerationSound>();
 
 			// The body's trigger meets obstacles, pickups, the water and the air.
 			var body = SceneBuilder.Child(player, "Collider");
@@ -186,13 +186,6 @@ namespace Zalvevex.Scenes
 		private static ParticleSystem Particles(GameObject parent, string name)
 		{
 			return SceneBuilder.Child(parent, name).AddComponent<ParticleSystem>();
-		}
-
-		private static GameObject Sounds(GameObject parent, string name, int clips)
-		{
-			var child = SceneBuilder.Child(parent, name);
-			child.AddComponent<SoundPlayer>().sounds = PrefabsRun.Clips(name, clips);
-			return child;
 		}
 
 		private static void BuildCamera(GameObject root)

@@ -79,7 +79,7 @@ namespace Zalvevex.Scenes
 			var prefab = WorldObject<T>(name, new Vector2(size, size), "Pickup", id);
 			prefab.GetComponent<SceneObject>().type = SceneObject.ObjectType.Pickup;
 			if (typeof(T) == typeof(Coin))
-				prefab.AddComponent<SoundPlayer>().sounds = Clips("Fish", 7);
+				prefab.AddComponent<SoundPlayer>().sounds = SceneBuilder.Clips("Fish", 7);
 			else
 			{
 				prefab.AddComponent<AudioSource>();
@@ -123,14 +123,6 @@ namespace Zalvevex.Scenes
 			var prefab = PrefabAsset.Create(name);
 			prefab.AddComponent<AudioSource>();
 			return prefab;
-		}
-
-		public static AudioClip[] Clips(string name, int count)
-		{
-			var clips = new AudioClip[count];
-			for (int i = 0; i < count; i++)
-				clips[i] = Resources.Load<AudioClip>("Sounds/" + name + i);
-			return clips;
 		}
 	}
 }

@@ -293,17 +293,14 @@ namespace Zalvevex.Scenes
 			SceneBuilder.Set(doubler, "_doubleButton", MenuScreens.DoubleButton(view, "DoubleRewardButton"));
 
 			// The pointer ticks as the poles pass it; the spin, its end and the award have their sounds.
-			var pointer = SceneBuilder.UI(view, "WheelPointer");
+			var pointer = SceneBuilder.Sounds(view, "WheelPointer", 1);
 			SceneBuilder.Set(pointer.AddComponent<WheelOfFortuneIndicator>(), "_wheel", disc.transform);
-			pointer.AddComponent<SoundPlayer>().sounds = PrefabsRun.Clips("WheelTick", 1);
 			pointer.AddComponent<WheelOfFortuneTickSound>();
 			var spinSound = SceneBuilder.Child(view, "WheelSpinSound");
 			spinSound.AddComponent<AudioSource>();
 			SceneBuilder.Child(spinSound, "WheelSpinEndSound").AddComponent<AudioSource>();
 			spinSound.AddComponent<WheelOfFortuneSpinningSound>();
-			var awardSound = SceneBuilder.Child(view, "WheelAwardSound");
-			awardSound.AddComponent<SoundPlayer>().sounds = PrefabsRun.Clips("WheelAward", 1);
-			awardSound.AddComponent<WheelOfFortuneAwardSound>();
+			SceneBuilder.Sounds(view, "WheelAwardSound", 1).AddComponent<WheelOfFortuneAwardSound>();
 			CloseButton(panel, "WheelCloseButton");
 			return panel;
 		}
