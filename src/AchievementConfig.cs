@@ -38,7 +38,11 @@ public class AchievementConfig : ScriptableObject
 
         if (achievementConfigMap.TryGetValue(achievementId, out achievement))
         {
+#if UNITY_IOS
+            return achievement.iosId;
+#else
             return achievement.androidId;
+#endif
         }
 
         Debug.LogError("Achievement: " + achievementId + " not found in definition!");

@@ -9,7 +9,13 @@ public class DisableBelowQuality : MonoBehaviour
     public void OnEnable()
     {
         this.gameObject.SetActive(QualityManager.HasLevel(minLevel));
+        QualityManager.QualityChanged -= QualityManager_QualityChanged;
         QualityManager.QualityChanged += QualityManager_QualityChanged;
+    }
+
+    void OnDestroy()
+    {
+        QualityManager.QualityChanged -= QualityManager_QualityChanged;
     }
 
     void QualityManager_QualityChanged(QualityManager.QualityLevel newLevel)

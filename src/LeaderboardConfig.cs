@@ -37,7 +37,11 @@ public class LeaderboardConfig : ScriptableObject
 
             if (leaderboardConfigMap.TryGetValue(leaderboardId, out leaderboard))
             {
+#if UNITY_IOS
+                  return leaderboard.iosId;
+#else
                   return leaderboard.androidId;
+#endif
             }
 
             Debug.LogError("Leaderboard: " + leaderboardId + " not found in definition!");

@@ -25,6 +25,7 @@ public class ParticleScalledBurst : MonoBehaviour
 			var newBusts = new ParticleSystem.Burst[_bursts[i].Length];
 			for (int j = 0; j < _bursts[i].Length; j++)
 			{
+				newBusts[j] = _bursts[i][j];
 				newBusts[j].minCount = (short)(scale * _bursts[i][j].minCount);
 				newBusts[j].maxCount = (short)(scale * _bursts[i][j].maxCount);
 			}

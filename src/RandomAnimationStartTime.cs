@@ -8,7 +8,7 @@ public class RandomAnimationStartTime : MonoBehaviour
     [SerializeField]
     protected string _animationName = "Idle";
 
-    private void Start()
+    private void Awake()
     {
         _animationHash = Animator.StringToHash(_animationName);
         _animator = GetComponent<Animator>();

@@ -19,4 +19,9 @@ public class RotateTween : MonoBehaviour
 	{
 		_rotate.Pause();
 	}
+
+	void OnDestroy () 
+	{
+		_rotate.Kill();
+	}
 }

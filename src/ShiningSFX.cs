@@ -4,6 +4,7 @@ using UnityEngine;
 public class ShiningSFX : MonoBehaviour 
 {
 	private static AudioSource _audioSource;
+	private static Tween _fadeOut;
 
 	void Awake () 
 	{
@@ -12,12 +13,13 @@ public class ShiningSFX : MonoBehaviour
 	
 	public static void Play()
 	{
+		_fadeOut.Kill();
 		_audioSource.Play();
 		DOTween.To(() => _audioSource.volume, x => _audioSource.volume = x, 1, 0.2f);
 	}
 
 	public static void Stop()
 	{
-		DOTween.To(() => _audioSource.volume, x => _audioSource.volume = x, 0, 0.2f).OnComplete(() => _audioSource.Stop());
+		_fadeOut = DOTween.To(() => _audioSource.volume, x => _audioSource.volume = x, 0, 0.2f).OnComplete(() => _audioSource.Stop());
 	}
 }

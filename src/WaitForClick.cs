@@ -51,7 +51,8 @@ namespace Zalvevex
 
         protected override void Finished(bool runCallback = true)
         {
-            this.clickable.clicked = null;
+            if (this.clickable != null)
+                this.clickable.clicked = null;
 
             base.Finished(runCallback);
         }

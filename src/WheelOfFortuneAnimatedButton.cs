@@ -17,6 +17,12 @@ public class WheelOfFortuneAnimatedButton : MonoBehaviour
         _rotationTween = _wheel.DORotate(Vector3.back * 45, 45 / _angluarVelocity, RotateMode.FastBeyond360).SetRelative().SetEase(Ease.Linear).SetLoops(-1, LoopType.Incremental).SetAutoKill(false).OnStepComplete(DoPointerTick);
     }
 
+    private void OnDestroy()
+    {
+        _rotationTween.Kill();
+        _pointerTween.Kill();
+    }
+
     void DoPointerTick()
     {
         _pointerTween.Restart(true);
