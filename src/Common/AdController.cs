@@ -251,9 +251,9 @@ namespace Zalvevex.Common
 
 		public AdProvider Show(AdProvider.AdType type, string placement = null, bool force = false)
 		{
-			// Without force, an unready ad yields null and nothing is shown. With force the ad is
-			// requested regardless, and cacheNext is passed as false.
-			if (!force && !_appodealProvider.IsReady(type))
+			// A disabled placement, or without force an unready ad, yields null and nothing is shown.
+			// With force the ad is requested regardless of readiness, and cacheNext is passed as false.
+			if (!IsPlacementEnabled(placement) || (!force && !_appodealProvider.IsReady(type)))
 			{
 				return null;
 			}

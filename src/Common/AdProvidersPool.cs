@@ -73,7 +73,7 @@ namespace Zalvevex.Common
 
 		protected void AddProvider(AdProvider.AdType type, AdProvider provider)
 		{
-			AdProviderParameters _params = provider.GetParameters(AdProvider.AdType.Interstitial);
+			AdProviderParameters _params = provider.GetParameters(type);
 
 			if (provider.IsSupported(type) && _params.enabled)
 				GetBucket(type).Add(provider);

@@ -46,7 +46,7 @@ namespace Zalvevex.Common
 		private void TransportValues()
 		{
 			//set up a new params pbject
-			AdvertisingFlowController.Instance.ConfigParams = new AdvertisingParameters();
+			AdvertisingFlowController.Instance.ConfigParams = gameObject.AddComponent<AdvertisingParameters>();
 			//fill the object out
 			SetFloat(ref AdvertisingFlowController.Instance.ConfigParams.FirstRunBlockTimeSec, "FirstRunBlockTimeSec");
 			SetInt(ref AdvertisingFlowController.Instance.ConfigParams.ForNonSkipable, "ForNonSkipable");

@@ -144,7 +144,7 @@ namespace Zalvevex.Common
         /// <param name="birthYear">The birth year.</param>
         public void SetAdvancedAnalyticsData(string gender = null, int birthYear = 0)
         {
-            if (gender != string.Empty)
+            if (!string.IsNullOrEmpty(gender))
                 SetGender(gender);
 
             // A birth year of 0 is the default and means not supplied, so the providers are not
@@ -390,7 +390,7 @@ namespace Zalvevex.Common
             m_EventData.Add("consumable_balance", balance);
             AddCustomEventData(eventData);
 
-            LogEvent("consumalbe_acquired", m_EventData);
+            LogEvent("consumable_acquired", m_EventData);
         }
 
         /// <summary>
@@ -1084,6 +1084,8 @@ namespace Zalvevex.Common
 
             m_EventData.Add("new_level_name", newLevelName);
             AddCustomEventData(eventData);
+
+            LogEvent("level_up", m_EventData);
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace Zalvevex.Common
 			Init();
 			
 			if (dontCache)
-				return _cache[go];
+				return go.GetComponent<T>();
 			
 			T component;
 			if (!_cache.TryGetValue(go, out component))

@@ -116,14 +116,16 @@ namespace Zalvevex.Common
 				{
 					if(timeout > 0)
 					{
-						var coroutine = StartCoroutine(TimeoutCoroutine(callback, timeout));
+						bool answered = false;
+						var coroutine = StartCoroutine(TimeoutCoroutine(countryCode => { answered = true; callback(countryCode); }, timeout));
 						_whenReady += (string countryCode) =>
 						{
 							//Here you can add zalvevex statistic collectoin
 							StopCoroutine(coroutine);
 
-							//Invoke callback
-							callback(countryCode);
+							//Invoke callback, unless the timeout has already answered
+							if (!answered)
+								callback(countryCode);
 						};
 					}
 					else

@@ -21,6 +21,11 @@ namespace Zalvevex.Common
             NetworkConnectionManager.ClientRecievedFromServer += OnClientRecievedFromServer;
         }
 
+        public void OnDestroy()
+        {
+            NetworkConnectionManager.ClientRecievedFromServer -= OnClientRecievedFromServer;
+        }
+
         public static void SendClientToServer(string key, float value)
         {
             if (Instance != null)

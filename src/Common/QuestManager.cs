@@ -83,11 +83,14 @@ namespace Zalvevex.Common
 
 			QuestImplementation newQuest = GetImplementationQuest(RandomQuest(ignoredQuest));
 
-			while (!newQuest.IsPossible())
+			while (newQuest != null && !newQuest.IsPossible())
 			{
 				newQuest.RemoveHandlers();
 				newQuest = GetImplementationQuest(RandomQuest(ignoredQuest));
 			}
+
+			if (newQuest == null)
+				return null;
 
 			AddQuest(newQuest);
 

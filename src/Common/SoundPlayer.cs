@@ -46,7 +46,7 @@ namespace Zalvevex.Common
 		{
 			if ( _ending && !Audio.isPlaying )
 			{
-				PlayClip( endSounds[ UnityEngine.Random.Range( 0, endSounds.Length - 1) ] );
+				PlayClip( endSounds[ UnityEngine.Random.Range( 0, endSounds.Length) ] );
 				_ending = false;
 			}
             

@@ -68,14 +68,15 @@ namespace Zalvevex.Common.HttpClient
       WWW request = new WWW(CrossPromoConfig.ImageUrl);
       yield return request;
       Texture2D texture = request.texture;
-      // A failed download leaves the button hidden and the cached file untouched; only a texture
-      // with positive width is stored.
-      if (request.isDone && texture != null && texture.width > 0)
+      // A failed download (an error, even with the engine's placeholder texture) leaves the button
+      // hidden and the cached file untouched; only a texture with positive width is stored.
+      if (request.isDone && string.IsNullOrEmpty(request.error) && texture != null && texture.width > 0)
       {
         SetAdImageSprite(texture);
         SaveImageCache(texture.EncodeToJPG());
         AdReady();
       }
+      request.Dispose();
     }
 
     private void AdReady()
