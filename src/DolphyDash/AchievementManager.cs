@@ -173,6 +173,7 @@ namespace Zalvevex.DolphyDash
 			PersistentStorage.SetInt(NEAR_MISSES, _nearMissesTotal);
 			PersistentStorage.SetInt(DASHED_ENEMIES, _enemiesDashedTotal);
 			PersistentStorage.SetInt(DASHED_ARMORED_ENEMIES, _armoredEnemiesDashedTotal);
+			PersistentStorage.SetInt(COIN_SETS_COLLECTED, _coinSetsCollected);
 
 			_shouldCache = false;
 			PushCachedAchievements();

@@ -21,6 +21,11 @@ namespace Zalvevex.DolphyDash
             PausePanel.GamePaused.Add(DestroyMe);
         }
 
+        private void OnDestroy()
+        {
+            PausePanel.GamePaused.Remove(DestroyMe);
+        }
+
         private void OnEnable()
         {
             _velocity = 0f;

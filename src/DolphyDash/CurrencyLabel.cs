@@ -64,6 +64,12 @@ namespace Zalvevex.DolphyDash
             _tweenTo = DOTween.To(GetCoins, SetCoins, Coins, TweenDuration).SetAutoKill(false).Pause();
         }
 
+        private void OnDestroy()
+        {
+            CurrencyManager.SoftCurrencyChanged.Remove(SetScoreWithTweening);
+            CurrencyManager.HardCurrencyChanged.Remove(SetScoreWithTweening);
+        }
+
         private int GetCoins()
         {
             return Coins;

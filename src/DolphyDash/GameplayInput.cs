@@ -14,8 +14,8 @@ namespace Zalvevex.DolphyDash
 
         public static BetterEvent InputLeftEnded = new BetterEvent(10);
 
-        private int _inputLeft = -1;
-        private int _inputRight = -1;
+        private int _inputLeft = int.MinValue;
+        private int _inputRight = int.MinValue;
         private float midPosX;
 
         private bool _inputEnabled = true;
@@ -126,7 +126,7 @@ namespace Zalvevex.DolphyDash
 
             if (pointerId == _inputLeft)
             {
-                _inputLeft = -1;
+                _inputLeft = int.MinValue;
                 InputLeftEnded.Invoke();
                 return;
             }
@@ -134,7 +134,7 @@ namespace Zalvevex.DolphyDash
             {
                 if (pointerId == _inputRight)
                 {
-                    _inputRight = -1;
+                    _inputRight = int.MinValue;
                     InputRightEnded.Invoke();
                     return;
                 }

@@ -19,6 +19,11 @@ namespace Zalvevex.DolphyDash
             
         }
 
+        void OnDestroy()
+        {
+            ServerHighscoreList.OnLeaderboardsDownloaded.Remove(Load);
+        }
+
         void OnEnable()
         {
             _slider.handleRect.gameObject.SetActive(false);

@@ -22,6 +22,11 @@ namespace Zalvevex.DolphyDash
             OnLanguageChange();
         }
 
+        private void OnDestroy()
+        {
+            LocalizationManager.OnLanguageChange -= OnLanguageChange;
+        }
+
         private void ChangeLanguage()
         {
             LocalizationManager.CurrentLanguage = _language;

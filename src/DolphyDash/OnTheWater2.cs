@@ -45,7 +45,7 @@ namespace Zalvevex.DolphyDash
             }
             else
             {
-                float dy = 0.25f * _wavesStrength.x * Mathf.Cos(param.x) * x.x * _wavesLength.x;
+                float dy = 0.25f * _wavesStrength.x * Mathf.Cos(param.x) * -x.x * _wavesLength.x;
                 Vector3 normal = Vector3.Cross(new Vector3(0, 0, 1), new Vector3(1, dy, 0));
                 transform.rotation = Quaternion.FromToRotation(Vector3.up, normal);
             }

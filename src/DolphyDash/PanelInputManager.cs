@@ -187,7 +187,9 @@ namespace Zalvevex.DolphyDash
 
         private void HandleInput()
         {
-            NetworkLink.SendClientToServer(KEY_INPUT, 1f);
+            // A mouse or touch click was sent by Update already.
+            if (!Input.GetMouseButtonUp(0))
+                NetworkLink.SendClientToServer(KEY_INPUT, 1f);
         }
 
         private void Update()

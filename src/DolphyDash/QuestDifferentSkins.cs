@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Zalvevex.DolphyDash;
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 using Zalvevex.Common;
 
@@ -27,7 +28,7 @@ namespace Zalvevex.DolphyDash {
 					}
                 }
 				float tmpFloat;
-				if (split.Length > 1 && float.TryParse(split[1],out tmpFloat)) {
+				if (split.Length > 1 && float.TryParse(split[1], NumberStyles.Float, CultureInfo.InvariantCulture, out tmpFloat)) {
 					if(tmpFloat > 0f) {
 						_skinsRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * tmpFloat);
 					}
@@ -35,6 +36,9 @@ namespace Zalvevex.DolphyDash {
 				_skinsPlayed = new bool[SkinManager.SkinsCount];
 				_initialised = true;
             }
+			// A quest saved before skins were added holds a shorter list.
+			if (_skinsPlayed.Length < SkinManager.SkinsCount)
+				Array.Resize(ref _skinsPlayed, SkinManager.SkinsCount);
 			GameMaster.GameStarted.Add(GameStarted);
 			base.Init(specification);
 		}

@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Zalvevex.DolphyDash;
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 using Zalvevex.Common;
 
@@ -31,7 +32,7 @@ namespace Zalvevex.DolphyDash {
 					}
                 }
 				float tmpFloat;
-				if (split.Length > 1 && float.TryParse(split[1],out tmpFloat)) {
+				if (split.Length > 1 && float.TryParse(split[1], NumberStyles.Float, CultureInfo.InvariantCulture, out tmpFloat)) {
 					if(tmpFloat > 0f) {
 						_goldRushRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * tmpFloat);
 					}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Zalvevex.Common;
 using UnityEngine;
 
@@ -40,7 +41,7 @@ namespace Zalvevex.DolphyDash
 					if (values.Length > 1)
 					{
 						float multiplier;
-						if (Single.TryParse(values[1], out multiplier) && multiplier > 0)
+						if (Single.TryParse(values[1], NumberStyles.Float, CultureInfo.InvariantCulture, out multiplier) && multiplier > 0)
 						{
 							_somersaultsRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * multiplier);
 						}

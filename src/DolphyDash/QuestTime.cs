@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using Zalvevex.Common;
 using UnityEngine;
@@ -41,7 +42,7 @@ namespace Zalvevex.DolphyDash
 					if (values.Length > 1)
 					{
 						float multiplier;
-						if (Single.TryParse(values[1], out multiplier) && multiplier > 0)
+						if (Single.TryParse(values[1], NumberStyles.Float, CultureInfo.InvariantCulture, out multiplier) && multiplier > 0)
 						{
 							_collectRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * multiplier);
 						}
@@ -57,7 +58,7 @@ namespace Zalvevex.DolphyDash
 					if (values.Length > 3)
 					{
 						float multiplier;
-						if (Single.TryParse(values[3], out multiplier) && multiplier > 0)
+						if (Single.TryParse(values[3], NumberStyles.Float, CultureInfo.InvariantCulture, out multiplier) && multiplier > 0)
 						{
 							_timeLimit += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * multiplier);
 						}

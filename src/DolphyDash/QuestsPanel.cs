@@ -26,9 +26,21 @@ namespace Zalvevex.DolphyDash
         private void Awake()
         {
             _counter = _counterPanel.GetComponentInChildren<Counter>();
-            QuestManager.QuestAdded += (q) => UpdateQuests();
-            QuestManager.QuestRemoved += (q) => UpdateQuests();
+            QuestManager.QuestAdded += QuestsChanged;
+            QuestManager.QuestRemoved += QuestsChanged;
             QuestManager.QuestSwapped.Add(EndSwapMode);
+        }
+
+        private void OnDestroy()
+        {
+            QuestManager.QuestAdded -= QuestsChanged;
+            QuestManager.QuestRemoved -= QuestsChanged;
+            QuestManager.QuestSwapped.Remove(EndSwapMode);
+        }
+
+        private void QuestsChanged(QuestImplementation q)
+        {
+            UpdateQuests();
         }
 
         private void OnEnable()

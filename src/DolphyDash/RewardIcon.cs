@@ -17,7 +17,8 @@ namespace Zalvevex.DolphyDash
 
 		public void SetReward(Reward aReward)
 		{
-			int iValue = int.Parse (aReward.value);
+			int iValue;
+			int.TryParse (aReward.value, out iValue);
 			if (iValue > 1) {
 				_text.gameObject.SetActive (true);
 				_text.SetText(aReward.value + "x");

@@ -27,15 +27,18 @@ namespace Zalvevex.DolphyDash
                     break;
 
                 case RewardType.Booster1:
-                    BoosterStore.Instance.AddBooster(new Booster(BoosterType.BoosterDoubleDash));
+                    for (int i = int.Parse(aReward.value); i > 0; i--)
+                        BoosterStore.Instance.AddBooster(new Booster(BoosterType.BoosterDoubleDash));
                     break;
 
                 case RewardType.Booster2:
-                    BoosterStore.Instance.AddBooster(new Booster(BoosterType.BoosterFishMagnet));
+                    for (int i = int.Parse(aReward.value); i > 0; i--)
+                        BoosterStore.Instance.AddBooster(new Booster(BoosterType.BoosterFishMagnet));
                     break;
 
                 case RewardType.Booster3:
-                    BoosterStore.Instance.AddBooster(new Booster(BoosterType.BoosterHeadStart));
+                    for (int i = int.Parse(aReward.value); i > 0; i--)
+                        BoosterStore.Instance.AddBooster(new Booster(BoosterType.BoosterHeadStart));
                     break;
 
                 case RewardType.Skin:

@@ -22,6 +22,11 @@ namespace Zalvevex.DolphyDash
             Rewinded.Add(RewindClip);
         }
 
+        private void OnDestroy()
+        {
+            Rewinded.Remove(RewindClip);
+        }
+
         private void RewindClip(AudioType aType)
         {
             if (_type == aType)

@@ -15,6 +15,12 @@ namespace Zalvevex.DolphyDash
             GoldRushManager.GoldRushEnded.Add(ParticlesStop);
         }
 
+        private void OnDestroy()
+        {
+            SharknadoSpawner.SharkAttackStarted.Remove(ParticlesPlay);
+            GoldRushManager.GoldRushEnded.Remove(ParticlesStop);
+        }
+
         private void ParticlesPlay()
         {
             _particles.Play();

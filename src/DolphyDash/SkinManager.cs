@@ -84,6 +84,7 @@ namespace Zalvevex.DolphyDash
             // if the stored text is not a Skin name.
             string skinName = PersistentStorage.GetString(SKIN_EQUIPPED_STORAGE_KEY, "Default");
             Skin currentSkin = (Skin)Enum.Parse(typeof(Skin), skinName);
+            EquippedSkin = currentSkin;
 
             GameObject model = GetSkinModel(currentSkin);
 

@@ -72,6 +72,23 @@ namespace Game.Tests
             Assert.Equal(new[] { 3, 3, 1, 2, 3 }, screens.Select(screen => Count(screen, "QuestRow(Clone)")));
             Assert.Matches("Progress \"0/\\d+\"\n\\s+ProgressBar \\[fill 0\\]", screens[4]);
             Assert.Contains("Text \"New\"", screens[4]);
+
+            // At level 3 a quest's goal has grown by its factor (a dash quest: 3 + 2 x 0.5), read alike in a locale with a decimal comma.
+            var goals = new[] { "C.UTF-8", "de_DE.UTF-8" }.Select(locale =>
+            {
+                System.Environment.SetEnvironmentVariable("LC_ALL", locale);
+                try
+                {
+                    return Regex.Matches(new PlayerProcess().Run("wait 3", "SetLevel 3", "AddRandomQuestCmd", "AddRandomQuestCmd", "AddRandomQuestCmd",
+                        "click QuestsButton", "wait 1", "screen", "quit"), "Description .*\n\\s+Progress .*").Select(m => m.Value).ToArray();
+                }
+                finally
+                {
+                    System.Environment.SetEnvironmentVariable("LC_ALL", null);
+                }
+            }).ToArray();
+            Assert.Contains(goals[0], goal => Regex.IsMatch(goal, "pufferfish\"\n\\s+Progress \"0/4\""));
+            Assert.Equal(goals[0], goals[1]);
         }
 
         [Fact]
@@ -91,6 +108,12 @@ namespace Game.Tests
             Assert.Contains("Description \"Collect 2 fish\"", screens[1]);
             Assert.Matches("Description \"Swim 5000 m\"\n\\s+Progress \"[1-9]\\d*/5000\"", screens[2]);
             Assert.DoesNotContain("Collect 2 fish", screens[2]);
+
+            // A different-dolphins quest saved with a shorter list of dolphins (before skins were added) completes with the second one.
+            var skins = WithSaved(TutorialDone, Saved("tbs.delfinek.skinPossesedOrca", 1), Saved("tbs.delfinek.skinEquiped", "Orca"),
+                Saved("tbs.delfinek.questsActive", """{"quests":[{"questCode":"different_skins","state":"{\"_skinsRequired\":2,\"_skinsPlayed\":[true],\"_initialised\":true}"}]}"""),
+                Saved("tbs.delfinek.questsLastRandomTime", System.DateTime.Now.Ticks.ToString()));
+            Assert.Matches("CompletedQuest\\(Clone\\)\n\\s+Description \"Play with different dolphins\"", Screens(Run(skins, StartRun, QuitRun, new[] { "wait 3", "screen" }))[0]);
         }
 
         [Fact]

@@ -232,9 +232,13 @@ namespace Game.Tests
         public void J11_ACoinLineSwumWhollyThroughIsACoinSetAndOneMissedCoinSpoilsIt()
         {
             // The seed's first coin line: 9 coins from x 80 to 112, from y -4.2 up to -3.1, down to -6 and up to -4.2 again.
-            var whole = WithQuests().Run(Frames(630, new[] { (399, 2), (430, 1), (470, 1), (500, 2), (525, 1) }));
+            // The set counts towards the coin-set achievements across games: it is kept at game over.
+            var player = WithQuests();
+            var whole = player.Run(Frames(660, new[] { (399, 2), (430, 1), (470, 1), (500, 2), (525, 1) },
+                (630, "click PauseButton"), (630, "click QuitButton")));
             Assert.Contains("[Run] fish 9 at", whole);
             Assert.Single(Regex.Matches(whole, @"\[Run\] coin set"));
+            Assert.Matches("\"coin_sets_collected\": \\{\\s*\"t\": \"int\",\\s*\"v\": 1\\s", player.Prefs);
 
             var missed = WithQuests().Run(Frames(630, new[] { (399, 2), (430, 1), (470, 1), (500, 2) }));
             Assert.Contains("[Run] fish 8 at", missed);
