@@ -184,13 +184,13 @@ namespace Zalvevex.DolphyDash
         {
             if (AllowKeyboard)
             {
-                if (Input.GetKey(KeyCode.LeftArrow))
+                if (Input.GetKey(KeyboardLeftKey))
                     currentScrollSpeed = -ScrollSpeed * Time.deltaTime;
 
-                if (Input.GetKey(KeyCode.RightArrow))
+                if (Input.GetKey(KeyboardRightKey))
                     currentScrollSpeed = ScrollSpeed * Time.deltaTime;
 
-                if (Input.GetKeyUp(KeyCode.LeftArrow) || Input.GetKeyUp(KeyCode.RightArrow))
+                if (Input.GetKeyUp(KeyboardLeftKey) || Input.GetKeyUp(KeyboardRightKey))
                 {
                     snapTimer = 0;
                     eventSent = false;
@@ -233,7 +233,7 @@ namespace Zalvevex.DolphyDash
             DecelerateSpeed();
 
             // snaping
-            bool inputOutput = Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.RightArrow) || Input.GetMouseButton(0) || Input.touchCount > 0 || (Input.GetAxis("Mouse ScrollWheel") != 0);
+            bool inputOutput = Input.GetKey(KeyboardLeftKey) || Input.GetKey(KeyboardRightKey) || Input.GetMouseButton(0) || Input.touchCount > 0 || (Input.GetAxis("Mouse ScrollWheel") != 0);
             if (!inputOutput)
                 SnapObjects();
         }

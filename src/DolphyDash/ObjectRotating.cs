@@ -67,6 +67,11 @@ namespace Zalvevex.DolphyDash
 			_tweener.Pause();
 		}
 
+		private void OnDestroy()
+		{
+			_tweener.Kill();
+		}
+
 		private void Rotate()
 		{
 			// The new leg starts from the previous target, so the object continues from where it

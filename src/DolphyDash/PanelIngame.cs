@@ -9,6 +9,7 @@ namespace Zalvevex.DolphyDash
         [SerializeField] protected TextMeshProUGUI _scoreValue;
         [SerializeField] protected TextMeshProUGUI _jumpValue;
         [SerializeField] protected TextMeshProUGUI _energyValue;
+        private Tween _jumpTween;
 
         public void SetActive(bool aNewActive)
         {
@@ -21,7 +22,8 @@ namespace Zalvevex.DolphyDash
 
             if (doTween)
             {
-                _jumpValue.DOScale(1.25f, 0.5f).SetEase(Ease.InOutSine).SetLoops(2, LoopType.Yoyo).SetAutoKill(true);
+                _jumpTween.Kill(true);
+                _jumpTween = _jumpValue.DOScale(1.25f, 0.5f).SetEase(Ease.InOutSine).SetLoops(2, LoopType.Yoyo).SetAutoKill(true);
             }
         }
 

@@ -64,7 +64,7 @@ namespace Zalvevex.DolphyDash
 
             try
             {
-                StreamReader srReader = new StreamReader(CONFIG_NAME, Encoding.Default);
+                using StreamReader srReader = new StreamReader(CONFIG_NAME, Encoding.Default);
 
                 while (!srReader.EndOfStream)
                 {

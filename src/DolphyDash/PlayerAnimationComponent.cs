@@ -157,7 +157,7 @@ namespace Zalvevex.DolphyDash
                 return;
             }
 
-            if (_model == null || $"{_model}" != $"{obj}")
+            if (_model == null || _model.name != $"{obj.name}(Clone)")
             {
                 if (_model != null)
                 {

@@ -22,6 +22,15 @@ namespace Zalvevex.DolphyDash
             PlayerMovementComponent.JumpPeak.Add(PrepareSlomo);
         }
 
+        private void OnDestroy()
+        {
+            PlayerMovementComponent.PositionChanged.Remove(PlayerPositionChanged);
+            DashManager.DashStarted.Remove(ClearSlomo);
+            GameMaster.GameStarted.Remove(ClearSlomo);
+            GameMaster.GameEnded.Remove(ClearSlomo);
+            PlayerMovementComponent.JumpPeak.Remove(PrepareSlomo);
+        }
+
         private void PlayerPositionChanged(Vector3 newPosition)
         {
             if (_isSlomoReady && !_isSlomo)

@@ -382,7 +382,7 @@ namespace Zalvevex.DolphyDash
             _bodyTransform.localRotation = Quaternion.LookRotation(Vector3.forward, Vector3.up);
 
             _bodyTransform.localPosition = Vector3.left * velocityX * 2.5f;
-            _bodyTransform.DOLocalMove(Vector3.zero, 2.5f).SetAutoKill(false).SetUpdate(true).Play();
+            _bodyTransform.DOLocalMove(Vector3.zero, 2.5f).SetAutoKill(true).SetUpdate(true).Play();
             isSwimming = true;
         }
     }

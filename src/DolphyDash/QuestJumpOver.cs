@@ -92,6 +92,7 @@ namespace Zalvevex.DolphyDash {
 					_jumpOverMade++;
 					if (_jumpOverMade >= _jumpOverRequired)
 					{
+						_record = _jumpOverMade;
 						Completed();
 						NotificationLabel.Instance.ShowNotification(ToString(),LocalizationManager.GetLocalizedText("Completed"));
 					}

@@ -40,6 +40,11 @@ namespace Zalvevex.DolphyDash
             _camera = Camera.main;
         }
 
+        private void OnDestroy()
+        {
+            Destroy(_targetTexture);
+        }
+
         [ContextMenu("Do render")]
         public void Render()
         {

@@ -85,6 +85,7 @@ namespace Zalvevex.DolphyDash
             // with accept enabled, whatever the prefilled length.
             _errorsLabel.SetActive(false);
             _acceptButton.interactable = true;
+            _inputField.onValueChanged.RemoveAllListeners();
             _inputField.onValueChanged.AddListener(OnInputValueChanged);
         }
 

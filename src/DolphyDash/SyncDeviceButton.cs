@@ -44,6 +44,11 @@ namespace Zalvevex.DolphyDash
 			Refresh();
 		}
 
+		void OnDestroy()
+		{
+			PersistentStorage.Loaded.Remove(HandleSyncComplete);
+		}
+
 		protected void Refresh()
 		{
 			// Components are fetched lazily so whichever caller runs Refresh first finds them, and

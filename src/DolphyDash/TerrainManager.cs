@@ -89,6 +89,12 @@ namespace Zalvevex.DolphyDash
 			base.Start ();
 		}
 
+		private void OnDestroy ()
+		{
+			CameraPositionAdjuster.CameraPositionChanged.Remove(CenterBackgrounds);
+			GameMaster.GameEnded.Remove (Restart);
+		}
+
 		private void CenterBackgrounds (float center)
 		{
 			Vector3 transform = _backgroundPlane0.transformCached.localPosition;

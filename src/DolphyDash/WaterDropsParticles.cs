@@ -43,6 +43,11 @@ namespace Zalvevex.DolphyDash
             PlayerHealthComponent.Died.Remove(DisableParticles);
         }
 
+        private void OnDestroy()
+        {
+            PlayerAnimationComponent.SkinChanged.Remove(SkinChangedDelayed);
+        }
+
         private void EnableParticles()
         {
             _particleSystem.enableEmission = true;

@@ -13,6 +13,11 @@ namespace Zalvevex.DolphyDash
             WheelOfFortune.RewardGained.Add(OnRewardGained);
         }
 
+        private void OnDestroy()
+        {
+            WheelOfFortune.RewardGained.Remove(OnRewardGained);
+        }
+
         private void OnRewardGained(Reward aReward)
         {
             _player.Play();

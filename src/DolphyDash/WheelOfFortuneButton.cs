@@ -70,6 +70,14 @@ namespace Zalvevex.DolphyDash
             _tween.Pause();
         }
 
+        private void OnDestroy()
+        {
+            WheelOfFortuneManager.FreeSpinReady.Remove(RefreshSpins);
+            WheelOfFortuneManager.SpinCountChanged.Remove(OnSpinCountChanged);
+            PersistentStorage.Loaded.Remove(RefreshSpins);
+            _tween.Kill();
+        }
+
         private void Update()
         {
         }

@@ -22,6 +22,7 @@ namespace Zalvevex.DolphyDash
 			base.OnOpen();
 			TutorialManager.TutorialEvent.Invoke("WheelOfFortuneOpened");
 
+			WheelOfFortuneManager.FreeSpinReady.Remove(OnFreeSpinReady);
 			WheelOfFortuneManager.FreeSpinReady.Add(OnFreeSpinReady);
 			ClaimSpins();
 		}
@@ -31,6 +32,12 @@ namespace Zalvevex.DolphyDash
 			_counter = GetComponentInChildren<Counter>(true);
 			WheelOfFortuneManager.SpinCountChanged.Add(UpdateSpinCount);
 			UpdateSpinCount(Manager<WheelOfFortuneManager>.Instance.SpinCount);
+		}
+
+		private void OnDestroy()
+		{
+			WheelOfFortuneManager.SpinCountChanged.Remove(UpdateSpinCount);
+			WheelOfFortuneManager.FreeSpinReady.Remove(OnFreeSpinReady);
 		}
 
 		private void OnEnable()
