@@ -50,9 +50,9 @@ namespace Zalvevex.DolphyDash
             return _inventory.GetCount(booster);
         }
 
-        public void AddToInventory(Booster booster)
+        public void AddToInventory(Booster booster, int count = 1)
         {
-            _inventory.Add(booster, 1);
+            _inventory.Add(booster, count);
         }
 
         public bool IsEquipped(Booster type)

@@ -1,6 +1,6 @@
 /*
  * Where boosters come into the player's inventory from outside the shop: rewards (level-up and
- * wheel prizes) add one booster each through AddBooster.
+ * wheel prizes) add their count of a booster through AddBooster.
  */
 using Zalvevex.Common;
 
@@ -8,9 +8,9 @@ namespace Zalvevex.DolphyDash
 {
 	public class BoosterStore : Manager<BoosterStore>
 	{
-		public void AddBooster(Booster booster)
+		public void AddBooster(Booster booster, int count)
 		{
-			Manager<BoosterInventoryManager>.Instance.AddToInventory(booster);
+			Manager<BoosterInventoryManager>.Instance.AddToInventory(booster, count);
 		}
 	}
 }

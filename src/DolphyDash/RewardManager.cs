@@ -27,18 +27,15 @@ namespace Zalvevex.DolphyDash
                     break;
 
                 case RewardType.Booster1:
-                    for (int i = int.Parse(aReward.value); i > 0; i--)
-                        BoosterStore.Instance.AddBooster(new Booster(BoosterType.BoosterDoubleDash));
+                    BoosterStore.Instance.AddBooster(new Booster(BoosterType.BoosterDoubleDash), int.Parse(aReward.value));
                     break;
 
                 case RewardType.Booster2:
-                    for (int i = int.Parse(aReward.value); i > 0; i--)
-                        BoosterStore.Instance.AddBooster(new Booster(BoosterType.BoosterFishMagnet));
+                    BoosterStore.Instance.AddBooster(new Booster(BoosterType.BoosterFishMagnet), int.Parse(aReward.value));
                     break;
 
                 case RewardType.Booster3:
-                    for (int i = int.Parse(aReward.value); i > 0; i--)
-                        BoosterStore.Instance.AddBooster(new Booster(BoosterType.BoosterHeadStart));
+                    BoosterStore.Instance.AddBooster(new Booster(BoosterType.BoosterHeadStart), int.Parse(aReward.value));
                     break;
 
                 case RewardType.Skin:
