@@ -3,38 +3,35 @@ using System.Collections.Generic;
 
 namespace Zalvevex.Common
 {
-
-    public class BetterEvent<T>
+    public class BetterEvent
     {
-        List<Action<T>> _list;
-        List<Action<T>> _buffer;
+        private List<Action> _list;
+        private List<Action> _buffer;
 
-        public BetterEvent(int prealocate = 10)
+        public BetterEvent( int prealocate = 10 )
         {
-            _list = new List<Action<T>>(prealocate);
-            _buffer = new List<Action<T>>();
+            _list = new List<Action>( prealocate );
+            _buffer = new List<Action>();
         }
 
-        public void Add(Action<T> callback)
+        public void Add( Action callback )
         {
-            _list.Add(callback);
+            _list.Add( callback );
         }
 
-        public void Remove(Action<T> callback)
+        public void Remove( Action callback )
         {
-            _list.Remove(callback);
+            _list.Remove( callback );
         }
 
-        public void Invoke(T args)
+        public void Invoke()
         {
             _buffer.Clear();
-            _buffer.AddRange(_list);
-
-            for (int i = 0; i < _buffer.Count; i++)
+            _buffer.AddRange( _list );
+            for ( int i = 0; i < _buffer.Count; i++ )
             {
-                _buffer[i].Invoke(args);
+                _buffer[i].Invoke();
             }
         }
     }
-
 }
