@@ -32,7 +32,7 @@ namespace Zalvevex.DolphyDash
 						{
 							sceneObject.Dashed(true);
 
-							Manager<PlayerHealthComponent>.Instance.LooseLife();
+							Manager<PlayerHealthComponent>.Instance.LoseLife();
 						}
 						else
 						{

@@ -34,7 +34,7 @@ namespace Zalvevex.DolphyDash
 			ContinueManager.ContinueCountdownEnded.Add(ContinueCountdownEnded);
 		}
 
-		public void LooseLife()
+		public void LoseLife()
 		{
 			LifesCount--;
 			LifeLost.Invoke();

@@ -21,16 +21,16 @@ namespace Zalvevex.DolphyDash {
 		{
             if (!_initialised && !string.IsNullOrEmpty(specification.param)) {
                 string[] split = specification.param.Split(',');
-                int tmpInt;
-                if (int.TryParse(split[0], out tmpInt)) {
-					if (tmpInt > 0) {
-						_skinsRequired = tmpInt;
+                int skinsRequired;
+                if (int.TryParse(split[0], out skinsRequired)) {
+					if (skinsRequired > 0) {
+						_skinsRequired = skinsRequired;
 					}
                 }
-				float tmpFloat;
-				if (split.Length > 1 && float.TryParse(split[1], NumberStyles.Float, CultureInfo.InvariantCulture, out tmpFloat)) {
-					if(tmpFloat > 0f) {
-						_skinsRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * tmpFloat);
+				float factor;
+				if (split.Length > 1 && float.TryParse(split[1], NumberStyles.Float, CultureInfo.InvariantCulture, out factor)) {
+					if(factor > 0f) {
+						_skinsRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * factor);
 					}
 				}
 				_skinsPlayed = new bool[SkinManager.SkinsCount];

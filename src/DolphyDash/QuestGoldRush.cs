@@ -25,16 +25,16 @@ namespace Zalvevex.DolphyDash {
 		{
             if (!_initialised && !string.IsNullOrEmpty(specification.param)) {
                 string[] split = specification.param.Split(',');
-                int tmpInt;
-                if (int.TryParse(split[0], out tmpInt)) {
-					if (tmpInt > 0) {
-						_goldRushRequired = tmpInt;
+                int goldRushRequired;
+                if (int.TryParse(split[0], out goldRushRequired)) {
+					if (goldRushRequired > 0) {
+						_goldRushRequired = goldRushRequired;
 					}
                 }
-				float tmpFloat;
-				if (split.Length > 1 && float.TryParse(split[1], NumberStyles.Float, CultureInfo.InvariantCulture, out tmpFloat)) {
-					if(tmpFloat > 0f) {
-						_goldRushRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * tmpFloat);
+				float factor;
+				if (split.Length > 1 && float.TryParse(split[1], NumberStyles.Float, CultureInfo.InvariantCulture, out factor)) {
+					if(factor > 0f) {
+						_goldRushRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * factor);
 					}
 				}
 				_initialised = true;
@@ -103,11 +103,11 @@ namespace Zalvevex.DolphyDash {
 
 		public override string ToString ()
 		{
-			string objectName = LocalizationManager.GetLocalizedText(Specification.descriptionCode);
+			string message = LocalizationManager.GetLocalizedText(Specification.descriptionCode);
 			if(_inOneRun) {
-				objectName = objectName + LocalizationManager.GetLocalizedText("inOneRun");
+				message = message + LocalizationManager.GetLocalizedText("inOneRun");
 			}
-			return objectName;
+			return message;
 		}
 	}
 }

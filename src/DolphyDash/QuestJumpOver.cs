@@ -29,16 +29,16 @@ namespace Zalvevex.DolphyDash {
 		{
             if (!_initialised && !string.IsNullOrEmpty(specification.param)) {
                 string[] split = specification.param.Split(',');
-                int tmpInt;
-                if (int.TryParse(split[0], out tmpInt)) {
-					if (tmpInt > 0) {
-						_jumpOverRequired = tmpInt;
+                int jumpOverRequired;
+                if (int.TryParse(split[0], out jumpOverRequired)) {
+					if (jumpOverRequired > 0) {
+						_jumpOverRequired = jumpOverRequired;
 					}
                 }
-				float tmpFloat;
-				if (split.Length > 1 && float.TryParse(split[1], NumberStyles.Float, CultureInfo.InvariantCulture, out tmpFloat)) {
-					if(tmpFloat > 0f) {
-						_jumpOverRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * tmpFloat);
+				float factor;
+				if (split.Length > 1 && float.TryParse(split[1], NumberStyles.Float, CultureInfo.InvariantCulture, out factor)) {
+					if(factor > 0f) {
+						_jumpOverRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * factor);
 					}
 				}
 				if(split.Length > 2) {
@@ -122,10 +122,9 @@ namespace Zalvevex.DolphyDash {
 
 		public override string ToString ()
 		{
-			string objectName = LocalizationManager.GetLocalizedText(Specification.descriptionCode);
-			string targetIDAsString = _targetID.ToString();
-			string descriptionCode = LocalizationManager.GetLocalizedText(targetIDAsString);
-			string message = string.Format(objectName,descriptionCode);
+			string description = LocalizationManager.GetLocalizedText(Specification.descriptionCode);
+			string targetName = LocalizationManager.GetLocalizedText(_targetID.ToString());
+			string message = string.Format(description,targetName);
 			if(_inOneRun) {
 				message = message + LocalizationManager.GetLocalizedText("inOneRun");
 			}

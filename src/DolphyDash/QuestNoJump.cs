@@ -27,17 +27,17 @@ namespace Zalvevex.DolphyDash {
 		{
 			if (!_initialised && !string.IsNullOrEmpty(specification.param)) {
 				string[] split = specification.param.Split(',');
-				int tmpInt;
-				if (int.TryParse(split[0], out tmpInt)) {
-					if (tmpInt > 0) {
-						_distanceRequired = tmpInt;
+				int distanceRequired;
+				if (int.TryParse(split[0], out distanceRequired)) {
+					if (distanceRequired > 0) {
+						_distanceRequired = distanceRequired;
 					}
 				}
 				
-				float tmpFloat;
-				if (split.Length > 1 && float.TryParse (split [1], NumberStyles.Float, CultureInfo.InvariantCulture, out tmpFloat)) {
-					if (tmpFloat > 0f) {
-						_distanceRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * tmpFloat);
+				float factor;
+				if (split.Length > 1 && float.TryParse (split [1], NumberStyles.Float, CultureInfo.InvariantCulture, out factor)) {
+					if (factor > 0f) {
+						_distanceRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * factor);
 					}
 				}
 				_distanceRequired = Utility.Round(_distanceRequired, 2);

@@ -26,16 +26,16 @@ namespace Zalvevex.DolphyDash {
 		{
 			if (!_initialised && !string.IsNullOrEmpty (specification.param)) {
 				string[] split = specification.param.Split (',');
-				int tmpInt;
-				if (int.TryParse (split [0], out tmpInt)) {
-					if (tmpInt > 0) {
-						_sharknadosRequired = tmpInt;
+				int sharknadosRequired;
+				if (int.TryParse (split [0], out sharknadosRequired)) {
+					if (sharknadosRequired > 0) {
+						_sharknadosRequired = sharknadosRequired;
 					}
 				}
-				float tmpFloat;
-				if (split.Length > 1 && float.TryParse (split [1], NumberStyles.Float, CultureInfo.InvariantCulture, out tmpFloat)) {
-					if (tmpFloat > 0f) {
-						_sharknadosRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * tmpFloat);
+				float factor;
+				if (split.Length > 1 && float.TryParse (split [1], NumberStyles.Float, CultureInfo.InvariantCulture, out factor)) {
+					if (factor > 0f) {
+						_sharknadosRequired += (int)((DolphyDashQuestManager.Instance.Level.Level - specification.minimumLevel) * factor);
 					}
 				}
 				_initialised = true;

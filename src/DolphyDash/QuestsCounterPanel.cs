@@ -43,10 +43,6 @@ namespace Zalvevex.DolphyDash
         const string ReplaceMissionLoccode = "replace_mission";
         const string ChooseMissionToReplaceLoccode = "choose_mission_to_replace";
 
-        public QuestsCounterPanel()
-        {
-        }
-
         protected override void Awake()
         {
             base.Awake();

@@ -118,7 +118,7 @@ namespace Game.Tests
             Action onLost = () => lost++;
             PlayerHealthComponent.LifeLost.Add(onLost);
 
-            _health.LooseLife();
+            _health.LoseLife();
             PlayerHealthComponent.LifeLost.Remove(onLost);
 
             Assert.Equal(full - 1, _health.LifesCount);
