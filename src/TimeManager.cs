@@ -134,18 +134,18 @@ public class TimeManager : Manager<TimeManager>
 	{
 		_tweener.Pause();
 
-		float	END_TIME_SCALE	= _targetTimeScale;
+		float	endTimeScale	= _targetTimeScale;
 		for ( int i = 0; i < _slomo.Count; i++ )
 		{
-			END_TIME_SCALE *= _slomo[i];
+			endTimeScale *= _slomo[i];
 		}
 
 		// Duration is distance over _acceleration; for example, easing from 1 to 0.5 takes 0.5 / 2
 		// = 0.25 real seconds.
-		float time = Mathf.Abs(Time.timeScale - END_TIME_SCALE) / _acceleration;
+		float time = Mathf.Abs(Time.timeScale - endTimeScale) / _acceleration;
 		
 		// Snapping the start value makes the ease begin at the current time scale.
-		_tweener.ChangeEndValue(END_TIME_SCALE, time, true);
+		_tweener.ChangeEndValue(endTimeScale, time, true);
 		_tweener.Restart(true);
 	}
 #endregion

@@ -18,8 +18,8 @@ namespace Zalvevex.Http
       {
         StringBuilder stringBuilder = new StringBuilder();
         foreach (KeyValuePair<string, object> keyValuePair in dict)
-          stringBuilder.AppendFormat("{0}: {1}; ", (object) keyValuePair.Key, keyValuePair.Value);
-        return ((object) stringBuilder).ToString();
+          stringBuilder.AppendFormat("{0}: {1}; ", keyValuePair.Key, keyValuePair.Value);
+        return stringBuilder.ToString();
       }
       return "Empty dictionary";
     }
@@ -31,35 +31,35 @@ namespace Zalvevex.Http
 
     public static string ToFormattedString(this TimeSpan ts, int significantDigits, string daysFormat = "{0}d", string hoursFormat = "{0}h", string minutesFormat = "{0}m", string secondsFormat = "{0:00}s")
     {
-      int num = 0;
+      int unitsPrinted = 0;
       StringBuilder stringBuilder = new StringBuilder();
       if (ts.Days > 0)
       {
-        stringBuilder.Append(string.Format(daysFormat, (object) ts.Days));
-        ++num;
+        stringBuilder.Append(string.Format(daysFormat, ts.Days));
+        ++unitsPrinted;
       }
       // A unit prints when a larger unit already printed or it is itself non-zero, until
       // significantDigits units are used, so 1d 0h 5m with 2 gives "1d0h".
-      if (num < significantDigits && (num > 0 || ts.Hours > 0))
+      if (unitsPrinted < significantDigits && (unitsPrinted > 0 || ts.Hours > 0))
       {
-        stringBuilder.Append(string.Format(hoursFormat, (object) ts.Hours));
-        ++num;
+        stringBuilder.Append(string.Format(hoursFormat, ts.Hours));
+        ++unitsPrinted;
       }
-      if (num < significantDigits && (num > 0 || ts.Minutes > 0))
+      if (unitsPrinted < significantDigits && (unitsPrinted > 0 || ts.Minutes > 0))
       {
-        stringBuilder.Append(string.Format(minutesFormat, (object) ts.Minutes));
-        ++num;
+        stringBuilder.Append(string.Format(minutesFormat, ts.Minutes));
+        ++unitsPrinted;
       }
-      if (num < significantDigits && (num > 0 || ts.Seconds > 0))
+      if (unitsPrinted < significantDigits && (unitsPrinted > 0 || ts.Seconds > 0))
       {
-        stringBuilder.Append(string.Format(secondsFormat, (object) ts.Seconds));
-        ++num;
+        stringBuilder.Append(string.Format(secondsFormat, ts.Seconds));
+        ++unitsPrinted;
       }
       // Output is empty when the span has no whole days and either less than one second remains or
       // significantDigits is 0 or less; it then shows one second, "01s" with the default format.
       if (stringBuilder.Length == 0)
-        stringBuilder.Append(string.Format(secondsFormat, (object) 1));
-      return ((object) stringBuilder).ToString();
+        stringBuilder.Append(string.Format(secondsFormat, 1));
+      return stringBuilder.ToString();
     }
   }
 }
