@@ -122,7 +122,7 @@ namespace Zalvevex.Common
 				{
 					AdConfigurationLoader adConfiguration = new AdConfigurationLoader();
 
-					StartCoroutine(adConfiguration.UploadConfigurationCoroutine(configUrl, countryCode, delegate(bool ok)
+					StartCoroutine(adConfiguration.DownloadConfigurationCoroutine(configUrl, countryCode, delegate(bool ok)
 					{
 						if (ok)
 						{

@@ -73,9 +73,9 @@ namespace Zalvevex.Common
 
 		protected void AddProvider(AdProvider.AdType type, AdProvider provider)
 		{
-			AdProviderParameters _params = provider.GetParameters(type);
+			AdProviderParameters parameters = provider.GetParameters(type);
 
-			if (provider.IsSupported(type) && _params.enabled)
+			if (provider.IsSupported(type) && parameters.enabled)
 				GetBucket(type).Add(provider);
 		}
 

@@ -27,7 +27,7 @@ namespace Zalvevex.Common
 		/// <summary>
 		/// Set the year the user was born (player_age param for Revolver)
 		/// </summary>
-		public abstract void SetBirthYear(int age);
+		public abstract void SetBirthYear(int birthYear);
 		
 		/// <summary>
 		/// Log simple event

@@ -73,8 +73,7 @@ namespace Zalvevex.Common
 		/// </summary>
 		public QuestImplementation AddRandomQuest(string ignoredQuest = "")
 		{
-			DateTime dt = UnbiasedTime.Instance.Now();
-			_questsData.LastRandomQuestTime = dt.Ticks;
+			_questsData.LastRandomQuestTime = UnbiasedTime.Instance.Now().Ticks;
 
 			if (_questsData.Active.Count >= maxQuestNumber)
 			{
@@ -107,8 +106,7 @@ namespace Zalvevex.Common
 
 			TimeSpan span = new TimeSpan(0, QuestsTimeSpan, 0);
 
-			DateTime lastTime = new DateTime(time);
-			return lastTime + span;
+			return new DateTime(time) + span;
 		}
 
 		public float NextQuestTimeProgress()
@@ -131,9 +129,9 @@ namespace Zalvevex.Common
 					return true;
 				}
 
-				DateTime lastTime = UnbiasedTime.Instance.Now();
+				DateTime now = UnbiasedTime.Instance.Now();
 				DateTime newDate = NextRandomQuestTime();
-				if (newDate < lastTime)
+				if (newDate < now)
 				{
 					return true;
 				}
@@ -151,16 +149,16 @@ namespace Zalvevex.Common
 			get
 			{
 				int lvl = 1;
-				int cqc = GetCompletedQuestsCount();
-				while (cqc >= QUESTS_COUNT_BASE + (lvl / QUESTS_COUNT_GROW))
+				int questsDone = GetCompletedQuestsCount();
+				while (questsDone >= QUESTS_COUNT_BASE + (lvl / QUESTS_COUNT_GROW))
 				{
-					cqc -= QUESTS_COUNT_BASE + (lvl / QUESTS_COUNT_GROW);
+					questsDone -= QUESTS_COUNT_BASE + (lvl / QUESTS_COUNT_GROW);
 					++lvl;
 
 					if (lvl >= Manager<GameConfigManager>.Instance.LevelConfig.MaxLevel) return new LevelData(lvl, 0, 0);
 				}
 
-				return new LevelData(lvl, cqc, GetQuestsNeddedForLevel(lvl));
+				return new LevelData(lvl, questsDone, GetQuestsNeddedForLevel(lvl));
 			}
 		}
 
@@ -226,8 +224,7 @@ namespace Zalvevex.Common
 
 		protected void MarkAsCompleted(QuestImplementation implementation, bool showAlerts = true)
 		{
-			LevelData levelPrev = Level;
-			int prevLevel = levelPrev.Level;
+			int prevLevel = Level.Level;
 			_questsData.Completed.Add(implementation.Specification.questCode);
 			QuestCompleted(implementation);
 			LevelData level = Level;
@@ -280,11 +277,11 @@ namespace Zalvevex.Common
 			return true;
 		}
 
-		public QuestImplementation qiq;
+		public QuestImplementation questToSwap;
 		public void SwapQuest(QuestImplementation qi)
 		{
 			Debug.Log("====>QuestManager.SwapQuest");
-			qiq = qi;
+			questToSwap = qi;
 			if (PlayerPrefs.GetString("GAMETYPE") == "ONLINE")
 			{
 				AndroidJavaClass jc = new AndroidJavaClass("edu.Ka");
@@ -354,8 +351,8 @@ namespace Zalvevex.Common
 
 			QuestSwapped.Invoke(true);
 
-			RemoveQuest(qiq);
-			AddRandomQuest(qiq.Specification.questCode);
+			RemoveQuest(questToSwap);
+			AddRandomQuest(questToSwap.Specification.questCode);
 		}
 	}
 }

@@ -71,8 +71,7 @@ namespace Zalvevex.Common
                 return null;
             }
             
-            var implementation = System.Activator.CreateInstance(questClass) as QuestImplementation;
-            return implementation;
+            return System.Activator.CreateInstance(questClass) as QuestImplementation;
         }
 
         public override bool Equals(object obj)

@@ -14,9 +14,9 @@ namespace Zalvevex.Common
 		public override void Initialize()
 		{}
 		
-		public override void SetBirthYear(int age)
+		public override void SetBirthYear(int birthYear)
 		{
-			Analytics.SetUserBirthYear(age);
+			Analytics.SetUserBirthYear(birthYear);
 		}
 
 		public override void SetGender(string gender)

@@ -63,7 +63,7 @@ namespace Zalvevex.Common.AdConfig
 			}
 		}
 
-		public IEnumerator UploadConfigurationCoroutine(string url, string countryCode, Action<bool> callback)
+		public IEnumerator DownloadConfigurationCoroutine(string url, string countryCode, Action<bool> callback)
 		{
 			WWW www = new WWW(url + "?country=" + Uri.EscapeDataString(countryCode ?? ""));
 			yield return www;

@@ -6,7 +6,6 @@
  * rebuilds the sprite from that stored file. AdImageTexture is the public result of either path.
  */
 using Zalvevex.Http;
-using System;
 using System.Collections;
 using System.IO;
 using UnityEngine;
@@ -35,7 +34,7 @@ namespace Zalvevex.Common.HttpClient
       // Hidden first so the button never appears before a sprite is set; only AdReady turns it on.
       CrossPromoButton.SetActive(false);
       if (!ConfigDownloaderBase.ConfigLoadingDone)
-        ConfigDownloaderBase.ConfigLoaded.Add(new Action<bool>(DownloadImage));
+        ConfigDownloaderBase.ConfigLoaded.Add(DownloadImage);
       else
         DownloadImage(ConfigDownloaderBase.NewConfigDownloaded);
     }
@@ -88,7 +87,7 @@ namespace Zalvevex.Common.HttpClient
     {
       // The rect covers the whole texture, so a 512x256 image gives Rect(0, 0, 512, 256), and a
       // pivot of (0.5, 0.5) centres it.
-      AdImageTexture = Sprite.Create(texture, new Rect(0.0f, 0.0f, (float) ((Texture) texture).width, (float) ((Texture) texture).height), new Vector2(0.5f, 0.5f));
+      AdImageTexture = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
     }
 
     private void SaveImageCache(byte[] image)
@@ -105,7 +104,7 @@ namespace Zalvevex.Common.HttpClient
     {
       string imageFilename = GetImageFilename();
       if (!File.Exists(imageFilename))
-        return (byte[]) null;
+        return null;
       return File.ReadAllBytes(imageFilename);
     }
   }
