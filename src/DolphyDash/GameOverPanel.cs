@@ -69,8 +69,8 @@ namespace Zalvevex.DolphyDash
 
         Sequence _tweenSequence;
         int _distanceTween;
-        int _lbTween;
-        int _scTween;
+        int _levelBonusTween;
+        int _scoreCumulatedTween;
         int _questCoinsCache;
         int _coinsTween;
         Tween _crabTween;
@@ -96,11 +96,11 @@ namespace Zalvevex.DolphyDash
         {
             get
             {
-                return _lbTween;
+                return _levelBonusTween;
             }
             set
             {
-                _lbTween = value;
+                _levelBonusTween = value;
                 _level.SetText("+{0}%", value);
             }
         }
@@ -109,11 +109,11 @@ namespace Zalvevex.DolphyDash
         {
             get
             {
-                return _scTween;
+                return _scoreCumulatedTween;
             }
             set
             {
-                _scTween = value;
+                _scoreCumulatedTween = value;
                 _scoreCumulated.SetText("{0}", value);
             }
         }
@@ -263,11 +263,11 @@ namespace Zalvevex.DolphyDash
             if (Zalvevex.Common.Manager<Zalvevex.Common.UserManager>.Instance.IsHighscore(total))
             {
                 Zalvevex.Common.Manager<Zalvevex.Common.UserManager>.Instance.IsNewHighscore = false;
-                _highScoreTween.Play<Sequence>();
+                _highScoreTween.Play();
             }
             else
             {
-                _crabTween.Play<Tween>();
+                _crabTween.Play();
             }
         }
 

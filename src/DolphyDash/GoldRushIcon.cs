@@ -12,7 +12,7 @@ namespace Zalvevex.DolphyDash
         [SerializeField]
         protected GameObject[] _shards = new GameObject[3];
 
-        Tweener[] _transform = new Tweener[3];
+        Tweener[] _shardMoveTweens = new Tweener[3];
         Tween _scale;
         Sequence _blowSequence;
         AudioSource _audioSource;
@@ -32,7 +32,7 @@ namespace Zalvevex.DolphyDash
 
             for (int i = 0; i < 3; i++)
             {
-                _transform[i] = _shards[i].transform.DOMove(Vector3.zero, 0.5f, false).SetEase(Ease.InOutSine).SetAutoKill(false).From().SetUpdate(true).Pause();
+                _shardMoveTweens[i] = _shards[i].transform.DOMove(Vector3.zero, 0.5f, false).SetEase(Ease.InOutSine).SetAutoKill(false).From().SetUpdate(true).Pause();
             }
 
             _scale = transform.DOScale(1.2f, 0.2f).SetEase(Ease.InOutSine).SetLoops(2, LoopType.Yoyo).SetAutoKill(false).SetDelay(0.5f).SetUpdate(true).Pause();
@@ -105,7 +105,7 @@ namespace Zalvevex.DolphyDash
             Vector3 screenPosition = Manager<CameraManager>.Instance.UICamera.ViewportToWorldPoint(Camera.main.WorldToViewportPoint(obj));
 
             _shards[_currentShard].SetActive(true);
-            _transform[_currentShard].ChangeStartValue(screenPosition, -1).Restart();
+            _shardMoveTweens[_currentShard].ChangeStartValue(screenPosition, -1).Restart();
             _currentShard++;
 
             if (_currentShard < 3)

@@ -36,7 +36,7 @@ namespace Zalvevex.DolphyDash
             _slider.value = _slider.maxValue = result.PlayersCount;
             _slider.handleRect.gameObject.SetActive(true);
 
-            _slider.DOValue(result.PlayerPosition, 2f * (float)result.PlayerPosition/(float)result.PlayersCount).SetEase(Ease.InOutBack);
+            _slider.DOValue(result.PlayerPosition, 2f * result.PlayerPosition/result.PlayersCount).SetEase(Ease.InOutBack);
         }
     }
 }

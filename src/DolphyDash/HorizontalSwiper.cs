@@ -131,8 +131,7 @@ namespace Zalvevex.DolphyDash
         {
             if (Math.Abs(PositionDifference.x) <= 0)
                 return new Vector3(0f, 0f, 0f);
-            var howLongToWayNumber = objectPosition.x / PositionDifference.x;
-            int closestObjectIndex = (int)Math.Round(howLongToWayNumber, 0);
+            int closestObjectIndex = (int)Math.Round(objectPosition.x / PositionDifference.x, 0);
             var closestPoint = PositionDifference * closestObjectIndex;
             closestPoint = new Vector3(closestPoint.x, closestPoint.y, Mathf.Abs(closestPoint.z));
             return closestPoint;
@@ -203,9 +202,8 @@ namespace Zalvevex.DolphyDash
                 // do not allow for ItemCarouselButtonPrev/Next tap movement
                 if (Input.GetTouch(0).phase == TouchPhase.Began) 
                {
-        	            var tmp = Input.GetTouch(0);
-                    	var tmppostion = tmp.position;
-			if(tmppostion.x > Screen.width*0.25f && tmppostion.x < Screen.width*0.75f && tmppostion.y > Screen.height*0.2f && tmppostion.y < Screen.height*0.8f)
+                    	var touchPosition = Input.GetTouch(0).position;
+			if(touchPosition.x > Screen.width*0.25f && touchPosition.x < Screen.width*0.75f && touchPosition.y > Screen.height*0.2f && touchPosition.y < Screen.height*0.8f)
 				correctTap = true;
 			else
 				return;
@@ -233,8 +231,8 @@ namespace Zalvevex.DolphyDash
             DecelerateSpeed();
 
             // snaping
-            bool inputOutput = Input.GetKey(KeyboardLeftKey) || Input.GetKey(KeyboardRightKey) || Input.GetMouseButton(0) || Input.touchCount > 0 || (Input.GetAxis("Mouse ScrollWheel") != 0);
-            if (!inputOutput)
+            bool hasInput = Input.GetKey(KeyboardLeftKey) || Input.GetKey(KeyboardRightKey) || Input.GetMouseButton(0) || Input.touchCount > 0 || (Input.GetAxis("Mouse ScrollWheel") != 0);
+            if (!hasInput)
                 SnapObjects();
         }
 

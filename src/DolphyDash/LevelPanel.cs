@@ -32,9 +32,9 @@ namespace Zalvevex.DolphyDash
 
         void Awake()
         {
-            QuestStar _template = StarsContainer.GetComponentInChildren<QuestStar>();
-            if (_template != null)
-                Destroy(_template.gameObject);
+            QuestStar template = StarsContainer.GetComponentInChildren<QuestStar>();
+            if (template != null)
+                Destroy(template.gameObject);
         }
 
         public void SetLevel(LevelData aLevelData)

@@ -54,16 +54,16 @@ namespace Zalvevex.DolphyDash
 		private void DeattachAllIcons ()
 		{
 			while (_spawnedIcons.Count > 0) {
-				GameObject shoppedIcon = _spawnedIcons.Pop();
-				Common.ObjectPoolManager.DestroyPooled(shoppedIcon);
+				GameObject icon = _spawnedIcons.Pop();
+				Common.ObjectPoolManager.DestroyPooled(icon);
 			}
 		}
 
 		private void DeattachIcon ()
 		{
 			if (_spawnedIcons.Count > 0) {
-				GameObject shoppedIcon = _spawnedIcons.Pop ();
-				Common.ObjectPoolManager.DestroyPooled (shoppedIcon);
+				GameObject icon = _spawnedIcons.Pop ();
+				Common.ObjectPoolManager.DestroyPooled (icon);
 			}
 		}
 	}

@@ -94,10 +94,10 @@ namespace Zalvevex.DolphyDash
 
             if (_queue.Count > 0)
             {
-                var tmpData = _queue[0];
+                var nextNotification = _queue[0];
                 _queue.RemoveAt(0);
                 
-                ShowNotification(tmpData.BaseText, tmpData.HighlightedTextFormat, tmpData.FormatArgs);
+                ShowNotification(nextNotification.BaseText, nextNotification.HighlightedTextFormat, nextNotification.FormatArgs);
             }
         }
         

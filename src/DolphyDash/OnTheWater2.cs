@@ -35,7 +35,7 @@ namespace Zalvevex.DolphyDash
 
             Vector3 pos = transformCached.position;
 
-            Vector4 param = Vector4.Scale(-pos.x * x + pos.z * z, _wavesLength) + Time.time / 20f * _wavesSpeed;
+            Vector4 param = Vector4.Scale(-pos.x * x + pos.z * z, _wavesLength) + WaterManager.WaterTime * _wavesSpeed;
             pos.y = Vector4.Dot(new Vector4(Mathf.Sin(param.x), Mathf.Sin(param.y), Mathf.Sin(param.z), Mathf.Sin(param.w)), _wavesStrength) * 0.25f + height;
             transformCached.position = pos;
 

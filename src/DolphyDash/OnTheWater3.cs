@@ -19,14 +19,14 @@ namespace Zalvevex.DolphyDash
             var vec1 = new Vector4(1, 0, 2, 1);
             var vec2 = new Vector4(0, 1, 1, 2);
             var currPos = transformCached.position;
-            var offset = Vector4.Scale(currPos.x * vec1 + currPos.z * vec2, _wavesLength) + (Time.time / 20) * _wavesSpeed;
+            var offset = Vector4.Scale(currPos.x * vec1 + currPos.z * vec2, _wavesLength) + WaterManager.WaterTime * _wavesSpeed;
             currPos.y = Vector4.Dot(new Vector4(Mathf.Sin(offset.x), Mathf.Sin(offset.y), Mathf.Sin(offset.z), Mathf.Sin(offset.w)),
                                _wavesStrength) * 0.25f + this.height;
             this.transformCached.position = currPos;
             if (this.rotation)
             {
-                var sine = 0.25F * this._wavesStrength.x * Mathf.Cos(offset.x) * vec1.x * this._wavesLength.x;
-                var normal = Vector3.Cross(new Vector3(0F, 0F, 1F), new Vector3(1F, sine, 0F));
+                var dy = 0.25F * this._wavesStrength.x * Mathf.Cos(offset.x) * vec1.x * this._wavesLength.x;
+                var normal = Vector3.Cross(new Vector3(0F, 0F, 1F), new Vector3(1F, dy, 0F));
                 this.transform.rotation = Quaternion.FromToRotation(Vector3.up, normal);
             }
         }

@@ -48,9 +48,9 @@ namespace Zalvevex.DolphyDash
 						}
 					}
 
-					float curWaterDepth = _minY.anchor == AnchorType.WaterBottom ? Manager<GameConfigManager>.Instance.GameplayConfig.waterDepth : 0;
+					float minWaterDepth = _minY.anchor == AnchorType.WaterBottom ? Manager<GameConfigManager>.Instance.GameplayConfig.waterDepth : 0;
 					float maxWaterDepth = _maxY.anchor == AnchorType.WaterBottom ? Manager<GameConfigManager>.Instance.GameplayConfig.waterDepth : 0;
-					y = Mathf.Round(UnityEngine.Random.Range(_minY.distance - curWaterDepth, _maxY.distance - maxWaterDepth) / _gridY) * _gridY;
+					y = Mathf.Round(UnityEngine.Random.Range(_minY.distance - minWaterDepth, _maxY.distance - maxWaterDepth) / _gridY) * _gridY;
 
 					Rect objectRect = Utility.GetPositionRect(prefabRect, x, y);
 
