@@ -55,9 +55,9 @@ namespace Zalvevex.DolphyDash
             _inventory.Add(booster, count);
         }
 
-        public bool IsEquipped(Booster type)
+        public bool IsEquipped(Booster booster)
         {
-            return _inventory.IsEquipped(type);
+            return _inventory.IsEquipped(booster);
         }
 
         public bool Equip(Booster booster)

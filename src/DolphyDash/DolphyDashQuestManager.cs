@@ -95,8 +95,7 @@ namespace Zalvevex.DolphyDash
 			}
 
 			if( !IsMaxQuestNumber() ) {
-				NotificationManager notificationManager = Manager<NotificationManager>.Instance;
-				notificationManager.RegisterNotification( NextRandomQuestTime(), "Quests" );
+				Manager<NotificationManager>.Instance.RegisterNotification( NextRandomQuestTime(), "Quests" );
 			}
 
 			var date = new DateTime(_questsData.LastRandomQuestTime);

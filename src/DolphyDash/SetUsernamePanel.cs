@@ -227,7 +227,7 @@ namespace Zalvevex.DolphyDash
 
         private void ValidateUsername()
         {
-            if(_inputField.text.Length > 20 || _inputField.text.Length < 3)
+            if(_inputField.text.Length > 20 || _inputField.text.Length < USERNAME_MIN_LEN)
             {
                 _usernameValid = false;
             }

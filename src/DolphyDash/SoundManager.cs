@@ -162,8 +162,7 @@ namespace Zalvevex.DolphyDash
 			get { return _enabledSfx; }
 			set {
 				_enabledSfx = value;
-				int enableValue = EnabledToDecibels(value);
-				SetSfx(enableValue);
+				SetSfx(EnabledToDecibels(value));
 				PersistentStorage.SetBool(SfxEnablePrefsKey, value);
 			}
 		}
@@ -176,8 +175,7 @@ namespace Zalvevex.DolphyDash
 				enabled = false;
 			}
 
-			int enableValue = EnabledToDecibels(enabled);
-			SetSfx(enableValue);
+			SetSfx(EnabledToDecibels(enabled));
 		}
 
 		void SetSfx(int newValue)

@@ -97,25 +97,25 @@ namespace Zalvevex.DolphyDash
 
 		private void CenterBackgrounds (float center)
 		{
-			Vector3 transform = _backgroundPlane0.transformCached.localPosition;
-			transform.x = center;
-			_backgroundPlane0.transformCached.localPosition = transform;
+			Vector3 position = _backgroundPlane0.transformCached.localPosition;
+			position.x = center;
+			_backgroundPlane0.transformCached.localPosition = position;
 
-			transform = _backgroundPlane1.transformCached.localPosition;
-			transform.x = center;
-			_backgroundPlane1.transformCached.localPosition = transform;
+			position = _backgroundPlane1.transformCached.localPosition;
+			position.x = center;
+			_backgroundPlane1.transformCached.localPosition = position;
 
-			transform = _backgroundPlane2.transformCached.localPosition;
-			transform.x = center;
-			_backgroundPlane2.transformCached.localPosition = transform;
+			position = _backgroundPlane2.transformCached.localPosition;
+			position.x = center;
+			_backgroundPlane2.transformCached.localPosition = position;
 
-			transform = _backgroundPlane3.transformCached.localPosition;
-			transform.x = center;
-			_backgroundPlane3.transformCached.localPosition = transform;
+			position = _backgroundPlane3.transformCached.localPosition;
+			position.x = center;
+			_backgroundPlane3.transformCached.localPosition = position;
 
-			transform = _backgroundPlane4.transformCached.localPosition;
-			transform.x = center;
-			_backgroundPlane4.transformCached.localPosition = transform;
+			position = _backgroundPlane4.transformCached.localPosition;
+			position.x = center;
+			_backgroundPlane4.transformCached.localPosition = position;
 		}
 
 		private void Restart ()

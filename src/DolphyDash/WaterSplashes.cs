@@ -32,8 +32,7 @@ namespace Zalvevex.DolphyDash
 
         private void PositionChanged(Vector3 newPosition)
         {
-            var tmpPositionY = newPosition.y;
-            if (Mathf.Abs(tmpPositionY) < 1f)
+            if (Mathf.Abs(newPosition.y) < 1f)
             {
                 _audioSource.volume = (newPosition.y / 2f) + 0.5f;
                 

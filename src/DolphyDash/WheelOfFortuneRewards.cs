@@ -28,9 +28,7 @@ namespace Zalvevex.DolphyDash
                 _rewards[i] = reward.transform;
                 _rewards[i].SetParent(transform);
                 _rewards[i].localScale = Vector3.one;
-                var script = reward.GetComponent<WheelOfFortuneReward>();
-
-                script.SetReward(rewards[i], i % 2);
+                reward.GetComponent<WheelOfFortuneReward>().SetReward(rewards[i], i % 2);
             }
 
         }
