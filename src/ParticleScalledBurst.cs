@@ -12,9 +12,9 @@ public class ParticleScalledBurst : MonoBehaviour
 		_particleSystems.Add(GetComponent<ParticleSystem>());
 		foreach (var ps in _particleSystems)
 		{
-			var burts = new ParticleSystem.Burst[ps.emission.burstCount];
-			ps.emission.GetBursts(burts);
-			_bursts.Add(burts);
+			var bursts = new ParticleSystem.Burst[ps.emission.burstCount];
+			ps.emission.GetBursts(bursts);
+			_bursts.Add(bursts);
 		}
 	}
 
@@ -22,15 +22,15 @@ public class ParticleScalledBurst : MonoBehaviour
 	{
 		for (int i = 0; i < _particleSystems.Count; i++)
 		{
-			var newBusts = new ParticleSystem.Burst[_bursts[i].Length];
+			var newBursts = new ParticleSystem.Burst[_bursts[i].Length];
 			for (int j = 0; j < _bursts[i].Length; j++)
 			{
-				newBusts[j] = _bursts[i][j];
-				newBusts[j].minCount = (short)(scale * _bursts[i][j].minCount);
-				newBusts[j].maxCount = (short)(scale * _bursts[i][j].maxCount);
+				newBursts[j] = _bursts[i][j];
+				newBursts[j].minCount = (short)(scale * _bursts[i][j].minCount);
+				newBursts[j].maxCount = (short)(scale * _bursts[i][j].maxCount);
 			}
 
-			_particleSystems[i].emission.SetBursts(newBusts);
+			_particleSystems[i].emission.SetBursts(newBursts);
 		}
 	}
 }
