@@ -129,7 +129,7 @@ namespace Zalvevex.Common
 		/// <summary>
 		/// Picks randomly a provider
 		/// </summary>
-		protected AdProvider PickProvider(List<AdProvider> list, AdProvider.AdType type, Func<AdProvider, bool> filter, bool removeFromLise = false)
+		protected AdProvider PickProvider(List<AdProvider> list, AdProvider.AdType type, Func<AdProvider, bool> filter, bool removeFromList = false)
 		{
 			var maxBucket = 0;
 			var minBucket = int.MaxValue;
@@ -180,7 +180,7 @@ namespace Zalvevex.Common
 							{
 								var result = list[i];
 
-								if (removeFromLise)
+								if (removeFromList)
 									list.RemoveAt(i);
 
 								return result;

@@ -1200,10 +1200,10 @@ namespace Zalvevex.Common
         /// <param name="transId">The trans identifier.</param>
         /// <param name="productId">The product identifier.</param>
         /// <param name="price">The price.</param>
-        /// <param name="currancyCode">The currancy code.</param>
+        /// <param name="currencyCode">The currency code.</param>
         /// <param name="receipt">The receipt.</param>
         /// <param name="signature">The signature.</param>
-        public void LogInAppPurchase(string evt, string transId, string productId, double price, string currancyCode, string receipt = null, string signature = null)
+        public void LogInAppPurchase(string evt, string transId, string productId, double price, string currencyCode, string receipt = null, string signature = null)
         {
         }
 

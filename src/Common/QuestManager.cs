@@ -158,7 +158,7 @@ namespace Zalvevex.Common
 					if (lvl >= Manager<GameConfigManager>.Instance.LevelConfig.MaxLevel) return new LevelData(lvl, 0, 0);
 				}
 
-				return new LevelData(lvl, questsDone, GetQuestsNeddedForLevel(lvl));
+				return new LevelData(lvl, questsDone, GetQuestsNeededForLevel(lvl));
 			}
 		}
 
@@ -170,7 +170,7 @@ namespace Zalvevex.Common
 			}
 		}
 
-		public static int GetQuestsNeddedForLevel(int level)
+		public static int GetQuestsNeededForLevel(int level)
 		{
 			return QuestManager.QUESTS_COUNT_BASE + (level / QuestManager.QUESTS_COUNT_GROW);
 		}
