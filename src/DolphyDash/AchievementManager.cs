@@ -10,7 +10,7 @@ namespace Zalvevex.DolphyDash
 
 		private static string TOTAL_DISTANCE = "total_distance";
 		private static string HEAD_STARTS = "head_starts";
-		private static string FISH_MANGETS = "fish_magnets";
+		private static string FISH_MAGNETS = "fish_magnets";
 		private static string NEAR_MISSES = "near_misses";
 		private static string DASHED_ENEMIES = "dashed_enemies";
 		private static string DASHED_ARMORED_ENEMIES = "dashed_armored_enemies";
@@ -54,7 +54,7 @@ namespace Zalvevex.DolphyDash
 			{
 				if(obj[i].Type == BoosterType.BoosterMagnetLine)
 				{
-					int count = PersistentStorage.GetInt(FISH_MANGETS) + 1;
+					int count = PersistentStorage.GetInt(FISH_MAGNETS) + 1;
 						switch (count)
 						{
 						case 5:
@@ -63,7 +63,7 @@ namespace Zalvevex.DolphyDash
 							CompleteAchievement("Magnets" + count);
 							break;
 						}
-						PersistentStorage.SetInt(FISH_MANGETS, count);
+						PersistentStorage.SetInt(FISH_MAGNETS, count);
 
 				}
 				else if (obj[i].Type == BoosterType.BoosterHeadStart)

@@ -54,7 +54,7 @@ namespace Zalvevex.DolphyDash
         // Mouse wheel variables
         float previousInputPosition;
         float inputPositionCurrent;
-        bool scolledWheel;
+        bool scrolledWheel;
         float currentScrollSpeed;
         bool eventSent = false;
 
@@ -64,7 +64,7 @@ namespace Zalvevex.DolphyDash
         private bool CanSwipeRight { get { return objectsContainer.IndexOf(currentlySelectedGameObject) > 0; } }
         private bool CanSwipeLeft { get { return objectsContainer.IndexOf(currentlySelectedGameObject) < (objectsContainer.Count - 1); } }
         bool isMovingAutomatically = false;
-        float targetDiastnce;
+        float targetDistance;
         #endregion
         #region Functions: Public
         public void PopulateContainer(List<GameObject> gameobjectsForContainer)
@@ -358,7 +358,7 @@ namespace Zalvevex.DolphyDash
             eventSent = false;
             SwiperMoved.Invoke();
             currentlySelectedGameObject = objectBeToCenter;
-            targetDiastnce = -objectBeToCenter.transform.localPosition.x;
+            targetDistance = -objectBeToCenter.transform.localPosition.x;
             isMovingAutomatically = true;
         }
 
@@ -408,16 +408,16 @@ namespace Zalvevex.DolphyDash
         {
             if (isMovingAutomatically)
             {
-                float distanceToMove = Mathf.Lerp(0, targetDiastnce, Time.deltaTime * ScrollSpeed);
-                MoveAllObjects(Mathf.Lerp(0, targetDiastnce, Time.deltaTime * ScrollSpeed));
-                var diff = Math.Round((Math.Abs(targetDiastnce)) - (Math.Abs(distanceToMove)), 1);
+                float distanceToMove = Mathf.Lerp(0, targetDistance, Time.deltaTime * ScrollSpeed);
+                MoveAllObjects(Mathf.Lerp(0, targetDistance, Time.deltaTime * ScrollSpeed));
+                var diff = Math.Round((Math.Abs(targetDistance)) - (Math.Abs(distanceToMove)), 1);
                 if (diff <= 0)
                 {
                     SnapObjects();
                     isMovingAutomatically = false;
                 }
                 else
-                    targetDiastnce -= distanceToMove;
+                    targetDistance -= distanceToMove;
 
             }
         }
