@@ -301,7 +301,7 @@ namespace Zalvevex.Common
 
 		public QuestSpecification RandomQuest(string ignoredQuest)
 		{
-			List<QuestSpecification> questList = QuestsConfig.Quests.Where(quest => IsQuestActivable(quest) && quest.minimumLevel <= Level.Level && !quest.questCode.Equals(ignoredQuest)).ToList<QuestSpecification>();
+			List<QuestSpecification> questList = QuestsConfig.Quests.Where(quest => IsQuestActivable(quest) && quest.minimumLevel <= Level.Level && !quest.questCode.Equals(ignoredQuest)).ToList();
 
 
 			int randomSum = 0;
