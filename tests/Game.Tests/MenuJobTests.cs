@@ -214,15 +214,7 @@ namespace Game.Tests
 
             // In Polish the Double button reads the localization's label.
             player = OrcaPlayer(PlayerProcess.Saved("tbs.language", "Polish"));
-            Environment.SetEnvironmentVariable("GAME_AD_FAIL", "1");
-            try
-            {
-                output = player.Run(HeadStartRun("wait 5", "click DoubleCoinsButton", "wait 1", "screen"));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("GAME_AD_FAIL", null);
-            }
+            output = player.RunWith("GAME_AD_FAIL=1", HeadStartRun("wait 5", "click DoubleCoinsButton", "wait 1", "screen"));
             Assert.Contains("Toast: ", output);
             Assert.Contains("Coins \"" + coins + "\"", LastScreen(output));
             Assert.Matches("DoubleCoinsButton \\[button\\]\n\\s+Label \"Podwój\"", LastScreen(output));

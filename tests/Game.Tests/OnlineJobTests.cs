@@ -17,16 +17,7 @@ namespace Game.Tests
         // Runs the player with these settings ("NAME=value;...").
         static string Run(PlayerProcess player, string settings, params string[] commands)
         {
-            var names = settings.Split(';', StringSplitOptions.RemoveEmptyEntries).Select(s => s.Split('=', 2)).ToList();
-            names.ForEach(pair => Environment.SetEnvironmentVariable(pair[0], pair[1]));
-            try
-            {
-                return player.Run(commands);
-            }
-            finally
-            {
-                names.ForEach(pair => Environment.SetEnvironmentVariable(pair[0], null));
-            }
+            return player.RunWith(settings, commands);
         }
 
         static int Count(string output, string text)

@@ -48,6 +48,14 @@ namespace Game.Tests
 
         public string Run(params string[] commands)
         {
+            return RunWith("", commands);
+        }
+
+        /// <summary>
+        /// Runs the player with these settings too ("NAME=value;...").
+        /// </summary>
+        public string RunWith(string settings, params string[] commands)
+        {
             var start = new ProcessStartInfo("dotnet", "exec \"" + Path.Combine(AppContext.BaseDirectory, "player.dll") + "\"")
             {
                 RedirectStandardInput = true,
@@ -62,6 +70,8 @@ namespace Game.Tests
             probe.Start();
             start.Environment["GAME_SERVER"] = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/";
             probe.Stop();
+            foreach (var pair in settings.Split(';', StringSplitOptions.RemoveEmptyEntries).Select(s => s.Split('=', 2)))
+                start.Environment[pair[0]] = pair[1];
             using (var process = Process.Start(start))
             {
                 var errors = process.StandardError.ReadToEndAsync();

@@ -75,18 +75,8 @@ namespace Game.Tests
 
             // At level 3 a quest's goal has grown by its factor (a dash quest: 3 + 2 x 0.5), read alike in a locale with a decimal comma.
             var goals = new[] { "C.UTF-8", "de_DE.UTF-8" }.Select(locale =>
-            {
-                System.Environment.SetEnvironmentVariable("LC_ALL", locale);
-                try
-                {
-                    return Regex.Matches(new PlayerProcess().Run("wait 3", "SetLevel 3", "AddRandomQuestCmd", "AddRandomQuestCmd", "AddRandomQuestCmd",
-                        "click QuestsButton", "wait 1", "screen", "quit"), "Description .*\n\\s+Progress .*").Select(m => m.Value).ToArray();
-                }
-                finally
-                {
-                    System.Environment.SetEnvironmentVariable("LC_ALL", null);
-                }
-            }).ToArray();
+                Regex.Matches(new PlayerProcess().RunWith("LC_ALL=" + locale, "wait 3", "SetLevel 3", "AddRandomQuestCmd", "AddRandomQuestCmd", "AddRandomQuestCmd",
+                    "click QuestsButton", "wait 1", "screen", "quit"), "Description .*\n\\s+Progress .*").Select(m => m.Value).ToArray()).ToArray();
             Assert.Contains(goals[0], goal => Regex.IsMatch(goal, "pufferfish\"\n\\s+Progress \"0/4\""));
             Assert.Equal(goals[0], goals[1]);
         }
